@@ -1,0 +1,42 @@
+using UnityEngine;
+public class YXNewUIAnimatorBehaviour : StateMachineBehaviour
+{
+    float normalizedTime1 = 0f;
+    public YXNewUIAnimatorControl control;
+    string enterClipName;
+    /// <summary>
+    /// Does not override Unity's virtual method, so Unity will only call it if it matches by
+    /// signature.
+    /// </summary>
+    public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+
+        if (control != null)
+        {
+            AnimationInfo[] infos = animator.GetCurrentAnimationClipState(layerIndex);
+            string name = null;
+            if (infos != null && infos.Length > 0)
+            {
+                name = infos[0].clip.name;
+            }
+            enterClipName = name;
+            // DontRequireReceiver makes a missing PlayStart handler a no-op instead of an error.
+            control.gameObject.SendMessage("PlayStart", name, SendMessageOptions.DontRequireReceiver);
+        }
+
+    }
+
+    public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        float nTime = stateInfo.normalizedTime;
+        // Fires once per completed loop, since normalizedTime increases by 1 each cycle.
+        if (nTime - normalizedTime1 >= 1.0f)
+        {
+            if (control != null)
+            {
+                control.gameObject.SendMessage("PlayEnd", enterClipName, SendMessageOptions.DontRequireReceiver);
+            }
+            normalizedTime1 = nTime;
+        }
+    }
+}
