@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Debuger = quavoza.Debuger;
 using quavoza;
 public class YXDontDestroyOnLoad : MonoBehaviour {
     public static List<string> objName = new List<string>();

@@ -19,7 +19,7 @@ public class YXTrigger : MonoBehaviour {
 	/// </summary>
 	private static bool canAdd = true;
 
-	public void Awake()
+	public virtual void Awake()
 	{
 		if (!canAdd)
 			return;

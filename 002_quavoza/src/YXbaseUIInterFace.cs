@@ -1,3 +1,4 @@
+using YXRenderMode = UnityEngine.RenderMode;
 using UnityEngine;
 using System;
 using System.Collections;

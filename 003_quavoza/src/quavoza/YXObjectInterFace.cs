@@ -6,11 +6,11 @@ namespace quavoza {
         /// <summary>
         /// 加载数据
         /// </summary>
-        void loadData(yxexpand.Vector data);
+        void loadData(Vector data);
         
         /// <summary>
         /// 保存数据
         /// </summary>
-        void saveData(yxexpand.Vector data);
+        void saveData(Vector data);
     }
 }
