@@ -45,7 +45,24 @@ public class Debuger
         user28 = 28,
         user29 = 29,
         user30 = 30,
+
+        // Names the game's files use: aliases of the users above or of spare slots.
+        ALL = all,
+        YuanXing = yuanx,
+        YX = yuanx,
+        ZhengXinyu = zxy,
+        LINLOG = 20,
+        caixiong = 21,
+        Eric = 22,
+        MuXian = 23,
+        demo = 24,
+        NO_EXIST_ERROR = 25,
+        占位符 = 26,
+        MONO = 27,
     }
+
+    /// <summary>The engine's user, as Debuger.MONO.</summary>
+    public const USER MONO = USER.MONO;
 
     /// <summary>
     /// -1 (USER.all) sets every bit, so all users' messages show until setUserLog changes it.

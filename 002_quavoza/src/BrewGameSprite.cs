@@ -2642,7 +2642,7 @@ public class BrewGameSprite : YXBaseSprite
         int imgIndex = yxd.getImgIndex(pp, selectFrame);
         Image gI = yxd.yxmesharray.getImage(selectFrame, imgIndex);
         Rect rect = yxd.getRect(selectFrame, i, pp);
-        spriteRender.sprite = Sprite.Create(gI.getImage(), rect, anchor);
+        spriteRender.sprite = Sprite.Create((Texture2D)gI.getImage(), rect, anchor);
         Image.initGameObjectSize(gameO, z, layerName);
 
         Vector2 rate = yxd.yxmesharray.getZoomRate();
@@ -2661,7 +2661,7 @@ public class BrewGameSprite : YXBaseSprite
         SpriteRenderer spriteRender = gameO.AddComponent<SpriteRenderer>();
         spriteRender.sortingOrder = sortingOrder;
         Rect rect = new Rect(0, 0, img.getWidth(false), img.getHeight(false));
-        spriteRender.sprite = Sprite.Create(img.getImage(), rect, anchor);
+        spriteRender.sprite = Sprite.Create((Texture2D)img.getImage(), rect, anchor);
         Image.initGameObjectSize(gameO, z, layerName);
 
         Vector2 rate = yxd.yxmesharray.getZoomRate();

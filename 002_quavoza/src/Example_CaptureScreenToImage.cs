@@ -17,7 +17,7 @@ public class Example_CaptureScreenToImage
 	{
     if(UnityEngine.GUI.Button(new Rect(0, 50, yxpublic.pwidth(),100), "截取屏幕"))
     {
-      paintCanvas.CaptureScreenToImage(captureImageBack);
+      paintCanvas.CaptureScreenToImage(captureImageBack, null);
     }
     if(cimg!=null)
     {

@@ -49,7 +49,7 @@ public class Example_YX
     if(gui.getFrameRect("FBname1",false,5))
     {
       //绘制的某帧 
-			gui.uispres.drawRegion(2,6,"ui1",null,gui.uisp,5,"FBname1");    
+			gui.uispres.drawRegion(2,6,"ui1",null,gui.uisp,5,"FBname1", null, 0, 0);    
     }
     gui.setUispAndUispres("uisp","uispres");//设置回去原来的
   }

@@ -133,8 +133,8 @@ public class GDW_Sprite : MonoBehaviour
             go.transform.localScale = s;
             numberUIRectTransform = go.GetComponent<RectTransform>();
             ynun = go.GetComponent<YXNewUIImageNumber>();
-            ynun.alignX = YXGraphics.Anchor_L.CENTER;
-            ynun.alingY = YXGraphics.Anchor_R.MIDDLE;
+            ynun.alignX = YXGraphics.Anchor_L.HCENTER;
+            ynun.alingY = YXGraphics.Anchor_R.VCENTER;
             ynun.offx = -4;
             sceneCamera = GameObject.Find("initGame/SceneCamera2D").GetComponent<Camera>();
 
@@ -528,7 +528,7 @@ public class GDW_Sprite : MonoBehaviour
                         if (ysc.Skill[3]!=null)
                         {
                             float time= ysc.playTimes[2];
-                            if (ysc.Skill_Orbit[3] == YXSkillControl.YXSkillOrbit.fixedPoint)
+                            if (ysc.Skill_Orbit[3] == YXSkillControl.YXSkillOrbit.origin)
                             {
                                 if (ysc.Skill_EndPos[3] == YXSkillControl.YXSkillPos.TargetStand)
                                 {

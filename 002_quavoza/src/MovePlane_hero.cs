@@ -72,7 +72,7 @@ public class MovePlane_hero: MonoBehaviour {
 		// Fires at most one bullet per 0.03s, about 33 per second, regardless of frame rate.
 		if (Time.time-createBulletTime >0.03f) {
 			createBulletTime = Time.time;
-			GameObject bullet = (GameObject)Instantiate(yxpublic.Resources_Load("prefab/sprite/bullet",yxpublic.hzprefab,false));
+			GameObject bullet = (GameObject)Instantiate((UnityEngine.Object)yxpublic.Resources_Load("prefab/sprite/bullet",yxpublic.hzprefab,false));
 			
 			bullet.transform.position = shootPos.transform.position;
 			
@@ -90,11 +90,11 @@ public class MovePlane_hero: MonoBehaviour {
 
 		// 根据触控状态来做相应处理(拖动时进行飞机坐标修改，放手时修改拖动状态):
 		switch(YXCanvas.canvas.pointerState){
-		case YXCanvas.PointerStateDefine.DOWN :
+		case YXCanvas.POINTER_STATE_FIRST_DOWN :
 			//点下：
 			break;
-		case YXCanvas.PointerStateDefine.MOVE :
-		case YXCanvas.PointerStateDefine.DRAG :
+		case YXCanvas.POINTER_STATE_MOVEING :
+		case YXCanvas.POINTER_STATE_STOP :
 			//拖动
 			if(!firstMove)
 				return;
@@ -138,14 +138,14 @@ public class MovePlane_hero: MonoBehaviour {
 			
 			break;
 			
-		case YXCanvas.PointerStateDefine.UP :
+		case YXCanvas.POINTER_STATE_FIRST_UP :
 		
 			// The first UP enables dragging; until a release has set startPos, MOVE and DRAG
 			// return early and bullets are not fired that frame.
 			firstMove=true;
 
-			int px=YXCanvas.canvas.px;
-			int py=YXCanvas.canvas.py;
+			float px=YXCanvas.canvas.px;
+			float py=YXCanvas.canvas.py;
 			// Resetting both ends to the release point makes the next drag start with a zero
 			// delta.
 			endPos = startPos = YXMeshArray.GUIToWorldPoint(YXCanvas.canvas.camera2d,new Vector3(
@@ -154,7 +154,7 @@ public class MovePlane_hero: MonoBehaviour {
 				0
 			),true);
 			break;
-		case YXCanvas.PointerStateDefine.IDLE:
+		case YXCanvas.POINTER_STATE_NULL:
 
 			break;
 		}
@@ -171,7 +171,7 @@ public class MovePlane_hero: MonoBehaviour {
 	//绘制
 	void run(YXGraphics g){
 		if(bs!=null){
-			bs.paint(g);
+			bs.paint(g, Vector3.zero);
 			bs.run(true);
 			
 			if(showActionBox){

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Debuger = quavoza;
 
 //===============================================
 ///<description> UI接口</description>

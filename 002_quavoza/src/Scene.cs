@@ -85,7 +85,7 @@ public class Scene : YXScene{
         if (pc.getSceneType() != 1) {
             return;
         }
-        String mapFileName = pc.menu.getSceneMapName(sceneIndex);
+        String mapFileName = pc.menu.getSceneMapName(sceneIndex, null);
         Boolean type = true;
         Boolean alpha = false;
         float viewx_bili = 1;
@@ -952,25 +952,29 @@ public class Scene : YXScene{
                 -x5550 + offsetX,
                 -y5550 + offsetY,
                 yxpublic.pwidth2(false) + x5550 - x,
-                yxpublic.pheight(false) + y5550
+                yxpublic.pheight(false) + y5550,
+                Vector3.zero
             );
             g.fillRect(
                 yxpublic.pwidth2(false) + x + offsetX,
                 -y5550 + offsetY,
                 yxpublic.pwidth2(false) + x5550,
-                yxpublic.pheight(false) + y5550
+                yxpublic.pheight(false) + y5550,
+                Vector3.zero
             );
             g.fillRect(
                 -x5550 + offsetX,
                 -y5550 + offsetY,
                 yxpublic.pwidth(false) + x5550 * 2,
-                yxpublic.pheight2(false) + y5550 - y
+                yxpublic.pheight2(false) + y5550 - y,
+                Vector3.zero
             );
             g.fillRect(
                 -x5550 + offsetX,
                 yxpublic.pheight2(false) + y + offsetY,
                 yxpublic.pwidth(false) + x5550 * 2,
-                yxpublic.pheight2(false) + y5550
+                yxpublic.pheight2(false) + y5550,
+                Vector3.zero
             );
             if (firstDrawTime2 >= 1) {
                 changeState = 2;

@@ -281,7 +281,7 @@ public class SceneData {
                 startNode1.addNode(an);
         }
         if (startNode1 != null) {
-            startNode1.run();
+            startNode1.run(0f);
             startNode1 = YXParticleNode.romoveNode(startNode1);
         }
     }

@@ -317,7 +317,7 @@ public class SceneDataUI {
 		if(!yxpublic.canuseSound){
 			return ;
 		}
-		Camera cam = YXCanvas.canvas.getCamera();
+		Camera cam = YXCanvas.canvas.getCamera(true);
 		if(obj!=null){
 			Sound.playShot(cam.gameObject, "Resources/sounds/"+soundName);
 		}else{

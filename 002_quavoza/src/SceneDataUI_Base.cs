@@ -27,12 +27,12 @@ public class SceneDataUI_Base : SceneDataUIInterFace
         gui = sdui.gui;
     }
     //-------------------
-    public virtual void init()
+    public override void init()
     {
         
     }
     //--------------
-    public virtual void dispose()
+    public override void dispose()
     {
         
     }
@@ -61,7 +61,7 @@ public class SceneDataUI_Base : SceneDataUIInterFace
                         {
                             // The type needs a public constructor taking one Scene argument, or
                             // CreateInstance throws and the catch below logs it.
-                            object uisp_select_c = Activator.CreateInstance(cls, new Object[] { scen });
+                            object uisp_select_c = Activator.CreateInstance(cls, new object[] { scen });
                             sdui.UISP_INDEX[selectIndex] = (YXbaseUIInterFace)uisp_select_c;
                         }
                         return true;
@@ -79,12 +79,12 @@ public class SceneDataUI_Base : SceneDataUIInterFace
         return false;
     }
     //-------
-    public virtual bool setUiTo(int selectIndex, int clearCurUI, bool setpChangeIng = false, Delegate sendNews1 = null) 
+    public override bool setUiTo(int selectIndex, int clearCurUI, bool setpChangeIng = false, Delegate sendNews1 = null) 
     {
         return createUISP(selectIndex);
     }
     //--------------
-    public virtual bool changeOver() 
+    public override bool changeOver() 
     {
         // The target screen is installed before stepChage(false) is called, so the scene's change
         // step ends with the new UI already in place.
@@ -93,12 +93,12 @@ public class SceneDataUI_Base : SceneDataUIInterFace
         return true;
     }
     //--------------
-    public virtual bool changOvering() 
+    public override bool changOvering() 
     {
         return false;
     }
     //--------------
-    public virtual bool canShowScenMap(ref bool useDefault) 
+    public override bool canShowScenMap(ref bool useDefault) 
     {
         useDefault = false;
         // For scene type 0 the method returns without touching showMap; for every other type

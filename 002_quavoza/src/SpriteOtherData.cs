@@ -14,7 +14,7 @@ public class SpriteOtherData : YXSpriteOtherData
         spriteattribute = new SpriteAttribute(bs);
     }
 
-    public void dispose()
+    public new void dispose()
     {
         base.dispose();
         if (spriteattribute != null)
@@ -24,7 +24,7 @@ public class SpriteOtherData : YXSpriteOtherData
         }
     }
 
-    public void init()
+    public new void init()
     {
         base.init();
     }

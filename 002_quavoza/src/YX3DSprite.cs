@@ -183,7 +183,7 @@ public class YX3DSprite
         if (go1 != null)
         {
             Vector3 v = go1.transform.position;
-            GameObject effect = GameObject.Instantiate(yxpublic.Resources_Load("prefab/Effect/" + effectName, yxpublic.hzprefab, false)) as GameObject;
+            GameObject effect = GameObject.Instantiate((UnityEngine.Object)yxpublic.Resources_Load("prefab/Effect/" + effectName, yxpublic.hzprefab, false)) as GameObject;
 
             effect.transform.position = v;
             if (isParticle)

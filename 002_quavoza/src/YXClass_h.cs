@@ -179,7 +179,7 @@ public class YXClass_h
         }
         else if (type == 2)
         {
-            UnityEngine.Object cc = quavoza.yxpublic.Resources_Load("prefab/" + unity3dResName, quavoza.yxpublic.hzunity3d, false);
+            UnityEngine.Object cc = (UnityEngine.Object)quavoza.yxpublic.Resources_Load("prefab/" + unity3dResName, quavoza.yxpublic.hzunity3d, false);
             if (cc != null)
             {
                 GameObject go = (GameObject)GameObject.Instantiate(cc);

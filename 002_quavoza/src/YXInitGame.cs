@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using quavoza;
 using UnityEngine.UI;
+using Image = UnityEngine.UI.Image;
 using System;
 using System.Reflection;
 

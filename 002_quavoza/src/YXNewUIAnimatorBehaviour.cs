@@ -4,11 +4,7 @@ public class YXNewUIAnimatorBehaviour : StateMachineBehaviour
     float normalizedTime1 = 0f;
     public YXNewUIAnimatorControl control;
     string enterClipName;
-    /// <summary>
-    /// Does not override Unity's virtual method, so Unity will only call it if it matches by
-    /// signature.
-    /// </summary>
-    public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
 
         if (control != null)
@@ -26,7 +22,7 @@ public class YXNewUIAnimatorBehaviour : StateMachineBehaviour
 
     }
 
-    public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         float nTime = stateInfo.normalizedTime;
         // Fires once per completed loop, since normalizedTime increases by 1 each cycle.

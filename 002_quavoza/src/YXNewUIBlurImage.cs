@@ -10,11 +10,11 @@ public class YXNewUIBlurImage : MonoBehaviour {
         Image img = GetComponent<Image>();
         // Instances are made so each image's blur can change without altering the shared material
         // asset.
-        img.material = (Material)GameObject.Instantiate(quavoza.yxpublic.Resources_Load("yxMeshMaterial/blurMaterial/Blur.mat",true,typeof(Material)));
+        img.material = (Material)GameObject.Instantiate((UnityEngine.Object)quavoza.yxpublic.Resources_Load("yxMeshMaterial/blurMaterial/Blur.mat",true,typeof(Material)));
         img.material.SetFloat("_blurSizeXY", value);
         // Requires a first child carrying an Image.
         img = transform.GetChild(0).GetComponent<Image>();
-        img.material = (Material)GameObject.Instantiate(quavoza.yxpublic.Resources_Load("yxMeshMaterial/blurMaterial/Blur2.mat", true, typeof(Material)));
+        img.material = (Material)GameObject.Instantiate((UnityEngine.Object)quavoza.yxpublic.Resources_Load("yxMeshMaterial/blurMaterial/Blur2.mat", true, typeof(Material)));
         img.material.SetFloat("_blurSizeXY", modifyValue);
     }
 	void Start () {

@@ -8,7 +8,7 @@ public class YXNewUIButtonActiveBehaviour : StateMachineBehaviour
     private float normalizedTime1 = 0;
     public YXNewUIButtonActiveControl control;
     string enterClipName;
-    public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         if (control != null)
         {
@@ -22,7 +22,7 @@ public class YXNewUIButtonActiveBehaviour : StateMachineBehaviour
         }
     }
 
-    public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
+    public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
         float normalizedTime = stateInfo.normalizedTime;
         // normalizedTime counts whole loops, so a rise of 1 since the last mark means one full
         // play. For example, a mark at 0 triggers at 1.02, and the next at 2.02.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using yxgamemiddle;
 //自动控制画布的隐藏与显示
 public class YXNewUICanvasActive : MonoBehaviour
 {

@@ -104,6 +104,7 @@ public class YXNewUIExtendAttribute : MonoBehaviour, ICanvasRaycastFilter
         YXFrame=32,
         YXRawImage9=33,
         YXMaskBlurImage = 34,
+        BUTTON = 35, ITEM_SHOW_IMAGE = 36, GAMEOBJECT_BACK_IMAGE = 37, GAMEOBJECT_ANIMATOR = 38,
     }
 
     /// <summary>

@@ -22,8 +22,8 @@ public class YXNewUIImageNumber : MonoBehaviour
 
     public int imgCutCount;
 
-    public YXGraphics.Anchor_L alignX = YXGraphics.Anchor_L.Left;
-    public YXGraphics.Anchor_R alingY = YXGraphics.Anchor_R.Top;
+    public YXGraphics.Anchor_L alignX = YXGraphics.Anchor_L.LEFT;
+    public YXGraphics.Anchor_R alingY = YXGraphics.Anchor_R.TOP;
 
     public int offx =0;
 

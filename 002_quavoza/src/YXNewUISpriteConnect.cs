@@ -1,6 +1,7 @@
 using UnityEngine;
 using quavoza;
 using UnityEngine.UI;
+using Image = UnityEngine.UI.Image;
 using Assets.Scripts;
 
 /// <summary>
@@ -92,8 +93,8 @@ public class YXNewUISpriteConnect : MonoBehaviour
         Vector3 strPos4 = YXMeshArray.WorldToGUIPoint(camera, rndr.bounds.min);
         
         Vector3 size = strPos3 - strPos4;
-        size.x = Math.Abs(size.x);
-        size.y = Math.Abs(size.y);
+        size.x = Mathf.Abs(size.x);
+        size.y = Mathf.Abs(size.y);
         // Uses the left edge of min with the top of max as the top-left corner of the screen rect.
         strPos4.y = strPos3.y;
         Rect rect = new Rect(strPos4.x, strPos4.y, size.x, size.y);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Image = UnityEngine.UI.Image;
 using quavoza;
 /// <summary>
 /// Plays talkStr one line at a time, advancing on a tap or after 5 seconds. When the last line is

@@ -1,4 +1,5 @@
 using YXRenderMode = UnityEngine.RenderMode;
+using Graphics = quavoza.YXGraphics;
 using UnityEngine;
 using System;
 using System.Collections;
@@ -1271,7 +1272,7 @@ public class YXbaseUIInterFace : YXbaseInterFace {
 	}
 
 	public virtual void homeKey() {
-		sdu.setUiTo(-2);
+		sdu.setUiTo(-2, 2);
 	}
 
 	public virtual void initDelegate() {
@@ -1699,12 +1700,12 @@ public class YXbaseUIInterFace : YXbaseInterFace {
 			} else {
 				ex1.isActiveFrame = false;
 			}
-			switch (ex1.type) {
-				case quavoza.YXNewUIExtendAttribute.ITEM_TYPE.B:
-				case quavoza.YXNewUIExtendAttribute.ITEM_TYPE.I:
-				case quavoza.YXNewUIExtendAttribute.ITEM_TYPE.IMAGE:
-				case quavoza.YXNewUIExtendAttribute.ITEM_TYPE.BUTTON:
-				case quavoza.YXNewUIExtendAttribute.ITEM_TYPE.YXLoading: {
+			switch ((YXNewUIExtendAttribute.ITEM_TYPE)ex1.type) {
+				case YXNewUIExtendAttribute.ITEM_TYPE.B:
+				case YXNewUIExtendAttribute.ITEM_TYPE.I:
+				case YXNewUIExtendAttribute.ITEM_TYPE.IMAGE:
+				case YXNewUIExtendAttribute.ITEM_TYPE.BUTTON:
+				case YXNewUIExtendAttribute.ITEM_TYPE.YXLoading: {
 						fun = drawExItem(g, ex1, ref isDisplayed, ref ex1.itemState);
 						if (fun && isDisplayed) {
 							string realPath = null;
@@ -1749,8 +1750,8 @@ public class YXbaseUIInterFace : YXbaseInterFace {
 						find = true;
 						break;
 					}
-				case quavoza.YXNewUIExtendAttribute.ITEM_TYPE.YXLoading2:
-				case quavoza.YXNewUIExtendAttribute.ITEM_TYPE.Scrollbar: {
+				case YXNewUIExtendAttribute.ITEM_TYPE.YXLoading2:
+				case YXNewUIExtendAttribute.ITEM_TYPE.Scrollbar: {
 						fun = drawExItem(g, ex1, ref isDisplayed, ref ex1.itemState);
 						if (fun && isDisplayed) {
 							string realPath = null;
@@ -1800,7 +1801,7 @@ public class YXbaseUIInterFace : YXbaseInterFace {
 						find = true;
 						break;
 					}
-				case quavoza.YXNewUIExtendAttribute.ITEM_TYPE.S: {
+				case YXNewUIExtendAttribute.ITEM_TYPE.S: {
 
 						fun = drawExItem(g, ex1, ref isDisplayed, ref ex1.itemState);
 						if (fun && isDisplayed) {
@@ -1830,12 +1831,12 @@ public class YXbaseUIInterFace : YXbaseInterFace {
 						find = true;
 						break;
 					}
-				case quavoza.YXNewUIExtendAttribute.ITEM_TYPE.ITEM_SHOW_IMAGE: {
+				case YXNewUIExtendAttribute.ITEM_TYPE.ITEM_SHOW_IMAGE: {
 						fun = drawExItem(g, ex1, ref isDisplayed, ref ex1.itemState);
 						find = true;//直接绘制即将就不找别得地方绘制了
 						break;
 					}
-				case quavoza.YXNewUIExtendAttribute.ITEM_TYPE.N: {
+				case YXNewUIExtendAttribute.ITEM_TYPE.N: {
 						float[] ga2 = gui.uisp.localPosToWorld(gui.uipos);
 						// Numbers are anchored at the centre of the world rect.
 						ex1.anchorXY = new float[] { ga2[0] + ga2[2] / 2, ga2[1] + ga2[3] / 2 };
@@ -1861,7 +1862,7 @@ public class YXbaseUIInterFace : YXbaseInterFace {
 						find = true;
 						break;
 					}
-				case quavoza.YXNewUIExtendAttribute.ITEM_TYPE.GAMEOBJECT_BACK_IMAGE: {
+				case YXNewUIExtendAttribute.ITEM_TYPE.GAMEOBJECT_BACK_IMAGE: {
 						fun = drawExItem(g, ex1, ref isDisplayed, ref ex1.itemState);
 						if (fun && isDisplayed) {
 							if (!ex1.isActive()) {
@@ -1896,7 +1897,7 @@ public class YXbaseUIInterFace : YXbaseInterFace {
 						find = true;
 						break;
 					}
-				case quavoza.YXNewUIExtendAttribute.ITEM_TYPE.GAMEOBJECT_ANIMATOR: {
+				case YXNewUIExtendAttribute.ITEM_TYPE.GAMEOBJECT_ANIMATOR: {
 						fun = drawExItem(g, ex1, ref isDisplayed, ref ex1.itemState);
 						if (fun && isDisplayed) {
 							if (!ex1.isActive()) {
@@ -2330,8 +2331,8 @@ public class YXbaseUIInterFace : YXbaseInterFace {
 	/// and always returns true so the default drawing goes ahead.
 	/// </summary>
 	public virtual bool drawExItem(YXGraphics g, YXSpriteExtendAttribute ex1, ref bool isDisplayed, ref int itemState) {
-		switch (ex1.type) {
-			case quavoza.YXNewUIExtendAttribute.ITEM_TYPE.SLIDER: {//我会自动处理进度条处理器 用户不需要从新处理 但被作为父bar便后 需要注意修改处理
+		switch ((YXNewUIExtendAttribute.ITEM_TYPE)ex1.type) {
+			case YXNewUIExtendAttribute.ITEM_TYPE.SLIDER: {//我会自动处理进度条处理器 用户不需要从新处理 但被作为父bar便后 需要注意修改处理
 
 					float[] drawPos = gui.uisp.localPosToWorld(gui.uipos);
 					if (YXCanvas.isRun(0) && ex1.isActive() && gui.uispactionFrameIndex == FRAMEINDEX) {//前提是可以运行  可操控并且在可操纵界面

@@ -1,5 +1,6 @@
 using UnityEngine;
 using quavoza;
+using YXLayout = quavoza.YXGraphics;
 /// <summary>
 /// ExecuteInEditMode runs Start and Update in the editor too, so the markers are created there as
 /// well.

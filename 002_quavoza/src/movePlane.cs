@@ -61,7 +61,7 @@ public class movePlane : MonoBehaviour {
 		// Rigidbody2D.
 		if (Time.time - createBulletTime > 0.2f) {
 			createBulletTime = Time.time;
-			GameObject bullet=(GameObject)GameObject.Instantiate(yxpublic.Resources_Load ("prefab/sprite/bullet",yxpublic.hzprefab));
+			GameObject bullet=(GameObject)GameObject.Instantiate((UnityEngine.Object)yxpublic.Resources_Load ("prefab/sprite/bullet",yxpublic.hzprefab));
 			bullet.transform.position=shootPos.transform.position;
 			bullet.transform.rotation = transform.rotation;
 			shootDirection = (shootPos.transform.position-transform.position).normalized;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Debuger = UnityEngine.Debug;
 
 /// <summary>
 /// 游戏公共类

@@ -1322,7 +1322,7 @@ namespace quavoza
 		void runLoad(){
 		}
 		
-		void paintWinOrOver(Graphics g){
+		void paintWinOrOver(YXGraphics g){
 		}
 		
 		void runWinOrOver(){

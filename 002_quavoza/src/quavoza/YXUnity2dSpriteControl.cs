@@ -324,7 +324,7 @@ namespace quavoza
 
 		public float getPlayTimes(bool trueTime)
 		{
-			AnimatorStateInfo asi = YXBaseAnimatorControl.getStateInfo(animator,0);
+			AnimatorStateInfo asi = YXBaseAnimatorControl.getStateInfo(animator,0,false);
 			float progress = asi.normalizedTime;
 			if(trueTime)
 			{

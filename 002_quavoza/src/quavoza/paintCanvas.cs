@@ -384,7 +384,7 @@ namespace quavoza
             YXLabel.clear();
             YXGraphics.endClipCamera();
             Image.clearImagePackerDictionary();
-            YXbaseUIInterFace.removeFrameObjects();
+            YXbaseUIInterFace.removeFrameObjects(null);
         }
         /// <summary>
         /// 播放按钮声音
@@ -486,7 +486,7 @@ namespace quavoza
                 case pcType_skipMainMenu:
                     if (yeff.isLoadOver(false))
                     {
-                        menu.enterGame();
+                        menu.enterGame(true);
                     }
                     return true;
                 /// <summary>
@@ -776,7 +776,7 @@ namespace quavoza
                 // made only once.
                 backLoadImage = Image.createImage(1, 1,false,0);
                 Color color = new Color(0, 0, 0);
-                backLoadImage.setARGB(color);
+                backLoadImage.setARGB(color, 0, 0);
             }
             g.setFontSize(20);
             g.setColor(0, 255);
@@ -1048,7 +1048,7 @@ namespace quavoza
             // The length works out to everything after the colon. For "[0]:abc", fNum is 3 and the
             // length is 7-3-1=3, which gives "abc".
             string s2 = message.Substring(fNum + 1, message.Length - s1.Length - 1);
-            s1 = MathC.clipString(s1, "[", "]", false);
+            s1 = (string)MathC.clipString(s1, "[", "]", false);
             int mType = int.Parse(s1);
             switch (mType)
             {

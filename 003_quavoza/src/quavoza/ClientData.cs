@@ -61,7 +61,7 @@ namespace quavoza
 			}
 			catch(System.Exception e)
 			{
-				Debuger.Debuger.Log(e.ToString(),Debuger.Debuger.USER_1);
+				Debuger.Log(e.ToString());
 			}
 			System.Threading.Monitor.Exit(gameInfo);
 		}

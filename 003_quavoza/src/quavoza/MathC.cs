@@ -22,7 +22,7 @@ namespace quavoza
 	/// System.Random. Both exclude the upper bound: n = 5 gives 0 to 4, and n = -5 gives -5 to -1.
 	/// n = 0 returns 0.
 	/// </summary>
-	public static int getrandom(int n, bool isMainThread) {
+	public static int getrandom(int n, bool isMainThread = true) {
 		if (isMainThread) {
 			if (n > 0) {
 				return UnityEngine.Random.Range(0, n);
@@ -384,7 +384,7 @@ namespace quavoza
      *            是否全部替换
      * @return
      */
-	public static string replace(string str, string src, string des, bool all) {
+	public static string replace(string str, string src, string des, bool all = false) {
 		if (str == null || src == null || des == null) {
 			return str;
 		}
@@ -934,7 +934,7 @@ namespace quavoza
 	/// either marker is missing or nothing lies between them. With `all` set, every such region is
 	/// collected, or null if there are none.
 	/// </summary>
-	public static object clipString(string src, string start, string end, bool all) {
+	public static object clipString(string src, string start, string end, bool all = false) {
 		if (all) {
 			ArrayList regionalStr = ArrayList.Synchronized(new ArrayList(10)); // 存放所有包含在start和end内部的字符串
 
@@ -1895,7 +1895,7 @@ namespace quavoza
 		pos[3]=height;
 	}
 
-	public static bool updataTime2(float[] oldTime, float maxTime, bool resetTime) {
+	public static bool updataTime2(float[] oldTime, float maxTime, bool resetTime = true) {
 		// -99999999 marks a timer that is always due.
 		if (oldTime [0] == -99999999) {
 			return true;
@@ -1940,7 +1940,7 @@ namespace quavoza
 	 * maxTime最大间隔
 	 * 是否要重置时间轴
 	 */
-	public static bool updataTime(long[] oldTime, int maxTime, bool resetTime) {
+	public static bool updataTime(long[] oldTime, int maxTime, bool resetTime = true) {
 		if (oldTime [0] == -99999999) {
 			return true;
 		} else if (oldTime [0] == 0) {
@@ -1956,7 +1956,7 @@ namespace quavoza
 		return false;
 	}
 
-	public static bool updataTime(ref long oldTime, int maxTime, bool resetTime){
+	public static bool updataTime(ref long oldTime, int maxTime, bool resetTime = true){
 		if (oldTime == -99999999) {
 			return true;
 		} else if (oldTime == 0) {

@@ -61,7 +61,7 @@ namespace quavoza
 			listen = listen1;
 			ci.initServerDelegate(this);
 			removeDisableConnect(false);
-			Debuger.Debuger.Log("单机模式服务器正在运行:", Debuger.Debuger.USER_1);
+			Debuger.Log("单机模式服务器正在运行:");
 		}
 
 		public Server(int serverPort1, string serverFolder, ConnectionListen listen1, int waitTime1, CommunicationInterface ci1, ServerData sd)
@@ -79,7 +79,7 @@ namespace quavoza
 			thread = new System.Threading.Thread(run);
 			thread.IsBackground = true;
 			thread.Start();
-			Debuger.Debuger.Log("服务器正在运行:" + serverPort1, Debuger.Debuger.USER_1);
+			Debuger.Log("服务器正在运行:" + serverPort1);
 		}
 
 		///<summary>
@@ -292,7 +292,7 @@ namespace quavoza
 					}
 					catch (Exception e)
 					{
-						Debuger.Debuger.Log(e.ToString(), Debuger.Debuger.USER_1);
+						Debuger.Log(e.ToString());
 					}
 					System.Threading.Monitor.Exit(listen);
 				}
@@ -374,7 +374,7 @@ namespace quavoza
 					}
 					catch (Exception e)
 					{
-						Debuger.Debuger.Log(e.ToString(), Debuger.Debuger.USER_1);
+						Debuger.Log(e.ToString());
 					}
 					System.Threading.Monitor.Exit(listen);
 				}

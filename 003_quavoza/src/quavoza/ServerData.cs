@@ -126,7 +126,7 @@ namespace quavoza
 			{
 				content+=userId[st]+",";
 			}
-			Debuger.Debuger.Log(content,Debuger.Debuger.USER_1);
+			Debuger.Log(content);
 		}
 
 		public virtual void initGameData(int gameNameType1)

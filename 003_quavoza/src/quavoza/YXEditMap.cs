@@ -734,7 +734,7 @@ public class YXEditMap
         return !move;
     }
     /** * @param speed * @param inertia * @return true if the screen is still scrolling.*/
-    public bool moveViewX(int speed, bool inertia)
+    public bool moveViewX(int speed, bool inertia = false)
     {
         if (speed == 0)
             return false;
@@ -770,7 +770,7 @@ public class YXEditMap
     }
 
     /** * @param speed * @return true if the screen is still scrolling.*/
-    public bool moveViewY(int speed, bool inertia)
+    public bool moveViewY(int speed, bool inertia = false)
     {
         if (speed == 0)
             return false;

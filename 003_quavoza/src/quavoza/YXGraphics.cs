@@ -24,7 +24,7 @@ namespace quavoza
 		    isGuiClipIng = false;
 
 			colorImagecolor = new Color();
-			colorImage = Image.createImage ((int)1, (int)1,false,YXFiltMode.FiltModeType.NONE,false, null);
+			colorImage = Image.createImage ((int)1, (int)1,false,0,false, null);
 			meshColorImage = new YXMeshArrayImage(colorImage, 0, 0, 0, 0, 0, false,null,true);
         }
         //---------------------------------------------------------------------
@@ -67,6 +67,7 @@ namespace quavoza
         public const int TOP = 16;
         public const int BOTTOM = 32;
         public const int BASELINE = 64;
+        public const int LEFT_VCENTER = LEFT | VCENTER, HCENTER_VCENTER = HCENTER | VCENTER;
 
         public const int SOLID = 0;
         public const int DOTTED = 1;
@@ -732,7 +733,7 @@ namespace quavoza
 			GUI.color = publicColor;
 			GUI.contentColor = publicColor;
 			guistyle.normal.textColor = publicColor;
-			colorImage.setARGB (publicColor);
+			colorImage.setARGB (publicColor, 0, 0);
         }
 		
 		/// <summary>
@@ -755,7 +756,7 @@ namespace quavoza
             GUIContent guit = new GUIContent(str);
             return guit;
         }
-		public Rect getStringRect(GUIContent guit, float x, float y, int anchor, bool autofit){
+		public Rect getStringRect(GUIContent guit, float x, float y, int anchor = 0, bool autofit = false){
 			if(autofit){
 				x *= YXCanvas.ScreenScale.x;
 				y *= YXCanvas.ScreenScale.y;

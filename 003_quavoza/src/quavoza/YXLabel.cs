@@ -45,11 +45,11 @@ namespace quavoza
             // Skin index 3 uses its own label prefab; every other skin shares the default one.
             if (yxpublic.GUISKININDEX == 3)
             {
-                label = (GameObject)yxpublic.Instantiate(yxpublic.Resources_Load("prefab/base/YXGUI/YXlabel3", "Resources/prefab/"));
+                label = (GameObject)yxpublic.Instantiate((UnityEngine.Object)yxpublic.Resources_Load("prefab/base/YXGUI/YXlabel3", yxpublic.hzprefab));
             }
             else
             {
-                label = (GameObject)yxpublic.Instantiate(yxpublic.Resources_Load("prefab/base/YXGUI/YXlabel", "Resources/prefab/"));
+                label = (GameObject)yxpublic.Instantiate((UnityEngine.Object)yxpublic.Resources_Load("prefab/base/YXGUI/YXlabel", yxpublic.hzprefab));
             }
             GameObject ins = GameObject.Find("/initGame/YXLable");
             if (ins != null)

@@ -117,7 +117,7 @@ namespace quavoza
         /// <summary>
         /// With create false this returns whatever is cached, possibly null.
         /// </summary>
-        public Image getImage(int imgIndex, bool create, bool isMeshImg)
+        public Image getImage(int imgIndex, bool create, bool isMeshImg = false)
         {
             if (create)
             {

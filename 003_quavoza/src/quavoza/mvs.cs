@@ -55,7 +55,7 @@ namespace quavoza
 		}
 
 		//根据索引获得资源数组
-		public static object getYXVar(int index,bool initall){
+		public static object getYXVar(int index,bool initall = true){
 			//必须初始化所有全局变量
 			if (initall && yxVar [index] == null) {
 				loadObject(index);

@@ -27,6 +27,11 @@ namespace quavoza
         {
             return sb.Insert(offset, str);
         }
+
+        public override string ToString()
+        {
+            return sb.ToString();
+        }
     }
 
     /// <summary>

@@ -852,7 +852,7 @@ namespace quavoza
 		/// <summary>
 		/// A virtualKey of -1 means the button only reports the click and sets no key slot.
 		/// </summary>
-		public bool pointerPressed(int virtualKey,int x,int y,int width,int height,int anchor,bool oneTouch){
+		public bool pointerPressed(int virtualKey,int x,int y,int width,int height,int anchor,bool oneTouch = true){
 			if(Button(x, y, width, height,anchor)){
 				if (virtualKey != -1) {
 					setKeyDown(virtualKey);

@@ -23,6 +23,9 @@ namespace quavoza
 
 
 
+        /// <summary>Where a file is read from; the folder type of getPath.</summary>
+        public enum FolderType { RRO_FILE = 0, STREAMING_FILE = 1, Resources_FILE = 2, RW_FILE = 3, URL_FILE = 4, MORE_FILE = 5 }
+
         public static LoadMainAssetAtPath_ LoadMainAssetAtPath;
         public static InstantiatePrefab_ InstantiatePrefab;
         public static GetPrefabParent_ GetPrefabParent;
@@ -450,7 +453,7 @@ namespace quavoza
                     string ttabytes = namePath + hzbytes;
                     InputStream ins = new InputStream(ttabytes, 1, null);
 
-                    yield return YXCanvas.canvas.StartCoroutine(ins.start(false));
+                    yield return YXCanvas.canvas.StartCoroutine(ins.start(false, 0));
                     if (ins.isCreateed)
                     {
                         byte[] ct = ins.getBytes();
