@@ -144,6 +144,12 @@ namespace quavoza
             }
         }
 
+        void OnDestroy()
+        {
+            stopped = true;
+            running.Remove(this);
+        }
+
         void Dispose()
         {
             if (stopped) return;

@@ -84,6 +84,13 @@ namespace UnityEngine
             QuitRequested = false; inFrame = false;
         }
 
+        /// <summary>Sends OnApplicationPause(paused) to every active behaviour, as a device does when the app is left.</summary>
+        public static void ApplicationPause(bool paused)
+        {
+            foreach (Behaviour b in behaviours.ToArray())
+                if (b.isActiveAndEnabled) Send(b, "OnApplicationPause", paused);
+        }
+
         static void Broadcast(string message)
         {
             foreach (Behaviour b in behaviours.ToArray())

@@ -29,22 +29,9 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !Dead(o);
 
         public static Object Instantiate(Object original) => Cloner.Clone(original);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object c = Cloner.Clone(original, true, position, rotation);
-            return c;
-        }
-        public static Object Instantiate(Object original, Transform parent) => Instantiate(original, parent, false);
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
-        {
-            Object c = Cloner.Clone(original);
-            Transform t = (c as GameObject)?.transform ?? (c as Component)?.transform;
-            if (t != null) t.SetParent(parent, worldPositionStays);
-            return c;
-        }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, true, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent, false);
 
         /// <summary>Destroys at the end of the frame (at once when no frame is running), or after t seconds.</summary>
         public static void Destroy(Object obj) => Destroy(obj, 0f);
@@ -82,7 +69,7 @@ namespace UnityEngine
                 if (go.destroyed || !go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) list.Add(go);
                 foreach (Component c in go.components)
-                    if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) list.Add(c);
+                    if (type.IsInstanceOfType(c)) list.Add(c);
             }
             return list.ToArray();
         }
@@ -357,7 +344,8 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Instantiate: copies a GameObject with its children and components; references into the copied
+    /// <summary>Instantiate: copies a GameObject with its children and components (the copy is a root object at the
+    /// original's world position and rotation, or at the ones given); references into the copied
     /// hierarchy are re-pointed to the copies. Engine components are copied whole; script fields are copied as
     /// Unity serializes them (public or [SerializeField], not [NonSerialized]); others keep their initial values.</summary>
     static class Cloner
@@ -377,7 +365,8 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>();
             GameObject root = CopyTree(srcGo, null, map);
             root.name = srcGo.name + "(Clone)";
-            if (place) { root.transform.position = pos; root.transform.rotation = rot; }
+            if (!place) { pos = srcGo.transform.position; rot = srcGo.transform.rotation; }
+            root.transform.position = pos; root.transform.rotation = rot;
             foreach (var kv in map.ToArray())
                 if (kv.Key is Component src) CopyFields(src, (Component)kv.Value, map);
             if (root.activeInHierarchy) EngineHost.ActivationChanged(root, true);

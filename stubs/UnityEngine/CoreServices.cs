@@ -12,11 +12,23 @@ namespace UnityEngine
 {
     public static class Screen
     {
-        public static int width = 1280, height = 720;
+        static ScreenOrientation orient = ScreenOrientation.Portrait;
+        public static int width = 640, height = 1136;
         public static float dpi = 160f;
         public static bool fullScreen;
         public static int sleepTimeout;
-        public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
+        /// <summary>Setting a portrait or landscape orientation turns the screen: width and height swap when needed.</summary>
+        public static ScreenOrientation orientation
+        {
+            get => orient;
+            set
+            {
+                orient = value;
+                bool landscape = value == ScreenOrientation.LandscapeLeft || value == ScreenOrientation.LandscapeRight;
+                bool portrait = value == ScreenOrientation.Portrait || value == ScreenOrientation.PortraitUpsideDown;
+                if ((landscape && height > width) || (portrait && width > height)) { int w = width; width = height; height = w; }
+            }
+        }
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
 
@@ -192,8 +204,8 @@ namespace UnityEngine
 
         public static int loadedLevel { get; private set; }
         public static string loadedLevelName { get; private set; } = "";
-        /// <summary>There are no scenes: a load records the name, prints "[scene] name", destroys the objects not kept
-        /// with DontDestroyOnLoad (not for additive loads) and sends OnLevelWasLoaded.</summary>
+        /// <summary>There are no scenes: a load records the name, prints "[scene] name", destroys (at the end of the frame)
+        /// the objects not kept with DontDestroyOnLoad (not for additive loads) and sends OnLevelWasLoaded.</summary>
         public static void LoadLevel(string name) => Load(name, -1, false);
         public static void LoadLevel(int index) => Load(null, index, false);
         public static void LoadLevelAdditive(string name) => Load(name, -1, true);
@@ -206,10 +218,10 @@ namespace UnityEngine
             if (additive) return;
             loadedLevelName = name ?? ""; loadedLevel = index < 0 ? loadedLevel + 1 : index;
             foreach (GameObject g in GameObject.all.ToArray())
-                if (!g.destroyed && g.transform.parent == null && !g.dontDestroy) Object.DestroyNow(g);
+                if (!g.destroyed && g.transform.parent == null && !g.dontDestroy) Object.Destroy(g);
             Time.timeSinceLevelLoad = 0f;
             foreach (GameObject g in GameObject.all.ToArray())
-                if (!g.destroyed && g.transform.parent == null) g.BroadcastMessage("OnLevelWasLoaded", loadedLevel, SendMessageOptions.DontRequireReceiver);
+                if (!g.destroyed && g.transform.parent == null && g.dontDestroy) g.BroadcastMessage("OnLevelWasLoaded", loadedLevel, SendMessageOptions.DontRequireReceiver);
         }
         public static void CaptureScreenshot(string filename) { }
         public static void CaptureScreenshot(string filename, int superSize) { }

@@ -102,7 +102,6 @@ namespace UnityEngine
         int queue = -1;
         public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
         public Material(Material source) { CopyPropertiesFromMaterial(source); if (source != null) { shader = source.shader; name = source.name; queue = source.queue; } }
-        public Material(string contents) { shader = Shader.Find(contents); }
         public void CopyPropertiesFromMaterial(Material m) { if (m != null) foreach (var kv in m.props) Props()[kv.Key] = kv.Value; }
         T Get<T>(string key, T def) { object o; return props.TryGetValue(key, out o) && o is T ? (T)o : def; }
         public bool HasProperty(string key) { return props.ContainsKey(key); }

@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using ICSharpCode.SharpZipLib.GZip;
+using quavoza;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Quavoza.Tests
+{
+    /// <summary>The data-table store and the gzip readers that the game loads its data through.</summary>
+    public class DataTests
+    {
+        [Fact]
+        public void TablesWrittenByYXConversionAreReadBackBySlot()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "quavoza-tables-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "MyBytes"));
+            EngineHost.ResourcesPath = root;
+            Vector tables = new Vector();
+            tables.addElement(new string[] { "zero", "一", "two" });
+            tables.addElement(new int[] { 5, -7, 1 << 20 });
+            tables.addElement(new sbyte[][] { new sbyte[] { 1, 2 }, new sbyte[] { -3 } });
+            int[] sortIndex = null, posIndex = null;
+            File.WriteAllBytes(Path.Combine(root, "MyBytes", "yxvar.dat.bytes"),
+                YXConversion.saveArrayToByteArray(tables, new int[] { 9, 44, 51 }, ref sortIndex, ref posIndex));
+            mvs.initYxVarSize();
+            mvs.delObject(new int[] { 9, 44, 51 }, 3);
+
+            Assert.Equal(new int[] { 5, -7, 1 << 20 }, (int[])mvs.getYXVar(44));
+            Assert.Equal("一", mvs.getPublicChar(1));
+            Assert.Equal(-7, mvs.getPublicSet(1));
+            sbyte[][] cuts = (sbyte[][])mvs.getYXVar(51);
+            Assert.Equal(new sbyte[] { -3 }, cuts[1]);
+            Assert.Null(YXConversion.loadArrayFromByteArray(10));
+            mvs.delObject(new int[] { 9, 44, 51 }, 3);
+        }
+
+        static byte[] Gzip(byte[] data)
+        {
+            MemoryStream ms = new MemoryStream();
+            using (GZipOutputStream gz = new GZipOutputStream(ms)) gz.Write(data, 0, data.Length);
+            return ms.ToArray();
+        }
+
+        [Fact]
+        public void GzipReadersInflateWhatSharpZipLibAndTheWriterCompressed()
+        {
+            byte[] plain = new byte[3000];
+            for (int i = 0; i < plain.Length; i++) plain[i] = (byte)(i * 7 % 13 + (i / 300));
+            Assert.Equal(plain, GZIP.decode(Gzip(plain)));
+            Assert.Equal(plain, GZIP.decode(YXConversion.zipData(plain)));
+
+            // BrewGameGzip: a flag byte (1 = gzip) then the payload, read big-endian.
+            byte[] record = { 0, 0, 1, 2, 0, 3, (byte)'a', (byte)'b', (byte)'c', 0xff, 0xfe };
+            byte[] packed = Gzip(record);
+            byte[] file = new byte[packed.Length + 1];
+            file[0] = 1;
+            Array.Copy(packed, 0, file, 1, packed.Length);
+            BrewGameGzip bg = new BrewGameGzip();
+            bg.start(file);
+            Assert.Equal(258, bg.readInt());
+            Assert.Equal("abc", bg.readUTF());
+            Assert.Equal((short)-2, bg.readShort());
+
+            InputStream ins = new InputStream(record);
+            Assert.Equal(258, ins.readInt());
+            Assert.Equal("abc", ins.readUTF());
+        }
+    }
+}
