@@ -178,7 +178,8 @@ namespace UnityEngine
         internal static void Report(Exception e)
         {
             if (ThrowExceptions) ExceptionDispatchInfo.Capture(e).Throw();
-            Print("[error] " + e.GetType().FullName + ": " + e.Message + Environment.NewLine + e.StackTrace);
+            string stack = string.Join(Environment.NewLine, (e.StackTrace ?? "").Split('\n').Select(l => l.TrimEnd('\r')).TakeWhile(l => !l.Contains(" System.Reflection.")));
+            Print("[error] " + e.GetType().FullName + ": " + e.Message + Environment.NewLine + stack);
         }
 
         // --- coroutines ---

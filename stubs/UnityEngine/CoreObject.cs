@@ -365,10 +365,10 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>();
             GameObject root = CopyTree(srcGo, null, map);
             root.name = srcGo.name + "(Clone)";
-            if (!place) { pos = srcGo.transform.position; rot = srcGo.transform.rotation; }
-            root.transform.position = pos; root.transform.rotation = rot;
             foreach (var kv in map.ToArray())
                 if (kv.Key is Component src) CopyFields(src, (Component)kv.Value, map);
+            if (!place) { pos = srcGo.transform.position; rot = srcGo.transform.rotation; }
+            root.transform.position = pos; root.transform.rotation = rot;
             if (root.activeInHierarchy) EngineHost.ActivationChanged(root, true);
             return map[original];
         }
@@ -402,7 +402,7 @@ namespace UnityEngine
                 bool engineLevel = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (t == typeof(Transform) && (f.Name == "children" || f.Name == "parent")) continue;
+                    if (t == typeof(Transform) && (f.Name == "children" || f.Name == "parent_")) continue;
                     if (f.IsInitOnly && !engineLevel) continue;
                     if (engineLevel || whole) { f.SetValue(dst, Remap(f.GetValue(src), map, 0, false)); continue; }
                     if (f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (not the engine): Screen, Input (fed by the host), PlayerPrefs (kept in a file),
 // Application (paths, platform WindowsPlayer, scene loads recorded; there are no scenes), Debug (to EngineHost.Output),
-// the engine's attributes and enums, and StaticBatchingUtility (no-op).
+// the engine's attributes and enums, StaticBatchingUtility (no-op), and AndroidJavaObject/AndroidJavaClass: a stand-in for the
+// Android host bridge with no Java side (Call/CallStatic do nothing; Get/GetStatic/Call<T> return default(T), i.e. null).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -161,7 +162,7 @@ namespace UnityEngine
                 sb.Append(t).Append('\t').Append(Escape(kv.Key)).Append('\t')
                   .Append(Escape(Convert.ToString(kv.Value, CultureInfo.InvariantCulture))).Append('\n');
             }
-            File.WriteAllText(FilePath, sb.ToString(), Encoding.UTF8);
+            File.WriteAllText(FilePath, sb.ToString(), new UTF8Encoding(false));
             dirty = false;
         }
         internal static void Flush() { if (dirty) Save(); }
