@@ -15,6 +15,7 @@ public static class Program
 {
     public static int Main(string[] args)
     {
+        if (args.Length > 0 && args[0] == "make-data") return MakeData.Run(Scene1.FindResources());
         Scene1.Start(Scene1.FindResources());
         string line;
         while ((line = Console.In.ReadLine()) != null)
@@ -46,6 +47,19 @@ public static class Scene1
         canvasObj.transform.SetParent(newUI.transform);
         canvasObj.AddComponent<RectTransform>();
         canvasObj.AddComponent<Canvas>();
+        for (int i = 1; i < 5; i++) // the canvas's grouping children, made in the scene (createItem's templates are prefabs)
+        {
+            GameObject son = new GameObject("YXUI" + i);
+            son.AddComponent<RectTransform>();
+            son.transform.SetParent(canvasObj.transform);
+        }
+
+        // prefab templates the start instantiates (engine assets, which the stand-in cannot read from files)
+        GameObject label = new GameObject("YXlabel");
+        label.AddComponent<MeshRenderer>();
+        label.AddComponent<TextMesh>();
+        label.SetActive(false);
+        Resources.Add("prefab/base/YXGUI/YXlabel", label);
 
         GameObject init = new GameObject("initGame");
         init.SetActive(false); // components get their inspector values before Awake, as a scene loads them

@@ -258,7 +258,7 @@ public class BrewGameSprite : YXBaseSprite
 			}
 		}
 		maxSpriteType.removeAllElements();
-		for (int i = 0; i < otherSprites.size(); i++)
+		for (int i = otherSprites.size() - 1; i >= 0; i--)
 		{
 			BrewGameSprite bs1 = (BrewGameSprite)otherSprites.elementAt(i);
 			if (bs1 != null)

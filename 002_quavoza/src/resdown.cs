@@ -35,6 +35,7 @@ public class resdown : MonoBehaviour
     private bool isStartRunUpdata;
     private bool showConnectToServer;
     private bool connectSuccess;
+    private Coroutine checkTimeout;
     [NonSerialized]
     public bool inGameInit;
     public IEnumerator checkServer()
@@ -45,7 +46,7 @@ public class resdown : MonoBehaviour
         WWW www = new WWW(ip);
         yield return www;
         var bytes = www.bytes;
-        StopCoroutine(stopCheckServer());
+        quavoza.YXCanvas.canvas.StopCoroutine(checkTimeout);
         if (bytes.Length == 0)
         {
             www.Dispose();
@@ -261,7 +262,7 @@ public class resdown : MonoBehaviour
     {
         YXInitGame.setResUpdateHttpURL(ref URL);
         quavoza.YXCanvas.canvas.StartCoroutine(checkServer());
-        quavoza.YXCanvas.canvas.StartCoroutine(stopCheckServer());
+        checkTimeout = quavoza.YXCanvas.canvas.StartCoroutine(stopCheckServer());
     }
 
     void Start()

@@ -34,12 +34,17 @@ namespace UnityEngine
     public static class Resources
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+        static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+        /// <summary>Host: the asset that Load(path) gives for an engine asset that cannot be read from a file (e.g. a
+        /// prefab's template object, made by the host as the built game holds it).</summary>
+        public static void Add(string path, Object asset) => assets[path.Replace('\\', '/').Trim('/')] = asset;
         static readonly string[] imageExt = { ".png", ".jpg", ".jpeg" }, soundExt = { ".mp3", ".wav", ".ogg", ".aif", ".aiff" };
 
         public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         public static Object Load(string path, Type type)
         {
+            if (path != null && assets.TryGetValue(path.Replace('\\', '/').Trim('/'), out Object given) && (type ?? typeof(Object)).IsInstanceOfType(given)) return given;
             string file = FindFile(path);
             return file == null ? null : FromFile(file, type ?? typeof(Object));
         }

@@ -60,6 +60,9 @@ namespace UnityEngine
                 }
                 StepCoroutines(false);
                 Broadcast("LateUpdate");
+                GUIEvent?.Invoke(EventType.Layout);   // as in the engine, a Layout pass comes before the Repaint pass
+                Broadcast("OnGUI");
+                shown.Clear();                         // the texts of a frame are those of its Repaint pass
                 GUIEvent?.Invoke(EventType.Repaint);
                 Broadcast("OnGUI");
                 StepCoroutines(true);

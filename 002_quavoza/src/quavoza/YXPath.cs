@@ -137,6 +137,7 @@ namespace quavoza
 		public void find(int sr, int sl, int er, int el, int findType, int cornersSize, int moveSpType1){
 			this.moveSpType = moveSpType1;
 			startRow45 = 0;
+			getLineAndRowTotal45();
 			if (this.mapData1 == null){
 				this.mapData1 = new sbyte[4][][];
 				for (int i = 0; i < 4; i++){
@@ -146,7 +147,6 @@ namespace quavoza
 					}
 				}
 			}
-			getLineAndRowTotal45();
 			int relRow = 0;
 			int relLin = 0;
 			switch(moveSpType){
@@ -561,7 +561,7 @@ namespace quavoza
 			// setNearFindPath appends on unwind, so points arrive end first. This swap puts them
 			// start first.
 			if (ccPathLen > 2){
-				for (int j3 = 0; j3 <= (ccPathLen / 2); j3 += 2){
+				for (int j3 = 0; j3 < (ccPathLen / 2); j3 += 2){
 					short n2 = ccPath[j3];
 					short q2 = ccPath[j3 + 1];
 					ccPath[j3] = ccPath[(ccPathLen - 2) - j3];
@@ -736,7 +736,7 @@ namespace quavoza
 				int i3 = dfs1[q2];
 				// Only cells still 0 are entered, so blocked cells, the start and cells already
 				// visited are skipped.
-				if ((dr[i3] < rowTotal[ moveSpType ]) && (dl[i3] < linTotal[ moveSpType ]) && (mapData1[ moveSpType ][ dr[i3] ][ dl[i3] ] == 0)){
+				if ((dr[i3] >= 0) && (dl[i3] >= 0) && (dr[i3] < rowTotal[ moveSpType ]) && (dl[i3] < linTotal[ moveSpType ]) && (mapData1[ moveSpType ][ dr[i3] ][ dl[i3] ] == 0)){
 					mapData1[ moveSpType ][ dr[i3] ][ dl[i3] ] = (sbyte)index;
 					find(dr[i3], dl[i3], index + 1);
 					if (havaFind){

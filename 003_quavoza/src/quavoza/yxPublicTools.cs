@@ -364,6 +364,7 @@ namespace quavoza
 			yxpublic.Application_persistentDataPath=Application.persistentDataPath;
 			yxpublic.Application_dataPath=Application.dataPath;
 			yxpublic.setAlignOff();
+			pvs.initPvs();
 			mvs.initYxVarSize();
 			canvas = this;
             // The instance is shared through a static field. Creating a second canvas replaces it,

@@ -1,0 +1,223 @@
+using System;
+using System.IO;
+using quavoza;
+using UnityEngine;
+using Xunit;
+
+namespace Quavoza.Tests
+{
+    /// <summary>The game's own jobs (002/003) driven as the program joins them, and the rules they rest on.</summary>
+    public class GameJobTests
+    {
+        /// <summary>PlayerPrefs and record files of these tests go to a folder of their own.</summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void OwnDataFolder() => Environment.SetEnvironmentVariable("QUAVOZA_DATA", TempRoot());
+
+        static string TempRoot()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "quavoza-jobs-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            return root;
+        }
+
+        static byte[] Concat(params object[] records)
+        {
+            MemoryStream ms = new MemoryStream();
+            ms.WriteByte(0); // BrewGameGzip flag: not packed
+            foreach (object r in records)
+            {
+                byte[] b = YXConversion.saveArrayToByteArray(r, true);
+                ms.Write(b, 0, b.Length);
+            }
+            return ms.ToArray();
+        }
+
+        /// <summary>A tile map file as YXEditMap reads it; '#' is a wall (layer-2 value 5), 16x16 tiles.</summary>
+        static YXScene MapScene(params string[] rows)
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            string root = TempRoot();
+            Directory.CreateDirectory(Path.Combine(root, "maps"));
+            EngineHost.ResourcesPath = root;
+            int lines = rows[0].Length;
+            short[][] show = new short[rows.Length][];
+            byte[][][] data = new byte[3][][];
+            for (int k = 0; k < 3; k++) data[k] = new byte[rows.Length][];
+            for (int r = 0; r < rows.Length; r++)
+            {
+                show[r] = new short[lines];
+                for (int k = 0; k < 3; k++) data[k][r] = new byte[lines];
+                for (int l = 0; l < lines; l++) data[2][r][l] = (byte)(rows[r][l] == '#' ? 5 : 0);
+            }
+            File.WriteAllBytes(Path.Combine(root, "maps", "m.data.bytes"), Concat(new byte[] { 0 }, null, null,
+                new int[] { 16, 16, lines, rows.Length }, new short[][][] { show }, data, null));
+            YXScene scene = new YXScene();
+            scene.nmap = new YXEditMap(0, "Resources/maps/m.data", 160, 160, false, false, 0, false, Vector2.one, null, null,
+                new int[][] { new int[0], new int[0], new int[] { 5 } }, false, 0);
+            scene.yxpath = new YXPath(scene);
+            return scene;
+        }
+
+        static short[] Path0(YXPath p)
+        {
+            short[] r = new short[p.ccPathLen];
+            Array.Copy(p.ccPath, r, r.Length);
+            return r;
+        }
+
+        // Path finding: the first search on a new YXPath builds its grid and routes around a wall with two turns.
+        [Fact]
+        public void PathFindRoutesAroundAWallWithTwoCorners()
+        {
+            YXPath p = MapScene(
+                "..#..",
+                "..#..",
+                "..#..",
+                ".....").yxpath;
+            p.find(0, 0, 0, 4, 0, 2, YXConstants.MOVE_TYPE_NORMAL);
+            Assert.Equal(new short[] { 3, 0, 3, 4, 0, 4 }, Path0(p));
+        }
+
+        // The depth-first branch (findType 2) steps along row 0 without looking at row -1.
+        [Fact]
+        public void PathDepthFirstSearchRunsAlongTheTopRow()
+        {
+            YXPath p = MapScene(
+                "...#.",
+                ".#...",
+                ".....").yxpath;
+            p.find(0, 0, 0, 4, 2, 0, YXConstants.MOVE_TYPE_NORMAL);
+            Assert.True(p.havaFind);
+            short[] path = Path0(p);
+            Assert.Equal(new short[] { 0, 4 }, new short[] { path[path.Length - 2], path[path.Length - 1] });
+        }
+
+        // An enclosed goal falls back through corners and depth-first search to the free cell nearest to it.
+        [Fact]
+        public void PathToAnEnclosedGoalEndsAtTheNearestFreeCell()
+        {
+            YXPath p = MapScene(
+                "...#.",
+                "...#.",
+                "...#.",
+                "...#.",
+                "...#.").yxpath;
+            p.find(2, 0, 2, 4, 0, 2, YXConstants.MOVE_TYPE_NORMAL);
+            Assert.Equal(new short[] { 2, 2 }, Path0(p));
+        }
+
+        // Leaving a level: clearAllSprite disposes the sprites of every list, the linked "other" sprites too.
+        [Fact]
+        public void ClearAllSpriteDisposesEveryOtherSprite()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            BrewGameSprite.otherSprites.removeAllElements();
+            BrewGameSprite[] linked = { new BrewGameSprite(true), new BrewGameSprite(true), new BrewGameSprite(true) };
+            foreach (BrewGameSprite s in linked) BrewGameSprite.otherSprites.add(s); // as setLinkSprite(.., true) does
+            BrewGameSprite.clearAllSprite();
+            Assert.Equal(0, BrewGameSprite.otherSprites.size());
+            Assert.All(linked, s => Assert.Null(s.sod));
+        }
+
+        // Save and load: legacy progress goes through PlayerPrefs and survives a restart (cache dropped, file read).
+        [Fact]
+        public void ProgressSavedThroughPlayerPrefsIsLoadedAfterARestart()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            saveData.clearRecord();
+            Assert.False(saveData.havaRecord());
+            saveData sd = new saveData();
+            sd.selectSceneIndex = 3;
+            sd.jb = 120;
+            sd.save();
+            EngineHost.Frame();
+            EngineHost.Reset();
+
+            Assert.True(saveData.havaRecord());
+            saveData back = new saveData();
+            Assert.Equal(3, back.passSceneMax);
+            back.load();
+            Assert.Equal(120, back.jb);
+            Assert.Equal(3, back.getSceneIndex());
+        }
+
+        // Save and load: a record file is written under the persistent data path and read back.
+        [Fact]
+        public void RecordFileWrittenBySaveFileIsReadBack()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            yxpublic.Application_persistentDataPath = Application.persistentDataPath; // as YXCanvas.Awake sets it
+            Vector record = new Vector();
+            record.addElement(new int[] { 7, -1, 300000 });
+            record.addElement("存档");
+            record.addElement(new short[][] { new short[] { 1, 2 }, new short[] { 3 } });
+            saveData.saveFile(record, "slot1.dat");
+
+            Vector back = saveData.readFile("slot1.dat");
+            Assert.Equal(3, back.size());
+            Assert.Equal(new int[] { 7, -1, 300000 }, (int[])back.elementAt(0));
+            Assert.Equal("存档", back.elementAt(1));
+            Assert.Equal(new short[] { 3 }, ((short[][])back.elementAt(2))[1]);
+        }
+
+        // Save and load: the time saved on leaving is read on return, and the offline seconds restore energy.
+        [Fact]
+        public void OfflineTimeSavedInPlayerPrefsRestoresEnergy()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            GDW_PlayerPrefs.energy = 10;
+            GDW_PlayerPrefs.maxEnergy = 30;
+            GDW_PlayerPrefs.EnergyRestoreDelay = 60;
+            GDW_PlayerPrefs.EnergyRestoreValue = 1;
+            GDW_PlayerPrefs.save("currentTimeMillis", YXSystem.currentTimeMillis() - 125500);
+            GDW_PublicDefine pd = new GameObject("define").AddComponent<GDW_PublicDefine>();
+            pd.loadFromPlayerPrefs();
+            pd.restoreEnergy();
+            Assert.Equal(12, GDW_PlayerPrefs.energy); // two 60 s steps in 125 s
+            Assert.Equal(18 * 60f, GDW_PlayerPrefs.EnergyRestoreTime);
+        }
+
+        // Triggers: a hero's life loss meets a life condition, its control runs its values (switching on the
+        // next trigger), and when the battle leaves the scene the met control runs before the exit goes on.
+        [Fact]
+        public void HeroLifeLossFiresTheMissionTrigger()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            GameObject next = new GameObject("next");
+            next.SetActive(false);
+            YXGameTriggerControl nextControl = next.AddComponent<YXGameTriggerControl>();
+            GameObject mission = new GameObject("mission");
+            YXGameTriggerControl control = mission.AddComponent<YXGameTriggerControl>();
+            control.triggerType = YXBaseTrigger.TriggerType.ExitScene;
+            GameObject lifeObj = new GameObject("life");
+            lifeObj.transform.parent = mission.transform;
+            YXTCondition_Life life = lifeObj.AddComponent<YXTCondition_Life>();
+            life.RoleType = 1;
+            YXTvalue_activeTrigger activate = mission.AddComponent<YXTvalue_activeTrigger>();
+            activate.targetTrigger = nextControl;
+            activate.activeTargetTrigger = true;
+            control.allConditions = new YXBaseTriggerCondition[] { life };
+            control.allValues = new YXBaseTriggerValue[] { activate };
+            GDW_Sprite hero = new GameObject("hero").AddComponent<GDW_Sprite>();
+            hero.type = 1;
+            hero.YXOnLifeLose = life.YXOnLifeLose; // as YXChessBoardControl hooks it for RoleType
+
+            int exits = 0;
+            Action<object, YXBaseTrigger.TriggerType> exit = (c, t) => exits++;
+            Assert.False(YXTriggerPublicInfo.YXTriggerCall(this, exit, YXBaseTrigger.TriggerType.ExitScene));
+            hero.LoseLife(40, false);
+            Assert.False(next.activeSelf);
+            hero.LoseLife(20, false);
+            Assert.Equal(40f, hero.life);
+            Assert.True(next.activeSelf);
+            Assert.True(YXTriggerPublicInfo.YXTriggerCall(this, exit, YXBaseTrigger.TriggerType.ExitScene));
+            Assert.Equal(1, exits);
+        }
+    }
+}
