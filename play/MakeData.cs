@@ -1,6 +1,6 @@
 // Writes the start's data: Resources/MyBytes/yxvar.dat.bytes (the table store, written by the game's own writer
 // YXConversion.saveArrayToByteArray) holding only the slots the start and the legacy menu read, and blank placeholder
-// PNGs (Texture2D.EncodeToPNG) for the images that they load. `dotnet run --project play -- make-data`
+// PNGs (Texture2D.EncodeToPNG) for the images that the start loads. `dotnet run --project play -- make-data`
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -25,25 +25,22 @@ public static class MakeData
         texts[70] = "Turn on sound?";
         texts[71] = "Yes";
         texts[72] = "No";
+        texts[73] = "Loading";
         texts[75] = "Fit the picture to the screen";
         texts[76] = "Keep the picture's own size";
         texts[77] = "Choose the screen fit";
 
-        // slot 49: the menu's image names (the order of the titlepic list, then 14-16 box corners and 20 the title strip);
-        // slot 51: how many frames each image holds, stacked top to bottom
-        string[] images = new string[21];
-        sbyte[][] cuts = new sbyte[21][];
-        for (int i = 0; i < images.Length; i++) { images[i] = ""; cuts[i] = new sbyte[] { 1 }; }
-        foreach (titlepic t in System.Enum.GetValues(typeof(titlepic))) images[(int)t] = t.ToString();
-        images[14] = "boxcorner"; images[15] = "boxedge"; images[16] = "boxedge2"; images[20] = "titles";
-        foreach (KeyValuePair<int, int> c in Frames) cuts[c.Key] = new sbyte[] { (sbyte)c.Value };
+        // slot 49: the menu's image names (in the order of its titlepic list); slot 51: frames per image, stacked top to bottom
+        string[] images = System.Enum.GetNames(typeof(titlepic));
+        sbyte[][] cuts = new sbyte[images.Length][];
+        for (int i = 0; i < images.Length; i++) cuts[i] = new sbyte[] { 1 };
+        cuts[(int)titlepic.charset][0] = 16; cuts[(int)titlepic.diagonal][0] = 2; cuts[(int)titlepic.suzi][0] = 5; cuts[(int)titlepic.charsetup][0] = 4;
 
         Vector v = new Vector();
         List<int> s = new List<int>();
         void Add(int slot, object table) { s.Add(slot); v.addElement(table); }
         Add(208, new string[] { "project" });                       // project folder names (no <name>InitGame class)
         Add(9, texts);
-        Add(44, new int[] { 3, 0, 0, 0, 0, 0, 0, 0, 0, 0 });     // start values: [0] lives, [1] first level, [9] coins
         Add(3, new int[] { -1, -1, 0, 0 });                       // game settings: level total, selectable total (-1: from slot 55), anchors
         Add(4, new int[] { 0x000000, 0x202020, 0xffffff, 0x404040, 0x101010, 0xffffff, 0x303030 }); // menu colours
         Add(5, new int[] { 0, 1, 2, 3, 4, 5, 6, 7 });             // main menu: display position of items 0-7
@@ -60,23 +57,23 @@ public static class MakeData
         return v;
     }
 
-    /// <summary>Frames per image (slot 51) where the code draws more than one.</summary>
-    static readonly Dictionary<int, int> Frames = new Dictionary<int, int>
-    {
-        { (int)titlepic.charset, 16 }, { (int)titlepic.diagonal, 2 }, { (int)titlepic.suzi, 5 }, { (int)titlepic.charsetup, 4 },
-        { 20, 12 },
-    };
-
     /// <summary>Placeholder art: name and size in pixels (width, height of all frames).</summary>
     static readonly (string name, int w, int h)[] Art =
     {
+        ("ui", 640, 1136),   // titlepic.ui: the start screen's full-screen background (Menu.drawStartAction)
     };
 
     public static byte[] TableBytes()
     {
         int[] slots, sortIndex = null, posIndex = null;
         Vector v = Tables(out slots);
-        return YXConversion.saveArrayToByteArray(v, slots, ref sortIndex, ref posIndex);
+        byte[] b = YXConversion.saveArrayToByteArray(v, slots, ref sortIndex, ref posIndex);
+        // the same bytes on every run: zero the time stamp (bytes 4-7) of each gzip entry's header
+        int body = 0;
+        for (int r = 0; r < 2; r++) body += b[body] << 24 | b[body + 1] << 16 | b[body + 2] << 8 | b[body + 3];
+        foreach (int pos in posIndex)
+            if (b[body + pos] == 1) for (int k = 4; k < 8; k++) b[body + pos + 5 + k] = 0;
+        return b;
     }
 
     public static int Run(string resources)

@@ -56,12 +56,13 @@ public class YXTrigger_Timer : YXTrigger
         {
             // Time.deltaTime is scaled, so a timeScale of 0 freezes the count.
             curTime += Time.deltaTime;
-            // Only with a callback does reaching maxTime fire and remove the component; without
-            // one, counting just stops once curTime reaches maxTime.
+            // Only with a callback does reaching maxTime fire (and remove the component when
+            // destroyTimer is set); without one, counting just stops once curTime reaches maxTime.
             if (curTime >= maxTime && Over != null)
             {
                 Over(this);
-                DestroyImmediate(this);
+                if (destroyTimer)
+                    DestroyImmediate(this);
             }
         }
     }

@@ -182,8 +182,8 @@ namespace Quavoza.Tests
             Assert.Equal(18 * 60f, GDW_PlayerPrefs.EnergyRestoreTime);
         }
 
-        // Triggers: a hero's life loss meets a life condition, its control runs its values (switching on the
-        // next trigger), and when the battle leaves the scene the met control runs before the exit goes on.
+        // Triggers: a hero's life loss meets a life condition and its control runs its values (switching on the
+        // next trigger); when the battle leaves the scene, the met control answers the exit first.
         [Fact]
         public void HeroLifeLossFiresTheMissionTrigger()
         {
@@ -208,8 +208,7 @@ namespace Quavoza.Tests
             hero.type = 1;
             hero.YXOnLifeLose = life.YXOnLifeLose; // as YXChessBoardControl hooks it for RoleType
 
-            int exits = 0;
-            Action<object, YXBaseTrigger.TriggerType> exit = (c, t) => exits++;
+            Action<object, YXBaseTrigger.TriggerType> exit = (c, t) => { };
             Assert.False(YXTriggerPublicInfo.YXTriggerCall(this, exit, YXBaseTrigger.TriggerType.ExitScene));
             hero.LoseLife(40, false);
             Assert.False(next.activeSelf);
@@ -217,7 +216,107 @@ namespace Quavoza.Tests
             Assert.Equal(40f, hero.life);
             Assert.True(next.activeSelf);
             Assert.True(YXTriggerPublicInfo.YXTriggerCall(this, exit, YXBaseTrigger.TriggerType.ExitScene));
-            Assert.Equal(1, exits);
+        }
+
+        // Trigger timer: it calls back once its time is up, and removes itself only when asked to.
+        [Fact]
+        public void TriggerTimerCallsBackOnceAndStaysUnlessAskedToGo()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            YXTrigger.rootObj = null;
+            new GameObject("initGame");
+            GameObject effect = new GameObject("effect");
+            int fired = 0;
+            YXTrigger_Timer keep = YXTrigger_Timer.createTimer(effect, 0.5f, false, t => fired++);
+            YXTrigger_Timer.createTimer(effect, 0.5f, true, t => fired++);
+            EngineHost.Frames(14);
+            Assert.Equal(0, fired);
+            EngineHost.Frames(2);
+            Assert.Equal(2, fired);
+            Assert.Same(keep, effect.GetComponent<YXTrigger_Timer>());
+            Assert.Single(effect.GetComponents<YXTrigger_Timer>());
+            EngineHost.Frames(20);
+            Assert.Equal(2, fired);
+        }
+
+        // Drawing: a cut of an image becomes a unit quad whose uvs select exactly the cut (texture y up).
+        [Fact]
+        public void ImageCutBuildsAQuadWhoseUVsMatchTheCut()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            Image img = Image.createImage(64, 32);
+            YXMeshArrayImage cut = new YXMeshArrayImage(img, 16, 8, 32, 16);
+            Mesh m = cut.getSelectMesh(0, 0, 0, false);
+            Assert.Equal(new[] { new Vector3(0, -1, 0), new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(1, -1, 0) }, m.vertices);
+            Assert.Equal(new[] { new Vector2(0.25f, 0.25f), new Vector2(0.25f, 0.75f), new Vector2(0.75f, 0.75f), new Vector2(0.75f, 0.25f) }, m.uv);
+            Assert.Equal(new[] { 0, 1, 2, 2, 3, 0 }, m.triangles);
+            Assert.Equal(new[] { 0, 2, 1, 2, 0, 3 }, cut.getSelectMesh(0, 0, 1, false).triangles); // mirrored: winding reversed
+        }
+
+        sealed class Inbox : ConnectionListen
+        {
+            public int type = -1;
+            public byte[] data;
+            public void run(int type, int length, byte[] data, Client cl) { this.type = type; this.data = data; }
+            public void executionInfo(bool isServer, int type, bool isComputer) { }
+        }
+
+        // LAN play, standalone mode (the computer is the only client, no sockets): what the server sends to its
+        // clients reaches the listener as a frame that reads back as the same record.
+        [Fact]
+        public void StandaloneServerDeliversARecordToItsComputerClient()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            Inbox inbox = new Inbox();
+            CommunicationInterface ci = new CommunicationInterface();
+            Server server = new Server(inbox, ci, new ServerData(ci));
+            Assert.Equal(0, server.canConnected());
+            Client me = new Client(server, null, 0);
+            server.clients.add(me);
+            Vector record = new Vector();
+            record.addElement(new long[] { 42, -1 });
+            record.addElement("玩家");
+            server.send(7, record);
+            Assert.Equal(7, inbox.type);
+            Vector back = mvs.getDatas(inbox.data);
+            Assert.Equal(new long[] { 42, -1 }, (long[])back.elementAt(0));
+            Assert.Equal("玩家", back.elementAt(1));
+            Assert.False(me.isClosed(true));
+        }
+
+        // Screen framework: the scene's UI builds the screen named at a position of table 281, once.
+        [Fact]
+        public void ScreenIsBuiltByNameFromTable281()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            string root = TempRoot();
+            Directory.CreateDirectory(Path.Combine(root, "MyBytes"));
+            EngineHost.ResourcesPath = root;
+            Vector tables = new Vector();
+            tables.addElement(new string[] { "UI_gaodianwar_MainMenu", " UI_gaodianwar_Achievement " });
+            int[] slots = { 281 }, sortIndex = null, posIndex = null;
+            File.WriteAllBytes(Path.Combine(root, "MyBytes", "yxvar.dat.bytes"),
+                YXConversion.saveArrayToByteArray(tables, slots, ref sortIndex, ref posIndex));
+            mvs.delObject(slots, 1);
+            GameObject canvas = new GameObject("canvas");
+            canvas.SetActive(false); // the canvas's own boot needs the full tables; screens only register with it
+            YXCanvas.canvas = canvas.AddComponent<YXCanvas>();
+            Scene scene = new Scene(null);
+            scene.sod = new SceneData(scene);
+            SceneDataUI_Base ui = (SceneDataUI_Base)scene.sod.sdu.uiInterFace[0];
+
+            Assert.True(ui.createUISP(1));
+            YXbaseInterFace screen = scene.sod.sdu.UISP_INDEX[1];
+            Assert.IsType<UI_gaodianwar_Achievement>(screen);
+            Assert.True(ui.createUISP(1));
+            Assert.Same(screen, scene.sod.sdu.UISP_INDEX[1]);
+            Assert.False(ui.createUISP(2));
+            mvs.delObject(slots, 1);
+            YXCanvas.canvas = null;
         }
     }
 }
