@@ -363,5 +363,40 @@ namespace Quavoza.Tests
             Assert.Equal("TestModel", hello.GetType().Assembly.GetName().Name);
             Assert.Equal("Hellp Word ! /r/n", Test2.Test(hello));
         }
+
+        [Fact]
+        public void PurchasesAndAdsStayShutInTheFreeEditionAndAPaidEditionIsNotCharged()
+        {
+            Begin();
+            AdRequests.log.Clear();
+            GameObject host = new GameObject("initGame");
+            host.SetActive(false);
+            YXInitGame game = host.AddComponent<YXInitGame>();
+            YXInitGame.instance = game;
+            game.buyType = YXInitGame.BuyType.Bmob;
+            game.adcolumnType = YXInitGame.ADColumnType.BaiTong;
+            YXUnityBmobControl bmob = host.AddComponent<YXUnityBmobControl>();
+            List<string> answers = new List<string>();
+            try
+            {
+                game.setEditionCallBack("0");
+                game.pay(0, 6f, "gems", answers.Add);
+                YXInitGame.showAdColumn(1);
+                Assert.Empty(answers);
+                Assert.Empty(AdRequests.log);
+
+                game.setEditionCallBack("1"); // the host says paid edition: the bridges are asked, nothing is charged here
+                game.pay(0, 6f, "gems", answers.Add);
+                YXInitGame.showAdColumn(1);
+                Assert.Empty(answers);
+                Assert.Same(bmob, host.GetComponent<YXUnityBmobControl>());
+                Assert.Equal("BaiTong", Assert.Single(AdRequests.log).bridge);
+            }
+            finally
+            {
+                YXInitGame.FreeEdition = true;
+                YXInitGame.instance = null;
+            }
+        }
     }
 }
