@@ -1,6 +1,13 @@
 // Writes the start's data: Resources/MyBytes/yxvar.dat.bytes (the table store, written by the game's own writer
 // YXConversion.saveArrayToByteArray) holding only the slots the start and the legacy menu read, and blank placeholder
-// PNGs (Texture2D.EncodeToPNG) for the images that the start loads. `dotnet run --project play -- make-data`
+// PNGs (Texture2D.EncodeToPNG) for the images that the start loads, and the opening `mainaction.data` (Menu's start
+// action). `dotnet run --project play -- make-data`
+// The opening is sprite data as YXSpriteData.readSprite reads it (the game has no writer for it): a BrewGameGzip flag
+// byte (0: not packed), then big-endian shorts: version 0 (under 1000: no version; the short is the transform-image
+// flag, 0), frames 0, free rects 0, actions 1 (that action: data length 1, frames 1, then the frame's 9 attributes:
+// delay 1000 ms (it outlasts the 1 s fade), offset x, y, transform, body x, y, w, h, cuts, all 0), action rects 0.
+// Its image is the data file's name with .png (a blank placeholder). Menu checks for it at Application.dataPath (the
+// folder holding Resources/) and YXSpriteData reads it from Resources/MyTextures/ (as <name>.bytes): the same bytes in both.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -53,6 +60,14 @@ public static class MakeData
         Add(139, new int[] { 640 }); Add(140, new int[] { 1136 }); // device sizes: screen w, h
         Add(141, new int[] { 640 }); Add(142, new int[] { 1136 }); //   design w, h
         Add(143, new bool[] { true });                             //   in use
+        // slot 281: the screen class names, one per yxvar._UISP_* index (SceneDataUI_Base.createUISP); "" where none is in the tree
+        string[] screens = new string[26];
+        for (int i = 0; i < screens.Length; i++) screens[i] = "";
+        screens[yxvar._UISP_gaodianwar_MainMenu] = nameof(UI_gaodianwar_MainMenu);
+        screens[yxvar._UISP_gaodianwar_GamePlay] = nameof(UI_gaodianwar_GamePlay);
+        screens[yxvar._UISP_gaodianwar_Achievement] = nameof(UI_gaodianwar_Achievement);
+        screens[yxvar._UISP_gaodianwar_GiftBag] = nameof(UI_gaodianwar_GiftBag);
+        Add(yxvar.VAR_GameUIIndexName, screens);
         slots = s.ToArray();
         return v;
     }
@@ -61,7 +76,17 @@ public static class MakeData
     static readonly (string name, int w, int h)[] Art =
     {
         ("ui", 640, 1136),   // titlepic.ui: the start screen's full-screen background (Menu.drawStartAction)
+        ("mainaction.data", 640, 1136), // the opening's image (YXSpriteData: the data file's name)
     };
+
+    /// <summary>The opening (Menu._MENUMAINMENUACTIONFILENAME_ + ".data"): one action of one 1000 ms frame.</summary>
+    public static byte[] OpeningBytes()
+    {
+        short[] shorts = { 0, 0, 0, 1, 1, 1, 1000, 0, 0, 0, 0, 0, 0, 0, 0, 0 };
+        byte[] b = new byte[1 + shorts.Length * 2];
+        for (int i = 0; i < shorts.Length; i++) { b[1 + i * 2] = (byte)(shorts[i] >> 8); b[2 + i * 2] = (byte)shorts[i]; }
+        return b;
+    }
 
     public static byte[] TableBytes()
     {
@@ -83,6 +108,12 @@ public static class MakeData
         File.WriteAllBytes(file, TableBytes());
         System.Console.WriteLine(file);
         Directory.CreateDirectory(Path.Combine(resources, "MyTextures"));
+        string opening = Menu._MENUMAINMENUACTIONFILENAME_ + ".data";
+        foreach (string f in new[] { Path.Combine(Path.GetDirectoryName(resources), opening), Path.Combine(resources, "MyTextures", opening + ".bytes") })
+        {
+            File.WriteAllBytes(f, OpeningBytes());
+            System.Console.WriteLine(f);
+        }
         foreach (var a in Art)
         {
             Texture2D t = new Texture2D(a.w, a.h);

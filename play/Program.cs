@@ -81,6 +81,7 @@ public static class Scene1
         ig.ResUpdateHttpURL = Environment.GetEnvironmentVariable("QUAVOZA_RES_URL") ?? "http://127.0.0.1:8080/unityRes/";
         ig.screenWidth = 640;
         ig.screenHeight = 1136;
+        ig.initToUiIndex = yxvar._UISP_gaodianwar_MainMenu; // the first screen: the main menu, where the screens' back buttons lead
         init.SetActive(true);
         EngineHost.Frames(2);
     }

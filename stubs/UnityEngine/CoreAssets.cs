@@ -29,8 +29,10 @@ namespace UnityEngine
     }
 
     /// <summary>Resources.Load reads "&lt;ResourcesPath&gt;/&lt;path&gt;.&lt;ext&gt;": .png/.jpg as Texture2D (or Sprite when asked),
-    /// sound files as AudioClip (length 0), other files as TextAsset. Prefabs, materials, shaders and other engine assets
-    /// cannot be read here and load as null. Loaded objects are cached by path until UnloadUnusedAssets.</summary>
+    /// sound files as AudioClip (length 0), other files as TextAsset; of files sharing the name, the first of the asked type.
+    /// Prefabs, materials, shaders and other engine assets cannot be read here and load as null; a load asking for such a
+    /// type that finds nothing prints "[asset] path (type)". Loaded objects are cached, and missing ones printed once, until
+    /// UnloadUnusedAssets.</summary>
     public static class Resources
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
@@ -39,14 +41,18 @@ namespace UnityEngine
         /// prefab's template object, made by the host as the built game holds it).</summary>
         public static void Add(string path, Object asset) => assets[path.Replace('\\', '/').Trim('/')] = asset;
         static readonly string[] imageExt = { ".png", ".jpg", ".jpeg" }, soundExt = { ".mp3", ".wav", ".ogg", ".aif", ".aiff" };
+        static readonly HashSet<string> missing = new HashSet<string>();
+        static readonly Type[] fileTypes = { typeof(Texture2D), typeof(Sprite), typeof(AudioClip), typeof(TextAsset) };
 
         public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         public static Object Load(string path, Type type)
         {
             if (path != null && assets.TryGetValue(path.Replace('\\', '/').Trim('/'), out Object given) && (type ?? typeof(Object)).IsInstanceOfType(given)) return given;
-            string file = FindFile(path);
-            return file == null ? null : FromFile(file, type ?? typeof(Object));
+            Object o = FindFiles(path).Select(f => FromFile(f, type ?? typeof(Object))).FirstOrDefault(x => x != null);
+            if (o == null && type != null && type != typeof(Object) && !fileTypes.Any(t => type.IsAssignableFrom(t)) && missing.Add(path))
+                EngineHost.Print("[asset] " + path + " (" + type.Name + ")");
+            return o;
         }
         public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
         public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
@@ -54,23 +60,23 @@ namespace UnityEngine
         {
             string dir = Path.Combine(EngineHost.ResourcesPath, path ?? "");
             IEnumerable<string> files = Directory.Exists(dir) ? Directory.GetFiles(dir, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal)
-                                      : FindFile(path) is string f ? new[] { f } : new string[0];
+                                      : FindFiles(path).Take(1);
             return files.Where(f => !f.EndsWith(".meta")).Select(f => FromFile(f, type ?? typeof(Object))).Where(o => o != null).ToArray();
         }
         public static void UnloadAsset(Object asset) { foreach (var kv in cache.Where(kv => kv.Value == asset).ToArray()) cache.Remove(kv.Key); }
-        public static AsyncOperation UnloadUnusedAssets() { cache.Clear(); return new AsyncOperation(); }
+        public static AsyncOperation UnloadUnusedAssets() { cache.Clear(); missing.Clear(); return new AsyncOperation(); }
 
-        /// <summary>The file whose name without its last extension is the path's last part (exact case first).</summary>
-        static string FindFile(string path)
+        /// <summary>The files whose name without its last extension is the path's last part (exact case first).</summary>
+        static IEnumerable<string> FindFiles(string path)
         {
-            if (string.IsNullOrEmpty(path)) return null;
+            if (string.IsNullOrEmpty(path)) return new string[0];
             path = path.Replace('\\', '/').Trim('/');
             int slash = path.LastIndexOf('/');
             string dir = Path.Combine(EngineHost.ResourcesPath, slash < 0 ? "" : path.Substring(0, slash)), name = path.Substring(slash + 1);
-            if (!Directory.Exists(dir)) return null;
+            if (!Directory.Exists(dir)) return new string[0];
             string[] files = Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta")).OrderBy(f => f, StringComparer.Ordinal).ToArray();
-            return files.FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name)
-                ?? files.FirstOrDefault(f => string.Equals(Path.GetFileNameWithoutExtension(f), name, StringComparison.OrdinalIgnoreCase));
+            return files.Where(f => Path.GetFileNameWithoutExtension(f) == name)
+                .Concat(files.Where(f => Path.GetFileNameWithoutExtension(f) != name && string.Equals(Path.GetFileNameWithoutExtension(f), name, StringComparison.OrdinalIgnoreCase)));
         }
 
         static Object FromFile(string file, Type type)

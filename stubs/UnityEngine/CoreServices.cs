@@ -181,8 +181,8 @@ namespace UnityEngine
         public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
         public static int targetFrameRate = -1;
         public static bool runInBackground;
-        /// <summary>The game's data folder: the current directory.</summary>
-        public static string dataPath => Directory.GetCurrentDirectory().Replace('\\', '/');
+        /// <summary>The game's asset folder (Unity's Assets): the folder holding EngineHost.ResourcesPath.</summary>
+        public static string dataPath => Path.GetDirectoryName(Path.GetFullPath(EngineHost.ResourcesPath).TrimEnd('/', '\\')).Replace('\\', '/');
         public static string streamingAssetsPath => dataPath + "/StreamingAssets";
         /// <summary>A folder under the system temp dir, or the folder named by env QUAVOZA_DATA.</summary>
         public static string persistentDataPath

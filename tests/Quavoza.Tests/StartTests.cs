@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Quavoza.Tests
 {
-    /// <summary>The start, run as play/ runs it: the sound prompt, then a typed answer.</summary>
+    /// <summary>The start, run as play/ runs it: the sound prompt, a typed answer, the opening, the load and the first screen.</summary>
     public class StartTests
     {
         [Fact]
@@ -30,6 +30,14 @@ namespace Quavoza.Tests
                 Assert.True(pvs.soundOpening);
                 Assert.NotEqual(paintCanvas.pcType_setMusic, paintCanvas.pcanvas.type);
                 Assert.Equal(Menu.menuState_StartAction, paintCanvas.pcanvas.menu.state);
+
+                // the opening plays through the fade while the game loads its scene and builds the main menu screen
+                Scene1.Command("frames 400");
+                paintCanvas pc = paintCanvas.pcanvas;
+                Assert.NotNull(pc.scene);
+                Assert.Equal(paintCanvas.pcType_loadOver, pc.type);
+                Assert.Equal(-1, pc.loadIndex[0]);
+                Assert.IsType<UI_gaodianwar_MainMenu>(pc.scene.sod.sdu.UISP_INDEX[yxvar._UISP_gaodianwar_MainMenu]);
             }
             finally { EngineHost.Output = output; }
         }
