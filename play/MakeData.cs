@@ -4,10 +4,10 @@
 // action). `dotnet run --project play -- make-data`
 // The opening is sprite data as YXSpriteData.readSprite reads it (the game has no writer for it): a BrewGameGzip flag
 // byte (0: not packed), then big-endian shorts: version 0 (under 1000: no version; the short is the transform-image
-// flag, 0), frames 0, free rects 0, actions 1 (that action: data length 1, frames 1, then the frame's 9 attributes:
-// delay 1000 ms (it outlasts the 1 s fade), offset x, y, transform, body x, y, w, h, cuts, all 0), action rects 0.
-// Its image is the data file's name with .png (a blank placeholder). Menu checks for it at Application.dataPath (the
-// folder holding Resources/) and YXSpriteData reads it from Resources/MyTextures/ (as <name>.bytes): the same bytes in both.
+// flag, 0), frames 0, free rects 0, actions 1 (that action: data length 1 (0 would skip it), frames 1, then the frame's
+// 9 attributes: delay 1000 ms (it outlasts the 1 s fade), offset x, y, transform, body x, y, w, h, cuts, all 0), action
+// rects 0. Its image is the data file's name with .png (a blank placeholder). Menu checks for it at Application.dataPath
+// (the folder holding Resources/) and YXSpriteData reads it from Resources/MyTextures/ (as <name>.bytes): same bytes.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
