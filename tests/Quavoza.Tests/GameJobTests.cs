@@ -255,7 +255,7 @@ namespace Quavoza.Tests
             Assert.Equal(new[] { 0, 2, 1, 2, 0, 3 }, cut.getSelectMesh(0, 0, 1, false).triangles); // mirrored: winding reversed
         }
 
-        sealed class Inbox : ConnectionListen
+        internal sealed class Inbox : ConnectionListen
         {
             public int type = -1;
             public byte[] data;
@@ -285,6 +285,7 @@ namespace Quavoza.Tests
             Assert.Equal(new long[] { 42, -1 }, (long[])back.elementAt(0));
             Assert.Equal("玩家", back.elementAt(1));
             Assert.False(me.isClosed(true));
+            server.Close();
         }
 
         // Screen framework: the scene's UI builds the screen named at a position of table 281, once.

@@ -144,7 +144,15 @@ namespace quavoza
 		{
 			while (bListener)
 			{
-				Socket socket = TcpListen.AcceptSocket();
+				Socket socket;
+				try
+				{
+					socket = TcpListen.AcceptSocket();
+				}
+				catch (Exception) when (!bListener)
+				{
+					break; // Close stopped the listener
+				}
 				System.Threading.Thread.Sleep(1000);
 				int type = canConnected();
 				if (type == 0)
@@ -206,7 +214,7 @@ namespace quavoza
 			TcpListen = null;
 			if (checkThread != null)
 			{
-				checkThread.Abort();
+				checkThread.Join(2000);
 				checkThread = null;
 			}
 			for (int i = 0; i < clients.size(); i++)
@@ -217,7 +225,7 @@ namespace quavoza
 			clients.removeAllElements();
 			if (thread != null)
 			{
-				thread.Abort();
+				thread.Join(2000);
 				thread = null;
 			}
 			listen = null;

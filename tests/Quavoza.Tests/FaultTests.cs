@@ -1,0 +1,75 @@
+using System;
+using System.Buffers.Binary;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using quavoza;
+using UnityEngine;
+using Xunit;
+
+namespace Quavoza.Tests
+{
+    /// <summary>Faults on the jobs' paths (issue 10), each driven through the game's own code.</summary>
+    public class FaultTests
+    {
+        /// <summary>Waits up to 5 s for done.</summary>
+        static void Wait(Func<bool> done)
+        {
+            for (int i = 0; i < 100 && !done(); i++) Thread.Sleep(50);
+            Assert.True(done());
+        }
+
+        static byte[] Read(NetworkStream ns, int len)
+        {
+            byte[] b = new byte[len];
+            for (int off = 0, n; off < len; off += n) Assert.True((n = ns.Read(b, off, len - off)) > 0);
+            return b;
+        }
+
+        // LAN play over TCP: a record each way in the server's framing (type, length, data), then Close ends the
+        // connection and frees the port (it called Thread.Abort, which throws on .NET).
+        [Fact]
+        public void ServerCloseEndsItsClientsAndFreesThePort()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            GameJobTests.Inbox inbox = new GameJobTests.Inbox();
+            CommunicationInterface ci = new CommunicationInterface();
+            Server server = new Server(port, null, inbox, 0, ci, new ServerData(ci));
+            Vector record = new Vector();
+            record.addElement("玩家");
+            using (TcpClient tc = new TcpClient())
+            {
+                tc.Connect(IPAddress.Loopback, port);
+                tc.ReceiveTimeout = 5000;
+                NetworkStream ns = tc.GetStream();
+                Wait(() => server.getLinkNumber() == 1);
+                server.send(7, record, 0);
+                byte[] head = Read(ns, 8);
+                Assert.Equal(7, BinaryPrimitives.ReadInt32BigEndian(head));
+                Assert.Equal("玩家", mvs.getDatas(Read(ns, BinaryPrimitives.ReadInt32BigEndian(head.AsSpan(4)))).elementAt(0));
+                byte[] data = mvs.saveDatas(record, null);
+                byte[] frame = new byte[8 + data.Length];
+                BinaryPrimitives.WriteInt32BigEndian(frame, 9);
+                BinaryPrimitives.WriteInt32BigEndian(frame.AsSpan(4), data.Length);
+                data.CopyTo(frame, 8);
+                ns.Write(frame, 0, frame.Length);
+                Wait(() => inbox.type == 9);
+                Assert.Equal("玩家", mvs.getDatas(inbox.data).elementAt(0));
+
+                server.Close();
+                Assert.Equal(0, ns.Read(new byte[1], 0, 1)); // the client sees the end
+                Assert.Equal(0, server.getLinkNumber());
+            }
+            using (TcpClient again = new TcpClient())
+            {
+                SocketException refused = Assert.Throws<SocketException>(() => again.Connect(IPAddress.Loopback, port));
+                Assert.Equal(SocketError.ConnectionRefused, refused.SocketErrorCode);
+            }
+        }
+    }
+}
