@@ -71,5 +71,44 @@ namespace Quavoza.Tests
                 Assert.Equal(SocketError.ConnectionRefused, refused.SocketErrorCode);
             }
         }
+
+        /// <summary>Presses row `row` of the text block that YXFindIP draws centred, then draws a frame with the press.</summary>
+        static void PressRow(YXFindIP find, YXGraphics g, string text, int row)
+        {
+            Rect r = MathC.align(g.getStringRect(g.getGUIContent(text), 50f, 50f), new float[] { 0f, 0f, yxpublic.pwidth(), yxpublic.pheight() }, 0x03);
+            UnityEngine.Event.current = new UnityEngine.Event { type = EventType.MouseDown, mousePosition = new Vector2(r.x + 1, r.y + (row + 0.5f) * g.FontHeight()) };
+            find.drawIp(g);
+            UnityEngine.Event.current = new UnityEngine.Event { type = EventType.Repaint };
+        }
+
+        // LAN server list: after a scan of the picked local address's network (here 127.0.0.x), picking the second
+        // server found takes that server, not the second local address (there is none: it threw).
+        [Fact]
+        public void FindIPTakesThePickedServer()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            TcpListener a = new TcpListener(IPAddress.Parse("127.0.0.2"), 12136), b = new TcpListener(IPAddress.Parse("127.0.0.3"), 12136);
+            a.Start();
+            b.Start();
+            try
+            {
+                YXFindIP find = new YXFindIP();
+                YXGraphics g = new YXGraphics();
+                var field = (string name) => typeof(YXFindIP).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                field("ips").SetValue(find, new[] { IPAddress.Loopback }); // the machine's one local address, so the scan stays on loopback
+                PressRow(find, g, "127.0.0.1", 0);
+                PressRow(find, g, "127.0.0.1", 0); // confirm: the scan starts
+                Wait(() => PortScan.isScanOver);
+                find.drawIp(g);
+                PressRow(find, g, "127.0.0.2\n127.0.0.3\n", 1);
+                Assert.Equal("127.0.0.3", field("selectIp").GetValue(find));
+            }
+            finally
+            {
+                a.Stop();
+                b.Stop();
+            }
+        }
     }
 }

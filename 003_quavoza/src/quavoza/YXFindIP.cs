@@ -153,7 +153,7 @@ namespace quavoza
                     if (GUI.Button(new Rect(r.x, r.y + i * g.FontHeight(), r.width, g.FontHeight()), string.Empty))
                     {
                         ipstate = 3;
-                        selectIp = ips[i] + string.Empty;
+                        selectIp = allServerIp.Split('\n')[i];
                         break;
                     }
                 }
