@@ -92,6 +92,7 @@ public class MovePlane_hero: MonoBehaviour {
 		switch(YXCanvas.canvas.pointerState){
 		case YXCanvas.POINTER_STATE_FIRST_DOWN :
 			//点下：
+			endPos = startPos = YXMeshArray.GUIToWorldPoint(YXCanvas.canvas.camera2d,new Vector3(YXCanvas.canvas.px,YXCanvas.canvas.py,0),true);
 			break;
 		case YXCanvas.POINTER_STATE_MOVEING :
 		case YXCanvas.POINTER_STATE_STOP :
@@ -146,8 +147,6 @@ public class MovePlane_hero: MonoBehaviour {
 
 			float px=YXCanvas.canvas.px;
 			float py=YXCanvas.canvas.py;
-			// Resetting both ends to the release point makes the next drag start with a zero
-			// delta.
 			endPos = startPos = YXMeshArray.GUIToWorldPoint(YXCanvas.canvas.camera2d,new Vector3(
 				px,
 				py,

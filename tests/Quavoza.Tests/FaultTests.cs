@@ -110,5 +110,40 @@ namespace Quavoza.Tests
                 b.Stop();
             }
         }
+
+        // Plane demo: a new drag starts where the finger lands, so pressing away from the last release does not
+        // move the plane (it jumped by the offset from the release point); moving the finger then moves it.
+        [Fact]
+        public void PlaneHeroDragStartsAtThePress()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            GameObject host = new GameObject("canvas");
+            host.SetActive(false); // only the pointer state and camera of the canvas are read
+            YXCanvas canvas = YXCanvas.canvas = host.AddComponent<YXCanvas>();
+            canvas.camera2d = new GameObject("camera2d").AddComponent<Camera>();
+            canvas.camera2d.orthographic = true;
+            GameObject plane = new GameObject("plane");
+            new GameObject("fashe").transform.SetParent(plane.transform);
+            MovePlane_hero hero = plane.AddComponent<MovePlane_hero>();
+            hero.fire = false; // no bullet prefab
+            MovePlane_hero.firstMove = false;
+            void Pointer(int state, float x, float y)
+            {
+                canvas.pointerState = state;
+                canvas.px = canvas.dragX = x;
+                canvas.py = canvas.dragY = y;
+                EngineHost.Frame();
+            }
+            Pointer(YXCanvas.POINTER_STATE_FIRST_DOWN, 100, 100);
+            Pointer(YXCanvas.POINTER_STATE_FIRST_UP, 100, 100);
+            Vector3 start = plane.transform.position;
+            Pointer(YXCanvas.POINTER_STATE_FIRST_DOWN, 300, 200);
+            Pointer(YXCanvas.POINTER_STATE_MOVEING, 300, 200);
+            Assert.True(Vector3.Distance(start, plane.transform.position) < 1e-3f);
+            Pointer(YXCanvas.POINTER_STATE_MOVEING, 340, 200);
+            Assert.True(plane.transform.position.x > start.x + 1e-3f);
+            YXCanvas.canvas = null;
+        }
     }
 }
