@@ -25,7 +25,7 @@ public class YXTalkControl : MonoBehaviour {
 		rrightItemObj = PanelObj.FindChild("Right");
 		// Moves the Left and Right templates out of Panel, so clones made from them are the only
 		// children left under Panel.
-		leftItemObj.parent.SetParent(RectObj);
+		leftItemObj.SetParent(RectObj);
 		rrightItemObj.SetParent(RectObj);
 		topItemObj = PanelObj.Find("topItemObj");
 		leftItemObj.gameObject.SetActive(false);
@@ -94,6 +94,7 @@ public class YXTalkControl : MonoBehaviour {
 	GameObject cloneItem(bool isLeft){
 		Transform tran = isLeft?leftItemObj:rrightItemObj;
 		GameObject obj = GameObject.Instantiate(tran.gameObject) as GameObject;
+		obj.SetActive(true);
 		obj.transform.SetParent(PanelObj);
 		obj.transform.localScale = tran.localScale;
 		RectTransform r = obj.GetComponent<RectTransform>();

@@ -145,5 +145,41 @@ namespace Quavoza.Tests
             Assert.True(plane.transform.position.x > start.x + 1e-3f);
             YXCanvas.canvas = null;
         }
+
+        /// <summary>A UI object named name under parent.</summary>
+        static GameObject UI(string name, Transform parent, params Type[] components)
+        {
+            GameObject go = new GameObject(name, components);
+            go.AddComponent<RectTransform>();
+            go.transform.SetParent(parent);
+            return go;
+        }
+
+        // Battle talk: a line of a talk is cloned from its template into the Panel and shown; the templates are
+        // moved out of the Panel (no line was ever visible, and the Left template stayed among the lines).
+        [Fact]
+        public void TalkLineIsShownInThePanel()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            EngineHost.ResourcesPath = System.IO.Path.GetTempPath(); // no head images: a blank head
+            GameObject talk = new GameObject("talk"); // stand-in for the talk window prefab: the objects Awake and changeText look up
+            Transform rect = UI("Rect", UI("list", talk.transform).transform).transform;
+            Transform panel = UI("Panel", rect).transform;
+            foreach (string side in new[] { "Left", "Right" })
+            {
+                Transform item = UI("GameObject", UI(side, panel).transform).transform;
+                UI("Text_Name", item, typeof(UnityEngine.UI.Text));
+                UI("Text_Info", item, typeof(UnityEngine.UI.Text));
+                UI("Image_Head", item, typeof(UnityEngine.UI.Image));
+            }
+            YXTalkControl tc = talk.AddComponent<YXTalkControl>();
+            YXTalkControl.talkStr = new[] { "甲:[甲,1,0]:你好" };
+            tc.changeText();
+            Assert.Equal(1, panel.childCount);
+            GameObject line = panel.GetChild(0).gameObject;
+            Assert.True(line.activeInHierarchy);
+            Assert.Equal("你好", line.transform.Find("GameObject/Text_Info").GetComponent<UnityEngine.UI.Text>().text);
+        }
     }
 }
