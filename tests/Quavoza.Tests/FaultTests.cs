@@ -72,7 +72,7 @@ namespace Quavoza.Tests
             }
         }
 
-        /// <summary>Presses row `row` of the text block that YXFindIP draws centred, then draws a frame with the press.</summary>
+        /// <summary>Draws YXFindIP once with a press on row `row` of the text block it draws centred.</summary>
         static void PressRow(YXFindIP find, YXGraphics g, string text, int row)
         {
             Rect r = MathC.align(g.getStringRect(g.getGUIContent(text), 50f, 50f), new float[] { 0f, 0f, yxpublic.pwidth(), yxpublic.pheight() }, 0x03);
