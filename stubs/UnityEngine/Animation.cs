@@ -1,4 +1,7 @@
 // Stand-in for the Unity engine (not the engine): Animator and its controllers keep parameters and the current state; state time runs with Time.time × speed. Nothing is animated.
+// A controller's states are its clips, by name (there are no controller assets); its first is the default state, which an
+// Animator enters when it starts playing. Each frame (EngineHost) a playing state's behaviours get OnStateUpdate. Each Animator
+// holds its own instances of its controller's state machine behaviours, as the engine makes them per Animator.
 using System;
 using System.Collections.Generic;
 namespace UnityEngine
@@ -113,13 +116,29 @@ namespace UnityEngine
             return c;
         }
         float StateLength { get { AnimationClip c = StateClip(); return c != null && c.length > 0f ? c.length : 1f; } }
-        IEnumerable<StateMachineBehaviour> Behaviours
+        StateMachineBehaviour[] own;
+        RuntimeAnimatorController ownFrom;
+        int ownId;   // a copy made by Instantiate makes its own instances
+        RuntimeAnimatorController Root
         {
             get
             {
                 RuntimeAnimatorController r = runtimeAnimatorController;
                 while (r is AnimatorOverrideController) r = ((AnimatorOverrideController)r).runtimeAnimatorController;
-                return r != null ? r.behaviours.ToArray() : new StateMachineBehaviour[0];
+                return r;
+            }
+        }
+        StateMachineBehaviour[] Behaviours
+        {
+            get
+            {
+                RuntimeAnimatorController r = Root;
+                if (own == null || r != ownFrom || ownId != GetInstanceID())
+                {
+                    own = r != null ? r.behaviours.ConvertAll(b => Instantiate(b)).ToArray() : new StateMachineBehaviour[0];
+                    ownFrom = r; ownId = GetInstanceID();
+                }
+                return own;
             }
         }
         public T GetBehaviour<T>() where T : StateMachineBehaviour { foreach (StateMachineBehaviour b in Behaviours) if (b is T) return (T)b; return null; }
@@ -155,6 +174,13 @@ namespace UnityEngine
         // Steps the state machine behaviours by hand (the engine's manual update).
         public void Update(float deltaTime) { if (state != null) foreach (StateMachineBehaviour b in Behaviours) b.OnStateUpdate(this, GetCurrentAnimatorStateInfo(0), 0); }
         public void Rebind() { state = null; }
+        // The engine's animation update (EngineHost, each frame): enters the default state when no state plays, else steps it.
+        internal void Animate()
+        {
+            if (state != null) { Update(Time.deltaTime); return; }
+            AnimationClip[] clips = Root != null ? Root.animationClips : new AnimationClip[0];
+            if (clips.Length > 0 && clips[0] != null) Play(clips[0].name);
+        }
 
         T Param<T>(string name, T def) { object o; return name != null && parameters.TryGetValue(name, out o) && o is T ? (T)o : def; }
         public void SetBool(string name, bool v) { Set(name, v); }

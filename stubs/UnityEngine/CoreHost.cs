@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (not the engine): EngineHost, the frame loop that drives MonoBehaviour messages by
-// reflection (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnGUI, OnDisable, OnDestroy), Invoke and
-// coroutines; Time; the yield instructions (WaitForSeconds, WaitForEndOfFrame, Coroutine, AsyncOperation).
+// reflection (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnRenderImage, OnGUI, OnDisable, OnDestroy),
+// the animators' update, the screen-space canvases' size, Invoke and coroutines; Time; the yield instructions (WaitForSeconds, WaitForEndOfFrame, Coroutine, AsyncOperation).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -59,7 +59,9 @@ namespace UnityEngine
                     Call(inv.target, inv.method);
                 }
                 StepCoroutines(false);
+                foreach (Animator a in behaviours.OfType<Animator>().ToArray()) if (a.isActiveAndEnabled) a.Animate();
                 Broadcast("LateUpdate");
+                Render();
                 GUIEvent?.Invoke(EventType.Layout);   // as in the engine, a Layout pass comes before the Repaint pass
                 Broadcast("OnGUI");
                 shown.Clear();                         // the texts of a frame are those of its Repaint pass
@@ -98,6 +100,22 @@ namespace UnityEngine
         {
             foreach (Behaviour b in behaviours.ToArray())
                 if (b.started && b.isActiveAndEnabled) Call(b, message);
+        }
+
+        /// <summary>The render step: root screen-space canvases take the screen's size, then each enabled camera (by depth)
+        /// sends OnRenderImage(src, dst) to its scripts; nothing is drawn into the textures.</summary>
+        static void Render()
+        {
+            foreach (Canvas c in behaviours.OfType<Canvas>().ToArray()) if (c.isActiveAndEnabled) c.FitScreen();
+            foreach (Camera cam in behaviours.OfType<Camera>().Where(c => c.isActiveAndEnabled).OrderBy(c => c.depth).ToArray())
+            {
+                RenderTexture src = null;
+                foreach (Component c in cam.gameObject.components.ToArray())
+                {
+                    MethodInfo m = c is MonoBehaviour mb && mb.started && mb.isActiveAndEnabled ? FindMethod(c.GetType(), "OnRenderImage", 2) : null;
+                    if (m != null) Invoke(m, c, new object[] { src ?? (src = RenderTexture.GetTemporary(cam.pixelWidth, cam.pixelHeight, 24)), cam.targetTexture });
+                }
+            }
         }
 
         // --- lifecycle ---

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (not the engine): Camera (world/screen/viewport mapping computed from its transform), Canvas, CanvasRenderer; they draw nothing.
+// Stand-in for the Unity engine (not the engine): Camera (world/screen/viewport mapping computed from its transform), Canvas
+// (a root canvas in screen space is sized to the screen), CanvasRenderer; they draw nothing.
 using System;
 using System.Collections.Generic;
 namespace UnityEngine
@@ -62,6 +63,7 @@ namespace UnityEngine
         public Ray ScreenPointToRay(Vector3 s) { return ViewportPointToRay(ScreenToViewportPoint(s)); }
     }
 
+    [RequireComponent(typeof(RectTransform))]
     public class Canvas : Behaviour
     {
         public RenderMode renderMode = RenderMode.ScreenSpaceOverlay;
@@ -71,6 +73,13 @@ namespace UnityEngine
         public float planeDistance = 100f, scaleFactor = 1f, referencePixelsPerUnit = 100f;
         public bool overrideSorting, pixelPerfect, isRootCanvas = true;
         public static void ForceUpdateCanvases() { }
+        void OnEnable() { FitScreen(); }
+        /// <summary>A root canvas rendered in screen space gets a RectTransform the size of the screen (in canvas units).</summary>
+        internal void FitScreen()
+        {
+            if (renderMode == RenderMode.WorldSpace || (transform.parent != null && transform.parent.GetComponentInParent<Canvas>() != null)) return;
+            if (transform is RectTransform rt) rt.sizeDelta = new Vector2(Screen.width / scaleFactor, Screen.height / scaleFactor);
+        }
     }
 
     public class CanvasRenderer : Component
