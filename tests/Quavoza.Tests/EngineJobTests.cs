@@ -109,6 +109,28 @@ namespace Quavoza.Tests
             Assert.True(YXInput.loadEnabled);
         }
 
+        // Screens' buttons (issue 11 item 6): on Achievement and on GiftBag, back leads to the main menu (8) and store
+        // to screen 13.
+        [Fact]
+        public void AchievementAndGiftBagButtonsLeadToMainMenuAndStore()
+        {
+            foreach (int screen in new[] { 19, 20 })
+                foreach (int to in new[] { 8, 13 })
+                {
+                    SceneDataUI sdu = Screens(ScreenTable);
+                    sdu.setUiTo(8, 2);
+                    sdu.setUiTo(screen, 2);
+                    EngineHost.Frames(45);
+                    GameObject frame = ((YXbaseUIInterFace)sdu.getUi()).curFrameObj;
+                    if (screen == 19 && to == 8) frame.GetComponent<UI_gaodianwar_Achievement_cn>().back();
+                    if (screen == 19 && to == 13) frame.GetComponent<UI_gaodianwar_Achievement_cn>().clickStore();
+                    if (screen == 20 && to == 8) frame.GetComponent<UI_gaodianwar_GiftBag_cn>().back();
+                    if (screen == 20 && to == 13) frame.GetComponent<UI_gaodianwar_GiftBag_cn>().clickStore();
+                    EngineHost.Frames(2);
+                    Assert.Equal(to, sdu.uispIndex);
+                }
+        }
+
         // Screen-space canvas size (issue 9 item 3): a screen slides in from the canvas's width, the screen's 640, to 0.
         [Fact]
         public void ScreenSlidesInFromTheScreenWidth()
@@ -144,6 +166,49 @@ namespace Quavoza.Tests
             Assert.Equal(new[] { "a:idle", "b:idle" }, entered);
             EngineHost.Frames(16);
             Assert.Equal(new[] { "a:idle", "b:idle" }, over);
+        }
+
+        // Splash (issue 11 item 4): when its intro state exits, the bar fills, and one second later it asks the engine
+        // for scene test1.
+        [Fact]
+        public void SplashFillsItsBarAfterTheIntroAndLoadsTest1()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            List<string> lines = new List<string>();
+            Action<string> output = EngineHost.Output;
+            EngineHost.Output = lines.Add;
+            try
+            {
+                GameObject splash = new GameObject("splash");
+                splash.SetActive(false); // the scene's objects get their inspector values before they wake
+                GameObject bar = new GameObject("bar");
+                bar.AddComponent<RectTransform>().sizeDelta = new Vector2(200, 20);
+                bar.transform.SetParent(splash.transform);
+                GameObject clip = new GameObject("ClipRect");
+                RectTransform clipRect = clip.AddComponent<RectTransform>();
+                clip.transform.SetParent(bar.transform);
+                new GameObject("life").AddComponent<RectTransform>().SetParent(clip.transform);
+                GameObject intro = new GameObject("intro");
+                intro.transform.SetParent(splash.transform);
+                RuntimeAnimatorController controller = new RuntimeAnimatorController();
+                controller.animationClips = new[] { new AnimationClip { name = "intro", length = 1f } };
+                intro.AddComponent<Animator>().runtimeAnimatorController = controller;
+                intro.AddComponent<YXAnimator>();
+                YXLoadScene load = splash.AddComponent<YXLoadScene>();
+                load.loadControl = bar.AddComponent<YXNewUIYXLoadingControl>();
+                splash.SetActive(true);
+
+                EngineHost.Frames(20);
+                Assert.Equal(0f, load.loadControl.value);
+                EngineHost.Frames(15);
+                Assert.True(load.loadControl.value > 0f);
+                Assert.Equal(200f * load.loadControl.value, clipRect.sizeDelta.x, 3);
+                Assert.DoesNotContain("[scene] test1", lines);
+                EngineHost.Frames(30);
+                Assert.Contains("[scene] test1", lines);
+            }
+            finally { EngineHost.Output = output; }
         }
 
         /// <summary>Table 281 for these tests: the main menu at 8 and the store at 13, as the screens' buttons name them
