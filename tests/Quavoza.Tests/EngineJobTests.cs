@@ -114,7 +114,7 @@ namespace Quavoza.Tests
         [Fact]
         public void AchievementAndGiftBagButtonsLeadToMainMenuAndStore()
         {
-            foreach (int screen in new[] { 19, 20 })
+            foreach (int screen in new[] { yxvar._UISP_gaodianwar_Achievement, yxvar._UISP_gaodianwar_GiftBag })
                 foreach (int to in new[] { 8, 13 })
                 {
                     SceneDataUI sdu = Screens(ScreenTable);
@@ -122,10 +122,10 @@ namespace Quavoza.Tests
                     sdu.setUiTo(screen, 2);
                     EngineHost.Frames(45);
                     GameObject frame = ((YXbaseUIInterFace)sdu.getUi()).curFrameObj;
-                    if (screen == 19 && to == 8) frame.GetComponent<UI_gaodianwar_Achievement_cn>().back();
-                    if (screen == 19 && to == 13) frame.GetComponent<UI_gaodianwar_Achievement_cn>().clickStore();
-                    if (screen == 20 && to == 8) frame.GetComponent<UI_gaodianwar_GiftBag_cn>().back();
-                    if (screen == 20 && to == 13) frame.GetComponent<UI_gaodianwar_GiftBag_cn>().clickStore();
+                    if (screen == yxvar._UISP_gaodianwar_Achievement && to == 8) frame.GetComponent<UI_gaodianwar_Achievement_cn>().back();
+                    if (screen == yxvar._UISP_gaodianwar_Achievement && to == 13) frame.GetComponent<UI_gaodianwar_Achievement_cn>().clickStore();
+                    if (screen == yxvar._UISP_gaodianwar_GiftBag && to == 8) frame.GetComponent<UI_gaodianwar_GiftBag_cn>().back();
+                    if (screen == yxvar._UISP_gaodianwar_GiftBag && to == 13) frame.GetComponent<UI_gaodianwar_GiftBag_cn>().clickStore();
                     EngineHost.Frames(2);
                     Assert.Equal(to, sdu.uispIndex);
                 }
@@ -212,8 +212,7 @@ namespace Quavoza.Tests
         }
 
         /// <summary>Table 281 for these tests: the main menu at 8 and the store at 13, as the screens' buttons name them
-        /// (the store is the plain screen: it has no class in the tree), Achievement at 19 and GiftBag at 20.</summary>
-        static readonly string[] ScreenTable = { "", "", "", "", "", "", "", "", "UI_gaodianwar_MainMenu", "", "", "", "", "UI_gaodianwar_Screen",
-            "", "", "", "", "", "UI_gaodianwar_Achievement", "UI_gaodianwar_GiftBag" };
+        /// (the store is the plain screen: it has no class in the tree), Achievement at 10 and GiftBag at 11 (yxvar._UISP_*).</summary>
+        static readonly string[] ScreenTable = { "", "", "", "", "", "", "", "", "UI_gaodianwar_MainMenu", "", "UI_gaodianwar_Achievement", "UI_gaodianwar_GiftBag", "", "UI_gaodianwar_Screen" };
     }
 }
