@@ -119,6 +119,7 @@ namespace Quavoza.Tests
                 {
                     SceneDataUI sdu = Screens(ScreenTable);
                     sdu.setUiTo(8, 2);
+                    EngineHost.Frames(45);
                     sdu.setUiTo(screen, 2);
                     EngineHost.Frames(45);
                     GameObject frame = ((YXbaseUIInterFace)sdu.getUi()).curFrameObj;
