@@ -112,7 +112,6 @@ public class UI_gaodianwar_GamePlay : UI_gaodianwar_Screen
         {
             board.sceneCamera = MathC.getCamera("SceneCamera2D");
         }
-        board.createRoleCamera(board.sceneCamera);
         // The two align markers snap to the cell grid of the top-left piece, so their distance in
         // cells gives the board size.
         YXSetChessPos lt = board.LeftTopAlignPos, rb = board.RightBottomPos;
@@ -301,6 +300,12 @@ public class UI_gaodianwar_GamePlay : UI_gaodianwar_Screen
     {
         boxCount += count;
         if (boxText != null) boxText.text = boxCount + "/" + SceneBoxGold;
+    }
+
+    /// <summary>The board's result codes (1 won, 2 lost, 3 the guide's battle ended, won) load the win or failure screen.</summary>
+    public override void captureImageBack(object screenImage, object obj)
+    {
+        base.captureImageBack(screenImage, (int)obj == 2 ? yxvar._UISP_gaodianwar_LeveFailure : yxvar._UISP_gaodianwar_LeveWin);
     }
 
     public override void Update()

@@ -1,0 +1,266 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using quavoza;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Quavoza.Tests
+{
+    /// <summary>The chess-board battle, entered as the game enters it: screen 9 of table 281 is the battle's HUD,
+    /// which loads the fight scene named in slot 229 with its board.</summary>
+    public class BattleTests
+    {
+        // The mission's board, [row][column] (slot 264): the bottom row spawns first.
+        static readonly int[][] Layout =
+        {
+            new[] { 2, 3, 4, 5 },
+            new[] { 3, 4, 5, 2 },
+            new[] { 1, 2, 3, 4 },
+            new[] { 1, 1, 5, 2 },
+        };
+
+        /// <summary>Slots the battle reads, in their plainest form: one mission (index 0), one wave of one enemy of
+        /// role type 6; role rows 0-4 are the heroes 1-5, row 5 the enemy.</summary>
+        static Vector Tables(out int[] slots)
+        {
+            Vector v = MakeData.Tables(out int[] start);
+            List<int> s = new List<int>(start);
+            void Add(int slot, object table) { s.Add(slot); v.addElement(table); }
+            int[][] Rows(int value) { int[][] r = new int[6][]; for (int i = 0; i < 6; i++) r[i] = new[] { value }; return r; }
+            string[] screens = new string[26];
+            for (int i = 0; i < screens.Length; i++) screens[i] = "";
+            screens[9] = "UI_gaodianwar_GamePlay";
+            screens[14] = "UI_gaodianwar_LeveFailure";
+            screens[15] = "UI_gaodianwar_LeveWin";
+            Add(281, screens);
+            Add(229, new[] { "gaodianwar/scene/fight1.prefab" });            // the mission's fight scene
+            Add(223, new[] { new[] { new[] { 6 } } });                       // waves of enemy role types
+            Add(273, new[] { new[] { new[] { 1 } } });                       // their levels
+            Add(224, new[] { 0 });                                           // density: no repeat of the column's type
+            Add(227, new[] { new[] { 0, 1 } });                              // gold boxes: none
+            Add(264, new[] { Layout });
+            Add(271, new[] { 10 });                                          // rage per star (of 1000)
+            Add(282, new[] { 0 });                                           // rage at the start
+            Add(283, new[] { 1000 });                                        // full rage turns a hero's attack into a group attack
+            Add(230, new[] { 1, 2, 3, 4, 5, 6 });                            // role types
+            Add(243, new[] { "hero1", "hero2", "hero3", "hero4", "hero5", "enemy6" });
+            Add(269, new int[6][]);                                          // no variants
+            Add(249, new bool[6]);                                           // no boss
+            Add(232, Rows(100)); Add(233, Rows(0));                         // attack
+            Add(234, Rows(0)); Add(235, Rows(0));                           // defend
+            Add(236, Rows(300)); Add(237, Rows(0));                         // life
+            Add(238, Rows(0)); Add(239, Rows(0));                           // critical
+            Add(240, Rows(0)); Add(241, Rows(0));                           // dodge
+            Add(245, new int[6]);                                            // skill type
+            Add(246, Rows(0));                                               // skill specials
+            Add(247, new int[6]);                                            // skill attack amend
+            Add(248, Rows(1));                                               // group attack targets
+            Add(250, new[] { 1 });                                           // skill rounds
+            slots = s.ToArray();
+            return v;
+        }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent.transform);
+            go.transform.localPosition = Vector3.zero;
+            return go;
+        }
+
+        /// <summary>A tenth of a second of silence, 8 kHz mono 8-bit.</summary>
+        static byte[] SilentWav()
+        {
+            MemoryStream ms = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(ms);
+            w.Write("RIFF".ToCharArray()); w.Write(36 + 800); w.Write("WAVEfmt ".ToCharArray());
+            w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8);
+            w.Write("data".ToCharArray()); w.Write(800);
+            for (int i = 0; i < 800; i++) w.Write((byte)128);
+            return ms.ToArray();
+        }
+
+        static Sprite Square() => Sprite.Create(new Texture2D(100, 100), new Rect(0, 0, 100, 100), new Vector2(0.5f, 0.5f), 100f);
+
+        /// <summary>Stand-ins for the engine assets the battle loads (prefabs), with the few objects and components
+        /// that the code looks up.</summary>
+        static void Prefabs()
+        {
+            GameObject assets = new GameObject("assets"); // kept out of play: its children are the assets
+            assets.SetActive(false);
+            GameObject Template(string path, string name)
+            {
+                GameObject go = Child(assets, name);
+                Resources.Add(path, go);
+                return go;
+            }
+            // the HUD's frame: one rage slider per hero
+            GameObject frame = Template("gaodianwar/UI/UI_gaodianwar_GamePlay", "UI_gaodianwar_GamePlay");
+            frame.AddComponent<RectTransform>();
+            for (int i = 0; i < 5; i++)
+            {
+                GameObject a = Child(frame, "anger" + i);
+                a.AddComponent<RectTransform>();
+                a.AddComponent<Slider>();
+                a.AddComponent<Animator>();
+                a.transform.localPosition = new Vector3(-2 + i, -4, 0); // in the UI camera's view
+            }
+            // the fight scene: the board with its two align markers, the roles' places
+            GameObject fight = Template("gaodianwar/scene/fight1", "fight1");
+            GameObject boardObj = Child(fight, "board");
+            GameObject chess = Child(boardObj, "chess");
+            foreach (string n in new[] { "chessbirth", "balks", "chessArray" }) Child(chess, n);
+            GameObject lt = Child(chess, "LT"), rb = Child(chess, "RB");
+            lt.transform.position = new Vector3(-1.5f, 1.5f, 0);
+            rb.transform.position = new Vector3(1.5f, -1.5f, 0);
+            foreach (GameObject m in new[] { lt, rb }) m.AddComponent<SpriteRenderer>().sprite = Square();
+            YXSetChessPos ltPos = lt.AddComponent<YXSetChessPos>(), rbPos = rb.AddComponent<YXSetChessPos>();
+            ltPos.LTObject = lt.transform;
+            rbPos.LTObject = lt.transform;
+            YXChessBoardControl board = boardObj.AddComponent<YXChessBoardControl>();
+            board.LeftTopAlignPos = ltPos;
+            board.RightBottomPos = rbPos;
+            GameObject roles = Child(Child(Child(boardObj, "scene1"), "scene1"), "roles");
+            GameObject heros = Child(roles, "heros"), enemys = Child(roles, "enemys"), attack = Child(roles, "attack");
+            for (int i = 0; i < 5; i++) Child(heros, "h" + i).transform.position = new Vector3(-4, 4 - i, 0);
+            Child(enemys, "e0").transform.position = new Vector3(4, 3, 0);
+            Child(attack, "a0").transform.position = new Vector3(0, 3, 0);
+            // the pieces: the board reads the root's sprite bounds and plays the actions of sp/sp
+            for (int t = 1; t <= 5; t++)
+            {
+                GameObject piece = Template("gaodianwar/scene/data/prefab/chessman/chessman" + t, "chessman" + t);
+                piece.AddComponent<SpriteRenderer>().sprite = Square();
+                GameObject sp = Child(Child(piece, "sp"), "sp");
+                sp.AddComponent<SpriteRenderer>();
+                sp.AddComponent<Animator>();
+                sp.AddComponent<YXUnity2dSpriteControl>().cycle = false;
+            }
+            Template("gaodianwar/Effect/chessEffect1", "chessEffect1");
+            Template("gaodianwar/Effect/piuy/prefab/YB/zhandoukaishi", "zhandoukaishi").AddComponent<RectTransform>();
+            // the roles: an animator whose controller has the states GDW_Sprite plays
+            RuntimeAnimatorController states = new RuntimeAnimatorController();
+            List<AnimationClip> clips = new List<AnimationClip>();
+            foreach (string n in Enum.GetNames(typeof(GDW_Sprite.SpriteState))) clips.Add(new AnimationClip { name = n, length = 0.5f });
+            states.animationClips = clips.ToArray();
+            foreach (string n in new[] { "hero1", "hero2", "hero3", "hero4", "hero5", "enemy6" })
+            {
+                GameObject role = Template("gaodianwar/Sprite/data/prefab/" + n, n);
+                role.AddComponent<Animator>().runtimeAnimatorController = new AnimatorOverrideController { runtimeAnimatorController = states };
+                role.AddComponent<YXAnimator>();
+                Child(role, "number");
+            }
+            GameObject zi = Template("gaodianwar/Effect/piuy/prefab/UI/zi", "zi");
+            YXResource res = zi.AddComponent<YXResource>();
+            for (int i = 0; i < 4; i++) res.alignObject.Add(Child(zi, "a" + i));
+            zi.AddComponent<YXAnimator>();
+            GameObject number = Template("gaodianwar/item/YXNumber1", "YXNumber1");
+            number.AddComponent<RectTransform>();
+            number.AddComponent<YXNewUIImageNumber>();
+        }
+
+        /// <summary>The game started as play/ starts it, with the battle's slots and assets, standing in a scene
+        /// (a level's Scene with its SceneData), at the battle's screen.</summary>
+        Scene EnterBattle()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            UnityEngine.Random.InitState(7);
+            string root = Path.Combine(Path.GetTempPath(), "quavoza-battle-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "MyBytes"));
+            Directory.CreateDirectory(Path.Combine(root, "MyTextures"));
+            File.Copy(Path.Combine(Scene1.FindResources(), "MyTextures", "ui.png"), Path.Combine(root, "MyTextures", "ui.png"));
+            Directory.CreateDirectory(Path.Combine(root, "sounds"));
+            File.WriteAllBytes(Path.Combine(root, "sounds", "click.wav"), SilentWav()); // a cleared piece's sound
+            Vector tables = Tables(out int[] slots);
+            int[] sortIndex = null, posIndex = null;
+            File.WriteAllBytes(Path.Combine(root, "MyBytes", "yxvar.dat.bytes"), YXConversion.saveArrayToByteArray(tables, slots, ref sortIndex, ref posIndex));
+            mvs.delObject(slots, 1);
+            Prefabs();
+            Scene1.Start(root);
+            MathC.getCamera("SceneCamera2D").orthographic = true; // the battle's scene camera is a 2D one
+            new GameObject("sound").AddComponent<YXSoundResources>(); // the scene's sound list (its clips are not here)
+
+            GDW_PlayerPrefs.init();
+            GDW_PlayerPrefs.gameType = 0;
+            GDW_PlayerPrefs.sceneIndex = 0;
+            GDW_PlayerPrefs.newGuidIndex = 6; // past the new-player guide
+            paintCanvas pc = paintCanvas.pcanvas;
+            Scene scene = new Scene(pc);
+            scene.sod = new SceneData(scene);
+            pc.scene = scene;
+            pc.menu.state = 2;
+            pc.loadIndex[0] = -1;
+            scene.sod.sdu.setUiTo(yxvar._UISP_gaodianwar_GamePlay, 2, false, true, null, false);
+            return scene;
+        }
+
+        static YXChessBoardControl Board(Scene scene) => ((UI_gaodianwar_GamePlay)scene.sod.sdu.UISP_INDEX[9]).fightScene.GetComponentInChildren<YXChessBoardControl>();
+
+        static Vector3 Cell(YXChessBoardControl board, int row, int line) =>
+            board.LeftTopAlignPos.center + new Vector3(line * board.LeftTopAlignPos.size.x, -row * board.LeftTopAlignPos.size.y, 0);
+
+        /// <summary>Runs frames with the pieces placed where they would fall: each column's pieces rest from the
+        /// bottom row up (the stand-in moves no bodies).</summary>
+        static void Run(YXChessBoardControl board, int frames)
+        {
+            for (int f = 0; f < frames; f++)
+            {
+                EngineHost.Frame();
+                if (board == null || board.chessManArray == null) continue;
+                int rows = board.chessManArray.Length;
+                List<YXChessState> pieces = new List<YXChessState>(board.GetComponentsInChildren<YXChessState>());
+                for (int line = 0; line < board.chessManArray[0].Length; line++)
+                {
+                    List<YXChessState> column = pieces.FindAll(p => p.line == line && p.canUpdata && p.GetComponent<Rigidbody2D>() != null);
+                    column.Sort((a, b) => a.transform.position.y.CompareTo(b.transform.position.y));
+                    for (int k = 0; k < column.Count; k++) column[k].transform.position = Cell(board, rows - 1 - k, line);
+                }
+            }
+        }
+
+        /// <summary>A finger pressed and lifted on the board's cell.</summary>
+        static void Tap(YXChessBoardControl board, int row, int line)
+        {
+            Vector3 screen = board.sceneCamera.WorldToScreenPoint(Cell(board, row, line));
+            foreach (TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Ended })
+            {
+                Input.SetTouches(new Touch { position = screen, phase = phase });
+                Run(board, 1);
+            }
+            Input.SetTouches();
+        }
+
+        static int RoleCameras() => Array.FindAll(UnityEngine.Object.FindObjectsOfType<Camera>(), c => c.name == "roleCamera").Length;
+
+        // Battle result -> screen: the board ends a battle with a result code (2 lost, 3 the guide's end), which the
+        // battle's screen turns into the screen to load: the failure screen (14) or, the guide's battle being won,
+        // the win screen (15).
+        [Fact]
+        public void BattleResultOpensItsResultScreen()
+        {
+            foreach ((int code, int screen) in new[] { (2, yxvar._UISP_gaodianwar_LeveFailure), (3, yxvar._UISP_gaodianwar_LeveWin) })
+            {
+                Scene scene = EnterBattle();
+                YXChessBoardControl board = Board(scene);
+                Run(board, 10);
+                board.setUIToWinOrFail(code);
+                Run(board, 5);
+                Assert.Equal(screen, scene.sod.sdu.yxloadUI.uiIndex); // the screen the loading overlay heads for
+            }
+        }
+
+        // Battle cameras: the board builds one set of role cameras, and leaving the battle removes them.
+        [Fact]
+        public void BattleBuildsOneSetOfRoleCamerasAndLeavesNone()
+        {
+            Scene scene = EnterBattle();
+            Run(Board(scene), 10);
+            Assert.Equal(1, RoleCameras());
+            scene.sod.sdu.setUiTo(yxvar._UISP_gaodianwar_LeveFailure, 2, false, true, null, false);
+            EngineHost.Frames(5);
+            Assert.Equal(0, RoleCameras());
+        }
+    }
+}
