@@ -50,7 +50,9 @@ namespace Quavoza.Tests
             Add(249, new bool[6]);                                           // no boss
             Add(232, Rows(100)); Add(233, Rows(0));                         // attack
             Add(234, Rows(0)); Add(235, Rows(0));                           // defend
-            Add(236, Rows(300)); Add(237, Rows(0));                         // life
+            int[][] life = Rows(300);
+            life[5][0] = 800;                                                // the enemy outlives one round of the heroes
+            Add(236, life); Add(237, Rows(0));                              // life
             Add(238, Rows(0)); Add(239, Rows(0));                           // critical
             Add(240, Rows(0)); Add(241, Rows(0));                           // dodge
             Add(245, new int[6]);                                            // skill type
@@ -153,11 +155,20 @@ namespace Quavoza.Tests
             }
             GameObject zi = Template("gaodianwar/Effect/piuy/prefab/UI/zi", "zi");
             YXResource res = zi.AddComponent<YXResource>();
-            for (int i = 0; i < 4; i++) res.alignObject.Add(Child(zi, "a" + i));
+            for (int i = 0; i < 4; i++) // where each kind of number (miss, critical, heal, hit) shows, and its digits
+            {
+                res.alignObject.Add(Child(zi, "a" + i));
+                res.allTextures.Add(new Texture2D(8, 8));
+            }
             zi.AddComponent<YXAnimator>();
             GameObject number = Template("gaodianwar/item/YXNumber1", "YXNumber1");
             number.AddComponent<RectTransform>();
-            number.AddComponent<YXNewUIImageNumber>();
+            YXNewUIImageNumber digits = number.AddComponent<YXNewUIImageNumber>();
+            digits.uvRect = new[] { 0f, 0f, 1f, 0.1f }; // a strip of ten digits
+            digits.imgCutCount = 10;
+            GameObject digit = Child(number, "0");
+            digit.AddComponent<RectTransform>();
+            digit.AddComponent<RawImage>();
         }
 
         /// <summary>The game started as play/ starts it, with the battle's slots and assets, standing in a scene
@@ -189,7 +200,7 @@ namespace Quavoza.Tests
             paintCanvas pc = paintCanvas.pcanvas;
             Scene scene = new Scene(pc);
             scene.sod = new SceneData(scene);
-            pc.scene = scene;
+            pc.scene = scene; // a level in play: paintCanvas runs the scene's frame (and its screen's Update)
             pc.menu.state = 2;
             pc.loadIndex[0] = -1;
             scene.sod.sdu.setUiTo(yxvar._UISP_gaodianwar_GamePlay, 2, false, true, null, false);
@@ -261,6 +272,54 @@ namespace Quavoza.Tests
             scene.sod.sdu.setUiTo(yxvar._UISP_gaodianwar_LeveFailure, 2, false, true, null, false);
             EngineHost.Frames(5);
             Assert.Equal(0, RoleCameras());
+        }
+
+        /// <summary>Taps one piece of a side-by-side pair on the board, then lets its removal play out.</summary>
+        static void TapAPair(YXChessBoardControl board)
+        {
+            List<YXChessState> pieces = new List<YXChessState>(board.GetComponentsInChildren<YXChessState>());
+            YXChessState pair = pieces.Find(a => a.canUpdata && a.row >= 0 && pieces.Exists(b => b != a && b.canUpdata && b.type == a.type
+                && Math.Abs(a.row - b.row) + Math.Abs(a.line - b.line) == 1));
+            Tap(board, pair.row, pair.line);
+            Run(board, 45);
+        }
+
+        // Chess-board battle: a tap on a group of same pieces removes them and adds their stars and rage; after the
+        // turn's steps the heroes and then the enemy act; winning the last wave opens the win screen (15).
+        [Fact]
+        public void BattleTapsFightsInTurnsAndAWinOpensTheWinScreen()
+        {
+            Scene scene = EnterBattle();
+            YXChessBoardControl board = Board(scene);
+            UI_gaodianwar_GamePlay play = board.uiplay;
+            GDW_Sprite enemy = board.enemySprites[0];
+            Run(board, 120); // the start effect, then taps are taken
+            Tap(board, 3, 0); // the bottom-left 1 with the 1s at its right and above it
+            Run(board, 75);   // its preview, then the pieces fly to the rage sliders
+            Assert.Equal(3, board.oneTimesKillStarCount[0]); // removed in the one tap
+            Assert.Equal(3, board.starTypeCount[0]);
+            Assert.Equal(0.03f, play.angerSlider[0].value, 3);
+            Assert.Equal(1, play.playCount);
+
+            for (int i = 1; i < play.maxPlayCount; i++) TapAPair(board);
+            int enemyHit = -1, heroHit = -1;
+            for (int f = 0; f < 900 && play.playCount > 0; f++)
+            {
+                Run(board, 1);
+                if (enemyHit < 0 && enemy.life < enemy.maxLife) enemyHit = f;
+                if (heroHit < 0 && board.heroSprites.Exists(h => h.life < h.maxLife)) heroHit = f;
+            }
+            Assert.InRange(enemyHit, 0, heroHit - 1); // the heroes act first, then the enemy
+            Assert.Equal(0, play.playCount);          // a new turn
+
+            for (int round = 0; round < 5 && !enemy.isDead(); round++)
+            {
+                for (int i = 0; i < play.maxPlayCount; i++) TapAPair(board);
+                for (int f = 0; f < 900 && play.playCount > 0 && !enemy.isDead(); f++) Run(board, 1);
+            }
+            Assert.True(enemy.isDead());
+            for (int f = 0; f < 300 && scene.sod.sdu.yxloadUI.uiIndex == 0; f++) Run(board, 1);
+            Assert.Equal(yxvar._UISP_gaodianwar_LeveWin, scene.sod.sdu.yxloadUI.uiIndex);
         }
     }
 }
