@@ -49,10 +49,11 @@ namespace Quavoza.Tests
         {
             EngineHost.Reset();
             EngineHost.ThrowExceptions = true;
+            YXCanvas.quitAppIng = false; // as the app starts; an earlier test's teardown of paintCanvas leaves it set
             string root = TempRoot();
-            WriteTables(root, EffectSlots, // row 0: id 18, looping, 0.5 s (195); row 1: id 19, one-shot, life kept by child 0 (204)
+            WriteTables(root, EffectSlots, // row 0: id 18, looping, 0.45 s (195); row 1: id 19, one-shot, life kept by child 0 (204)
                 new[] { "prefab/Effect/glow.prefab", "prefab/Effect/fire.prefab" }, new[] { "YX2DGUI", "YX2DGUI" },
-                new int[2], new int[2][], new[] { true, false }, new[] { false, true }, new[] { 500, 0 }, new int[2],
+                new int[2], new int[2][], new[] { true, false }, new[] { false, true }, new[] { 450, 0 }, new int[2],
                 new[] { 1, 1 }, new[] { new[] { 64, 64 }, new[] { 64, 64 } }, new[] { 5000, 5000 }, new[] { 1000, 1000 },
                 new[] { new int[3], new int[3] }, new[] { 1000, 1000 }, new int[2], new[] { -1, 0 }, new[] { 18, 19 }, new[] { 3, 4 });
             GameObject assets = new GameObject("assets");
@@ -61,7 +62,7 @@ namespace Quavoza.Tests
             GameObject fire = Prefab(assets, "prefab/Effect/fire");
             GameObject spark = new GameObject("spark", typeof(YXEffectOnDestroy));
             spark.transform.parent = fire.transform;
-            spark.GetComponent<YXEffectOnDestroy>().destroyTime = 0.5f;
+            spark.GetComponent<YXEffectOnDestroy>().destroyTime = 0.45f;
             Prefab(assets, "prefab/base/EffectCamera", typeof(Camera));
             Prefab(assets, "prefab/base/YXBaseQuad", typeof(MeshFilter), typeof(MeshRenderer));
 
