@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not the engine): AudioSource/AudioClip/AudioListener keep their values and play nothing; a source counts as playing for its clip's length.
+// Stand-in for the Unity engine (not the engine): AudioSource/AudioClip/AudioListener keep their values and play nothing; a source counts as playing for its clip's length, and for a one-shot's.
 namespace UnityEngine
 {
     public class AudioClip : Object
@@ -21,12 +21,13 @@ namespace UnityEngine
         public float volume = 1f, pitch = 1f, panStereo, spatialBlend;
         public int priority = 128;
         bool playing, paused;
-        float startedAt, pausedAt;
+        float startedAt, pausedAt, oneShotEnds = -1f;
         public float time { get { return !playing ? 0f : ((paused ? pausedAt : Time.time) - startedAt) * pitch; } set { startedAt = Time.time - value; } }
         public bool isPlaying
         {
             get
             {
+                if (Time.time < oneShotEnds) return true;
                 if (!playing || paused) return false;
                 if (!loop && (clip == null || Time.time - startedAt >= clip.length)) playing = false;
                 return playing;
@@ -35,11 +36,11 @@ namespace UnityEngine
         public void Play() { playing = true; paused = false; startedAt = Time.time; }
         public void Play(ulong delay) { Play(); }
         public void PlayDelayed(float delay) { Play(); startedAt += delay; }
-        public void Stop() { playing = false; paused = false; }
+        public void Stop() { playing = false; paused = false; oneShotEnds = -1f; }
         public void Pause() { if (playing && !paused) { paused = true; pausedAt = Time.time; } }
         public void UnPause() { if (paused) { paused = false; startedAt += Time.time - pausedAt; } }
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+        public void PlayOneShot(AudioClip clip) { if (clip != null) oneShotEnds = Mathf.Max(oneShotEnds, Time.time + clip.length); }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { PlayOneShot(clip); }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
     }

@@ -29,7 +29,7 @@ namespace UnityEngine
     }
 
     /// <summary>Resources.Load reads "&lt;ResourcesPath&gt;/&lt;path&gt;.&lt;ext&gt;": .png/.jpg as Texture2D (or Sprite when asked),
-    /// sound files as AudioClip (length 0), other files as TextAsset; of files sharing the name, the first of the asked type.
+    /// sound files as AudioClip (no samples; a .wav has its header's length), other files as TextAsset; of files sharing the name, the first of the asked type.
     /// Prefabs, materials, shaders and other engine assets cannot be read here and load as null; a load asking for such a
     /// type that finds nothing prints "[asset] path (type)". Loaded objects are cached, and missing ones printed once, until
     /// UnloadUnusedAssets.</summary>
@@ -65,6 +65,8 @@ namespace UnityEngine
         }
         public static void UnloadAsset(Object asset) { foreach (var kv in cache.Where(kv => kv.Value == asset).ToArray()) cache.Remove(kv.Key); }
         public static AsyncOperation UnloadUnusedAssets() { cache.Clear(); missing.Clear(); return new AsyncOperation(); }
+        /// <summary>A new run of the game (EngineHost.Reset): the host's assets are given again.</summary>
+        internal static void Reset() { assets.Clear(); UnloadUnusedAssets(); }
 
         /// <summary>The files whose name without its last extension is the path's last part (exact case first).</summary>
         static IEnumerable<string> FindFiles(string path)
@@ -96,12 +98,26 @@ namespace UnityEngine
                     if (type == typeof(Sprite)) { o = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f)); o.name = name; }
                 }
             }
-            else if (soundExt.Contains(ext)) { if (type.IsAssignableFrom(typeof(AudioClip))) o = AudioClip.Create(name, 0, 1, 44100, false); }
+            else if (soundExt.Contains(ext)) { if (type.IsAssignableFrom(typeof(AudioClip))) o = Sound(file, ext, name); }
             else if (ext != ".prefab" && ext != ".mat" && ext != ".shader" && ext != ".guiskin" && ext != ".controller" && ext != ".anim"
                      && type.IsAssignableFrom(typeof(TextAsset)))
                 o = new TextAsset(File.ReadAllBytes(file)) { name = name };
             if (o != null) cache[key] = o;
             return o;
+        }
+
+        /// <summary>A sound file as a clip without sample data: a .wav gets its length from its header, others length 0.</summary>
+        static AudioClip Sound(string file, string ext, string name)
+        {
+            byte[] b = File.ReadAllBytes(file);
+            int channels = 1, rate = 44100, frameBytes = 2, samples = 0;
+            for (int p = 12; ext == ".wav" && p + 8 <= b.Length; p += 8 + (BitConverter.ToInt32(b, p + 4) + 1 & ~1))
+            {
+                string id = Encoding.ASCII.GetString(b, p, 4);
+                if (id == "fmt ") { channels = BitConverter.ToInt16(b, p + 10); rate = BitConverter.ToInt32(b, p + 12); frameBytes = Math.Max(1, (int)BitConverter.ToInt16(b, p + 20)); }
+                else if (id == "data") samples = BitConverter.ToInt32(b, p + 4) / frameBytes;
+            }
+            return AudioClip.Create(name, samples, channels, rate, false);
         }
     }
 

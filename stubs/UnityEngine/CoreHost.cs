@@ -85,7 +85,7 @@ namespace UnityEngine
             foreach (GameObject g in GameObject.all.ToArray()) if (g.transform?.parent == null) Object.DestroyNow(g);
             GameObject.all.Clear(); behaviours.Clear(); invokes.Clear(); coroutines.Clear(); doomed.Clear();
             shown.Clear(); lastShown.Clear();
-            Time.Reset(); Input.Reset(); PlayerPrefs.ClearCache(); Resources.UnloadUnusedAssets();
+            Time.Reset(); Input.Reset(); PlayerPrefs.ClearCache(); Resources.Reset();
             QuitRequested = false; inFrame = false;
         }
 

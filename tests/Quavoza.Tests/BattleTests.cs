@@ -72,18 +72,6 @@ namespace Quavoza.Tests
             return go;
         }
 
-        /// <summary>A tenth of a second of silence, 8 kHz mono 8-bit.</summary>
-        static byte[] SilentWav()
-        {
-            MemoryStream ms = new MemoryStream();
-            BinaryWriter w = new BinaryWriter(ms);
-            w.Write("RIFF".ToCharArray()); w.Write(36 + 800); w.Write("WAVEfmt ".ToCharArray());
-            w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8);
-            w.Write("data".ToCharArray()); w.Write(800);
-            for (int i = 0; i < 800; i++) w.Write((byte)128);
-            return ms.ToArray();
-        }
-
         static Sprite Square() => Sprite.Create(new Texture2D(100, 100), new Rect(0, 0, 100, 100), new Vector2(0.5f, 0.5f), 100f);
 
         /// <summary>Stand-ins for the engine assets the battle loads (prefabs), with the few objects and components
@@ -178,16 +166,17 @@ namespace Quavoza.Tests
             EngineHost.Reset();
             EngineHost.ThrowExceptions = true;
             UnityEngine.Random.InitState(7);
+            YXCanvas.quitAppIng = false; // as the app starts; an earlier test's teardown of paintCanvas leaves it set
             string root = Path.Combine(Path.GetTempPath(), "quavoza-battle-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(root, "MyBytes"));
             Directory.CreateDirectory(Path.Combine(root, "MyTextures"));
             File.Copy(Path.Combine(Scene1.FindResources(), "MyTextures", "ui.png"), Path.Combine(root, "MyTextures", "ui.png"));
             Directory.CreateDirectory(Path.Combine(root, "sounds"));
-            File.WriteAllBytes(Path.Combine(root, "sounds", "click.wav"), SilentWav()); // a cleared piece's sound
+            EffectSoundRoadTests.SilentWav(root, "click.wav"); // a cleared piece's sound
             Vector tables = Tables(out int[] slots);
             int[] sortIndex = null, posIndex = null;
             File.WriteAllBytes(Path.Combine(root, "MyBytes", "yxvar.dat.bytes"), YXConversion.saveArrayToByteArray(tables, slots, ref sortIndex, ref posIndex));
-            mvs.delObject(slots, 1);
+            mvs.delObject(slots, slots.Length);
             Prefabs();
             Scene1.Start(root);
             MathC.getCamera("SceneCamera2D").orthographic = true; // the battle's scene camera is a 2D one

@@ -91,7 +91,8 @@ namespace Quavoza.Tests
         }
 
         /// <summary>A short silent WAV (PCM, mono, 8 kHz, 0.1 s).</summary>
-        static void SilentWav(string root, string name)
+        /// <summary>A tenth of a second of silence, 8 kHz mono 16-bit, at sounds/name.</summary>
+        internal static void SilentWav(string root, string name)
         {
             Directory.CreateDirectory(Path.Combine(root, "sounds"));
             MemoryStream ms = new MemoryStream();
@@ -107,7 +108,7 @@ namespace Quavoza.Tests
 
         // Sound (YXSoundResources, YXbaseUIInterFace.playAudio/openMusic with slots 276, 278, 279; YXSoundControl): the
         // button sound asked for by its slot is found by name and put on the start object's source; the music slot
-        // goes to the canvas's looping source, which openMusic stops and starts; YXSoundControl plays on its own object.
+        // goes to the canvas's looping source, which openMusic stops and starts; YXSoundControl plays on its own object and removes it after the clip.
         [Fact]
         public void ButtonSoundPlaysByNameAndMusicOpensAndCloses()
         {
@@ -130,6 +131,7 @@ namespace Quavoza.Tests
             Assert.Equal("click", button.clip.name);
             Assert.False(button.loop);
             Assert.Equal(0.8f, button.volume);
+            Assert.True(button.isPlaying);
 
             AudioSource music = YXbaseUIInterFace.playAudio(0, null);
             Assert.Same(paintCanvas.getCanvasTransform(0, 0).GetComponent<AudioSource>(), music);
@@ -145,6 +147,9 @@ namespace Quavoza.Tests
             control.startPlay = true;
             EngineHost.Frame();
             Assert.Same(button.clip, control.soundObj.GetComponent<AudioSource>().clip);
+            GameObject played = control.soundObj;
+            EngineHost.Frames(5);
+            Assert.True(played == null); // removed once its clip (0.1 s) has played
             mvs.delObject(SoundSlots, SoundSlots.Length);
         }
 

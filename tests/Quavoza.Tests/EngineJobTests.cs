@@ -46,6 +46,7 @@ namespace Quavoza.Tests
         {
             EngineHost.Reset();
             EngineHost.ThrowExceptions = true;
+            YXCanvas.quitAppIng = false; // as the app starts; an earlier test's teardown of paintCanvas leaves it set
             Scene1.Start(Scene1.FindResources());
             string root = Path.Combine(Path.GetTempPath(), "quavoza-screens-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(root, "MyBytes"));

@@ -13,6 +13,7 @@ namespace Quavoza.Tests
         public void StartShowsTheSoundPromptAndATypedAnswerMovesOn()
         {
             EngineHost.Reset();
+            YXCanvas.quitAppIng = false; // as the app starts; an earlier test's teardown of paintCanvas leaves it set
             List<string> lines = new List<string>();
             Action<string> output = EngineHost.Output;
             EngineHost.Output = lines.Add;
