@@ -17,7 +17,7 @@ public class Collide2dTest : MonoBehaviour {
 
 
 			RaycastHit2D hit=Physics2D.Raycast(touchPos, Vector2.zero);
-			Debug.Log (hit.transform.name);
+			if (hit.collider != null) Debug.Log (hit.transform.name);
 		}
 	}
 }
