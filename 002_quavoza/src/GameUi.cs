@@ -113,18 +113,24 @@ public class GameUi {
 	}
 	/// <summary>
 	/// A missing name is ignored. If the removed sprite is the current uisp or uispres, the field
-	/// still points at the disposed object.
+	/// is set to null so the next init loads it again.
 	/// </summary>
 	public void clearUI (string  uispname,  string  uispresname) {
 		if (allUisp.ContainsKey(uispname)) {
 			YXGameUISprite  uisp1 = allUisp[uispname];
 			uisp1.dispose();
 			allUisp.Remove(uispname);
+			if (uisp == uisp1) {
+				uisp = null;
+			}
 		}
 		if (allUispres.ContainsKey(uispresname)) {
 			YXGameUISprite  uispres1 = allUispres[uispresname];
 			uispres1.dispose();
 			allUispres.Remove(uispresname);
+			if (uispres == uispres1) {
+				uispres = null;
+			}
 		}
 	}
 	/**切换皮肤*/
