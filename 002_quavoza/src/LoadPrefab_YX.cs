@@ -180,6 +180,7 @@ public class LoadPrefab_YX : MonoBehaviour
                         // it later.
                         objectTypeCount[objName]--;
                         prefabLoadGameobjectsList.RemoveAt(i);
+                        temp.transform.SetParent(null);
                         temp.gameObject.SetActive(true);
 
                         return temp.gameObject;
