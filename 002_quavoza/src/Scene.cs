@@ -143,7 +143,7 @@ public class Scene : YXScene{
         }
 
         if(addloadIndex == -1 || (addloadIndex > 0 && addloadIndex <= 10)) {
-            if(addloadIndex == 1) {
+            if(addloadIndex == -1 || addloadIndex == 1) {
                 long memory = yxpublic.getFreeMemory() / 1024;
                 // Picks the map buffer mode from free memory in KB, for example 3,145,728 bytes
                 // gives 3072 KB, which is over 2048 and turns on buffer type 1; under 200 KB it
@@ -175,6 +175,12 @@ public class Scene : YXScene{
                 showWinOrOver = true;
                 temp = 1;
                 sod = new SceneData(this);
+                if(addloadIndex == -1) {
+                    sod.initUi();
+                    sod.initOhter();//配置其他文件
+                    sod.initSceneScript();
+                    loadIndex[0]++;
+                }
             } else {
                 if(addloadIndex == -1 || loadIndex[0] == 0) {
                     sod.initUi();
@@ -528,9 +534,9 @@ public class Scene : YXScene{
 
 
 
-        // The view follows the hero with a parameter of 3 every frame this is reached. This needs
-        // nmap and ms.hero to be set.
-        if(!modifyOrthographicSize) {
+        // The view follows the hero with a parameter of 3 every frame this is reached while the
+        // view is not being panned. This needs nmap and ms.hero to be set.
+        if(!modifyOrthographicSize && !moveViewIng) {
             nmap.setViewToPosition(pc.scene.ms.hero.getX(), pc.scene.ms.hero.getY(),
                 3);
         }
