@@ -22,9 +22,9 @@ public class Test2 : MonoBehaviour
     {
         InputStream dllStream = new InputStream("Resources/MyBytes/TestModel", 0);
         byte[] dllBytes = dllStream.getBytes();
-        AECHAR RTC = Creat<AECHAR>("TestModel.dll", "TestModel", "TestModel.Class1", null, dllBytes);
+        Model.IO.IClass1 RTC = Creat<Model.IO.IClass1>("TestModel.dll", "TestModel", "TestModel.Class1", null, dllBytes);
         Log.p(RTC==null);
-        Log.p(RTC.str);
+        Log.p(Test(RTC));
         dllStream.close();
 
     }
