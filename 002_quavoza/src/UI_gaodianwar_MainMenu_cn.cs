@@ -38,6 +38,7 @@ public class UI_gaodianwar_MainMenu_cn : MonoBehaviour {
 		if (!YXInput.loadEnabled || !YXInput.userEnabled || !YXInput.newGuideEnabled) return;
 		YXInput.enabled = false;
 		YXbaseUIInterFace.playAudio (3, null);
+		YXInput.enabled = true;
 	}
 	public void clickGiftBag(){
 	}
