@@ -277,7 +277,7 @@ public void setAnimationClipIndex(string clipname)
 
                         // OnStateOver fires at every loop, whereas OnStateExit fires once per
                         // clip, guarded by OnStateExitIn.
-                        if (v >= 0.9f) { if (OnStateOver != null) { OnStateOver(this, clipName); } normalizedTime = t; }
+                        if (v >= 0.9f) { if (OnStateOver != null) { OnStateOver(this, clipName); } normalizedTime = Mathf.Floor(t + 0.1f); }
                         if (OnStateExitIn && v >= 0.9f)
                         {
                             if (OnStateExit != null)
@@ -372,7 +372,7 @@ public void setAnimationClipIndex(string clipname)
             }
             else
             {
-                lis_controller_clip_name[i] = lis_controller_clip_list[i].overrideClip.name;
+                lis_controller_clip_name[i] = lis_controller_clip_list[i].overrideClip != null ? lis_controller_clip_list[i].overrideClip.name : lis_controller_clip_list[i].originalClip.name;
             }
         }
         return lis_controller_clip_name;
