@@ -11,6 +11,7 @@ public class YXAnimatorBehaviour : StateMachineBehaviour
     // OnStateEnter is called when a transition starts and the state machine starts to evaluate this state
     override public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
+        normalizedTime1 = 0;
         if (yxanimator != null)
         {
             AnimationInfo[] infos = animator.GetCurrentAnimationClipState(layerIndex);
@@ -43,8 +44,7 @@ public class YXAnimatorBehaviour : StateMachineBehaviour
 
         // The state's normalizedTime grows by 1 each loop, for example 0.0, 1.0, 2.0.
         float t = stateInfo.normalizedTime;
-        // OnStateOver fires once per full loop; normalizedTime1 is never reset, so it carries over
-        // across state entries.
+        // OnStateOver fires once per full loop; normalizedTime1 is reset on each state entry.
         if (t - normalizedTime1 >= 1.0f)
         {
 
@@ -53,7 +53,7 @@ public class YXAnimatorBehaviour : StateMachineBehaviour
                 yxanimator.OnStateOver(yxanimator, enterClipName);
             }
 
-            normalizedTime1 = t;
+            normalizedTime1 = Mathf.Floor(t);
         }
     }
 
