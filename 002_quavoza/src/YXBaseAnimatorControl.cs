@@ -190,9 +190,9 @@ public class YXBaseAnimatorControl : MonoBehaviour
         if (animator)
         {
             float playTime = getPlayTimes(false);
-            // A pending action is applied only when play time reads exactly 0, at the start or
-            // after a reset, so a change waits until that point.
-            if (playTime == 0)
+            // A pending action is applied when play time reads 0, at the start or after a reset,
+            // or when the current clip is near its end, so a change waits until that point.
+            if (playTime == 0 || playTime >= 0.9f)
             {
                 //动作结束
                 if (nextActionType != actionType)
@@ -257,7 +257,7 @@ public class YXBaseAnimatorControl : MonoBehaviour
 
             }
             // The new action is always queued; Update sends it to the animator when play time is
-            // 0.
+            // 0 or the clip is near its end.
             nextActionType = actionType1;
         }
     }
