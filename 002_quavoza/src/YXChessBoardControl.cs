@@ -2055,7 +2055,7 @@ public class YXChessBoardControl : MonoBehaviour {
     SpriteRenderer component = gameObject.GetComponent<SpriteRenderer>();
     BoxCollider2D boxCollider2D = gameObject.AddComponent<BoxCollider2D>();
     Vector3 position = gameObject.transform.position;
-    position = (this.RightBottomPos.center - this.LeftTopAlignPos.center) / 2f;
+    position = (this.RightBottomPos.transform.position + this.LeftTopAlignPos.transform.position) / 2f;
     position.y = this.LeftTopAlignPos.transform.position.y - this.LeftTopAlignPos.size.y * this.chessManArray.Length;
     gameObject.transform.position = position;
     Vector3 v = boxCollider2D.size;
