@@ -988,6 +988,15 @@ public class YXEffectControl : MonoBehaviour
         }
         //设置isDestroying为true
         this.isDestroying = true;
+        if (rt != null)
+        {
+            if (camera != null && camera.targetTexture == rt)
+            {
+                camera.targetTexture = null;
+            }
+            Destroy(rt);
+            rt = null;
+        }
         if (destroyTemplet && templetGameObject!=null)
         {
             this.DestroyTempletGameObject();
