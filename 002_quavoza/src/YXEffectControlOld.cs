@@ -131,6 +131,7 @@ public class YXEffectControlOld : MonoBehaviour
 
 
                     newgo.transform.parent = this.transform.parent;
+                    newgo.transform.localScale = this.transform.localScale;
                     newgo.name = this.gameObject.name;
 
                     quavoza.yxpublic.Destroy(this.gameObject, false, 0f);
