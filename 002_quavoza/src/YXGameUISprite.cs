@@ -353,9 +353,8 @@ public class YXGameUISprite : BrewGameSprite
             //有负号素材 负数或类型大于1
             fu = (isFu || imgType > 1) ? 1 : 0;
         }
-        // The width of one cell adds fu, so each glyph is 1 unit wider when a sign is used, as
-        // well as one slot wider.
-        show_count = (imgItemW + px + fu) * show_count;
+        // A sign takes one extra glyph slot.
+        show_count = (imgItemW + px) * (show_count + fu);
         if (anchor != 0)
         {
             x = MathC.getAnchorX(x, show_count * zoomWidth, anchor);
@@ -437,6 +436,6 @@ public class YXGameUISprite : BrewGameSprite
         float[] frameRect = new float[] { ImgRect[0], ImgRect[1] + itemH * index, ImgRect[2], itemH };
         uisp.WorldPosToLocal(desPos, false);
         // The source layer is fixed at 4 and resLayer is not used for the draw.
-        drawRegion(0, 4, imgCutName, frameRect, uisp, uispFrame, null, desPos, anchor, 0, -1, 0, false, false, true, 0);
+        drawRegion(showLayer, 4, imgCutName, frameRect, uisp, uispFrame, null, desPos, anchor, 0, -1, 0, false, false, true, 0);
     }
 }
