@@ -95,8 +95,8 @@ public class YXITweenPathLerp : MonoBehaviour {
             }
             else
             {
-                // This stops every iTween in the scene, not only the tweens on moveObject.
-                iTween.Stop();
+                // Stops only the tweens on moveObject.
+                iTween.Stop(moveObject);
             }
             oldstart = start;
         }
