@@ -108,9 +108,8 @@ public class YXMoveFightMap : MonoBehaviour {
 		// -将地图切片，为循环效果做准备
 		float offX = (Center.x-LeftTop.x)/clipMapCout;
 		int index=0;
-		// The loop runs while i is below Center.x, so the number of points also depends on where
-		// the centre sits. It does not run at all when Center.x is 0 or less.
-		for(float i=0;i<Center.x;i=i+offX){
+		// The loop makes clipMapCout points, one slice apart, the last one at the centre.
+		for(float i=0;index<clipMapCout;i=i+offX){
 			tempGo = new GameObject ();
 			tempGo.transform.parent = yxanchors;
 			tempGo.transform.localScale = Vector3.one;
