@@ -135,6 +135,8 @@ public class YXNewUIAnimatorControl : MonoBehaviour
     {
         for (int i = 0; i < animators.Count; ++i)
         {
+            if (animators[i] == null)
+                continue;
             // A value outside the enum, or click, leaves state as it is and only sets the trigger.
             YXUIAnimatorState ss = (YXUIAnimatorState)animators[i].GetInteger(state);
             switch (ss)//toggle
@@ -160,6 +162,7 @@ public class YXNewUIAnimatorControl : MonoBehaviour
     public void OnButtonClickTrigger()
     {
         for (int i = 0; i < animators.Count; ++i)
-            animators[i].SetTrigger(OnButtonClickTrigger_);
+            if (animators[i] != null)
+                animators[i].SetTrigger(OnButtonClickTrigger_);
     }
 }
