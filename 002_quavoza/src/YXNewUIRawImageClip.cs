@@ -52,6 +52,10 @@ public class YXNewUIRawImageClip : MonoBehaviour
         // Each tile is a third of fillRect, e.g. 100 by 100 gives 33.3 pixel tiles.
         float perx = fillRect.x / 3;
         float pery = fillRect.y / 3;
+        if (perx <= 0 || pery <= 0)
+        {
+            return;
+        }
         int showchildindex = 0;
 
 
