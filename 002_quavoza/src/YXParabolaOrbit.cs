@@ -53,6 +53,7 @@ public class YXParabolaOrbit : MonoBehaviour
                 DestroyImmediate(oldAni);
             }
             quavoza.iTween.Stop(gameObject);
+            CancelInvoke("allComplete");
 
             init();
             move();
@@ -120,8 +121,8 @@ public class YXParabolaOrbit : MonoBehaviour
         }
         if (loop)
         {//自动发射再进行一次跳动
-            // A zero-time fade is used only as a timer, so allComplete runs after delayTime.
-            quavoza.iTween.FadeTo(gameObject, quavoza.iTween.Hash("delay", delayTime, "time", 0, "alpha", 0, "onComplete", "allComplete"));
+            // A delayed invoke is used only as a timer, so allComplete runs after delayTime.
+            Invoke("allComplete", delayTime);
         }
     }
 
