@@ -113,15 +113,15 @@ public class YXScene {
     public void getSpeed(int spX, int spY, int toX, int toY, int[] xspeed, int[] yspeed, int speed) {
         int offx = spX - toX;
         int offy = spY - toY;
-        // A purely vertical shot returns a positive yspeed without checking which way toY lies,
-        // and a zero offset on both axes also lands here.
+        // A purely vertical or horizontal shot points its speed toward toY or toX; a zero offset
+        // on both axes also lands here and gets a positive yspeed.
         if (offx == 0) {
             xspeed[0] = 0;
-            yspeed[0] = speed;
+            yspeed[0] = offy > 0 ? -speed : speed;
             return;
         }
         else if (offy == 0) {
-            xspeed[0] = speed;
+            xspeed[0] = offx > 0 ? -speed : speed;
             yspeed[0] = 0;
             return;
         }
@@ -312,7 +312,7 @@ public class YXScene {
                                 int minlen = 0;
                                 int cw = fa[sit + 10];
                                 int csr = YXGraphics.drawText(g, pos[0], pos[1],
-                                    pos[2], pos[3], b[fa[sit + 3]], true);
+                                    pos[2], pos[3], b[fa[sit + 3]].Substring(Mathf.Min(cw, b[fa[sit + 3]].Length)), true);
                                 // Counter in fa[sit+11] throttles the scroll; with addSpeedGrade 2
                                 // it advances the clip start after 4 ticks, and a higher grade
                                 // scrolls faster.
@@ -323,7 +323,7 @@ public class YXScene {
                                 }
                                 else {
                                     fa[sit + 11] = 0;
-                                    if (csr < b[fa[sit + 3]].Length) {
+                                    if (cw + csr < b[fa[sit + 3]].Length) {
                                         fa[sit + 10]++;
                                     }
                                     else {
