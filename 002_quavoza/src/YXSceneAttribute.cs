@@ -603,7 +603,7 @@ public class YXSceneAttribute : MonoBehaviour {
 						// again over this explicit call.
 						ys.skipStart = true;
 				}
-				setSceneObject1 (scenObject, ys, fitType, isRatio, screenPos1, screenSize1, anchor1, layerName, camera);
+				setSceneObject1 (scenObject, ys, fitType, isRatio, CloneFloats (screenPos1), CloneFloats (screenSize1), CloneFloats (anchor1), layerName, camera);
 	}
 	
 	public static void setAllItemLayer(GameObject scenObject)
