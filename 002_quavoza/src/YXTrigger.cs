@@ -11,7 +11,7 @@ public class YXTrigger : MonoBehaviour {
 	public static GameObject rootObj;
 	public static YXTrigger rootTrigger;
 	public List<GameObject> objects;
-	private int objectsIndex;
+	private int objectsIndex = -1;
 
 	/// <summary>
 	/// Off while the root object's own YXTrigger is added, so that component's Awake does not try
@@ -59,6 +59,7 @@ public class YXTrigger : MonoBehaviour {
 	public void OnDestroy()
 	{
 		// Clears the slot rather than removing it, so the other triggers keep their indices.
-		rootTrigger.objects [objectsIndex] = null;
+		if (objectsIndex >= 0)
+			rootTrigger.objects [objectsIndex] = null;
 	}
 }
