@@ -131,7 +131,7 @@ public class YXUnity2dSize : MonoBehaviour
 	{
 		if (!activeAll)
 				return;
-		MathC.setLayer (gameObject, MathC.getNameToLayer ("2dGUI"),true);
+		MathC.setLayer (gameObject, MathC.getNameToLayer (LayerName),true);
 		Vector3 scaleSize = YXMeshArray.TransformSizeFromScreenToWorldWidthCameraSize (ca, new Vector2 (1, 1));
 		initSize = true;
 		scaleSize.x *= scaleSzie.x;
