@@ -1470,11 +1470,11 @@ public class YXbaseUIInterFace : YXbaseInterFace {
 				caBackObject_Rt.name = "YXCaptureImage";
 				// The overlay is put next to canvas layer 1.
 				YXNewUIExtendAttribute.inserObject(caBackObject, paintCanvas.getCanvasTransform(0, 1).gameObject);
-				RawImage img = caBackObject.transform.FindChild("ScreenImg").GetComponent<RawImage>();
-				img.texture = tex;
 			}
+			RawImage img = caBackObject.transform.FindChild("ScreenImg").GetComponent<RawImage>();
+			img.texture = tex;
 			caBackObject.SetActive(false);
-			showCaBackObject = true;
+			showCaBackObject = false;
 		} else {
 			tex = ((quavoza.Image)screenImage).getImage();
 		}
