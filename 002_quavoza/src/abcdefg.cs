@@ -110,8 +110,8 @@ public class abcdefg : MonoBehaviour {
 			return;
 		}
 
-		// A refit restarts only when the width and the height both differ from the last seen size.
-		if (oldScreenWidth != Screen.width && oldScreenHeight != Screen.height) {
+		// A refit restarts when the width or the height differs from the last seen size.
+		if (oldScreenWidth != Screen.width || oldScreenHeight != Screen.height) {
 			setOgraphicSizeIndex = 0;
 			oldScreenWidth = Screen.width;
 			oldScreenHeight = Screen.height;
@@ -126,12 +126,19 @@ public class abcdefg : MonoBehaviour {
 
 			// Resizes within one frame until the real left-top x is within 0.01 of the marker from
 			// Start. A larger size widens the view and pushes that edge outward.
+			float leftStep = precision;
+			bool leftWasBelow = curLeftPos.x < compareLeftPos.x;
 			while (Mathf.Abs (curLeftPos.x - compareLeftPos.x) > precision) {
 
+				bool leftBelow = curLeftPos.x < compareLeftPos.x;
+				if (leftBelow != leftWasBelow) {
+					leftStep *= 0.5f;
+				}
+				leftWasBelow = leftBelow;
 				if (curLeftPos.x < compareLeftPos.x) {
-						ca.orthographicSize += precision;
+						ca.orthographicSize += leftStep;
 				}else if (curLeftPos.x > compareLeftPos.x) {
-					ca.orthographicSize -= precision;
+					ca.orthographicSize -= leftStep;
 				}
 				compareLeftPos = getWorldPos (ca,YXLayout.LEFT|YXLayout.TOP,true);
 			}
