@@ -2436,6 +2436,10 @@ namespace quavoza
                             {
                                 isok = true;
                             }
+                            else
+                            {
+                                menuSelectIndex--;
+                            }
                         }
                     }
                     else
@@ -2474,6 +2478,10 @@ namespace quavoza
                             else if (mainMenuOrder[menuSelectIndex] < 99)
                             {
                                 isok = true;
+                            }
+                            else
+                            {
+                                menuSelectIndex++;
                             }
                         }
 
@@ -2786,6 +2794,10 @@ namespace quavoza
             {
                 ccMap = (sbyte[])mvs.loadObject(55);
             }
+            if (scenIndex >= ccMap.Length)
+            {
+                return string.Empty;
+            }
             string mapname = yxpublic.resImages(false) + "yxmap";
             mapname += ccMap[scenIndex];
             mapname += ".data";
@@ -2921,8 +2933,11 @@ namespace quavoza
                                 if (apmxcs1 < menuAllSceneTotal)
                                 {
                                     pc.sda.selectSceneIndex += 1;
+                                    this.pc.waitConnectTime[0] = 0;
                                     if (pvs.showNetTiSi == true)
                                     {
+                                    this.pc.waitConnectTime[0] = -3;
+                                    pvs.isConnectDownType = 1;
                                     pvs.isConnectSuccess = false;
                                     scenDownSelectIndex = apmxcs1;
                                     scenDownSelectIndexSelct = getscenDownSelectIndexSelct(scenDownSelectIndex);
