@@ -187,6 +187,7 @@ namespace quavoza
 
 			if (loadIndex[0] == 5)
 			{
+				freeLayer = scen.nmap.freeLayer;
 				if (freeLayer != null)
 				{
 					bool isbreak = false;
@@ -343,11 +344,26 @@ namespace quavoza
 					scen.clearSprite(ms1);
 					ms1.dispose();
 					BrewGameSprite.allSprites.removeElementAt(i);
-					// The Y lists are removed in step with allSprites so the indices stay aligned.
+					// The sorted entry for this sprite is removed and later indices are shifted
+					// down so they stay aligned with allSprites.
 					// Decrementing i makes the loop revisit the element that shifted into this
 					// position.
-					allSpritesY.RemoveAt(i);
-					allSpritexYIndex.RemoveAt(i);
+					int k = allSpritexYIndex.IndexOf(i);
+					if (k >= 0)
+					{
+						allSpritexYIndex.RemoveAt(k);
+						if (k < allSpritesY.Count)
+						{
+							allSpritesY.RemoveAt(k);
+						}
+					}
+					for (int n = 0;n < allSpritexYIndex.Count;n++)
+					{
+						if (allSpritexYIndex[n] > i)
+						{
+							allSpritexYIndex[n] = allSpritexYIndex[n] - 1;
+						}
+					}
 					i--;
 					clearType = true;
 				}
@@ -686,6 +702,11 @@ namespace quavoza
 			else
 			{
                 bool bool1 = false;
+				if (direction >= 4 && direction <= 7)
+				{
+					direction -= 4;
+					xie45 = true;
+				}
 				int x2 = hero1.sod.attribute[9] >> 16;
 				int y2 = (hero1.sod.attribute[9] << 16) >> 16;
 				if (scen.moveing(hero1))
