@@ -154,8 +154,9 @@ namespace quavoza
 			if (yxd == null)
 				return;
 			int fi = getActionFrameToFrameIndex();
-			// fi may be -1 when the frame's attributes are short; allFrame does not check for that
-			// here.
+			// fi may be -1 when the frame's attributes are short; such frames are skipped here.
+			if (fi < 0 || fi >= allFrame.Count)
+				return;
 			Transform t = allFrame[fi];
 			if (curTramsform != t &&  curTramsform != null)
 				curTramsform.gameObject.SetActive(false);
