@@ -200,9 +200,9 @@ namespace quavoza
                     }
                     else
                     {
-                        // This adds the transform position to a local node, so the new node is
-                        // offset by the transform once more.
-                        Vector3 backPos = nodes[nodes.Count - 1] + transform.position;
+                        // The new node copies the last local node, so it stays relative to the
+                        // transform.
+                        Vector3 backPos = nodes[nodes.Count - 1];
                         backPos.z = 0;
                         nodes.Add(backPos);
                     }
