@@ -1143,13 +1143,14 @@ namespace quavoza
         public static Vector3 getMouseMovePosition(ref bool pointIsDown,Camera camera = null)
         {
             Vector2 newPos = Vector2.zero;
-            // Only a single-touch move updates downPos. newPos stays zero, so the returned point
-            // is always the world point of the screen origin.
+            // Only a single-touch move updates downPos and newPos. Otherwise newPos stays zero,
+            // so the returned point is the world point of the screen origin.
             if (YXInput.touchCount == 1)
             {
                 if (YXInput.GetTouch(0).phase == TouchPhase.Moved)
                 {
                     downPos = YXInput.GetTouch(0).position;
+                    newPos = downPos;
                     pointIsDown = true;
                 }
             }
