@@ -35,7 +35,6 @@ public class planImage {
 		// Stands the plane, which lies flat in XZ, upright in the XY plane.
 		plan.transform.Rotate(-90f,0,0);
 		yxpublic.Destroy(plan.GetComponent<MeshCollider>());
-		yxpublic.Destroy(plan.GetComponent<MeshFilter>());
 	}
 	/// <summary>
 	/// Types 0 and 1 both flip horizontally and type 2 flips vertically. Any other value changes
