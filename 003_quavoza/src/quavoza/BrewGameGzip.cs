@@ -54,7 +54,7 @@ namespace quavoza
 						Array.Copy (tempdatas, 1, datas, 0, totalLength);
 						if (tempdatas [0] == 1) {
 							byte[] gzipdatas = 	GZIP.decode (datas);
-							availableLength = gzipdatas.Length;
+							totalLength = availableLength = gzipdatas.Length;
 							datas = tempdatas = gzipdatas;
 						} else {
 							tempdatas = null;
@@ -99,7 +99,7 @@ namespace quavoza
 						Array.Copy (tempdatas, 1, datas, 0, totalLength);
 						if (tempdatas [0] == 1) {
 							byte[] gzipdatas = 	GZIP.decode (datas);
-							availableLength = gzipdatas.Length;
+							totalLength = availableLength = gzipdatas.Length;
 							datas = tempdatas = gzipdatas;
 						} else {
 							tempdatas = null;
