@@ -187,9 +187,17 @@ namespace quavoza
 						}
 						int[] codeLengthsTree_ = createHuffmanTree (codeLengthsLength_, MAX_CODE_LENGTHS);
 
-						literalTree =  createHuffmanTree (decodeCodeLengths (gzip, 	codeLengthsTree_,  literals), literals - 1);
+						// Literal/length and distance code lengths form one sequence, so a run may
+						// cross from one set into the other.
+						byte[] allLengths_ = decodeCodeLengths (gzip, 	codeLengthsTree_, literals + distances);
+						byte[] litLengths_ = new byte[literals];
+						byte[] distLengths_ = new byte[distances];
+						System.Array.Copy (allLengths_, 0, litLengths_, 0, literals);
+						System.Array.Copy (allLengths_, literals, distLengths_, 0, distances);
 
-						distanceTree =  createHuffmanTree (decodeCodeLengths (gzip, 	codeLengthsTree_, distances), distances - 1);
+						literalTree =  createHuffmanTree (litLengths_, literals - 1);
+
+						distanceTree =  createHuffmanTree (distLengths_, distances - 1);
 
 					}
 					else
