@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not the engine): Graphics (draws nothing), Mesh, Material, Shader, Texture/Texture2D (pixels kept in memory, PNG encode), RenderTexture, Sprite, Font.
+// Stand-in for the Unity engine (not the engine): Graphics and GL (draw nothing), Mesh, Material, Shader, Texture/Texture2D (pixels kept in memory, PNG encode), RenderTexture, Sprite, Font.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,6 +26,13 @@ namespace UnityEngine
         public static void Blit(Texture source, RenderTexture dest) { }
         public static void Blit(Texture source, RenderTexture dest, Material mat, int pass = -1) { }
         public static void SetRenderTarget(RenderTexture rt) { RenderTexture.active = rt; }
+    }
+
+    public static class GL
+    {
+        public static void PushMatrix() { }
+        public static void PopMatrix() { }
+        public static void LoadPixelMatrix(float left, float right, float bottom, float top) { }
     }
 
     public class Mesh : Object

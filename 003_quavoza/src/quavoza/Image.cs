@@ -136,10 +136,9 @@ namespace quavoza
 			int[] 矩 = {x, y, width, height};
 			int[] rect = {0, 0, img.width, img.height};
 			矩 = MathC.align(矩, rect, anchor);//纠正矩形
-			// Unlike getARGB, this flip and the SetPixels call use the raw x, y, width and height,
-			// not the aligned rectangle.
-			y = getHeight() - height - y;
-        	img.SetPixels(x, y, width, height, rgb);
+			// As in getARGB, this flip and the SetPixels call use the aligned rectangle.
+			矩[1] = getHeight() - 矩[3] - 矩[1];
+        	img.SetPixels(矩[0], 矩[1], 矩[2], 矩[3], rgb);
         	if(apply)
         	{
         		img.Apply();
@@ -577,7 +576,7 @@ namespace quavoza
 				int height = img.getHeight();
 				if (i == 0)
 				{
-					string exname2 = yxpublic.getAbsolutePersistentUnityResPath(ss[i + 1], 2, false);
+					string exname2 = ss[i + 1];
 					byte[] byt2 = InputStream.readFile(exname2);
 					if (byt2 != null)
 					{
@@ -807,9 +806,31 @@ namespace quavoza
 		{
 			if (isRenderImg)
 			{
-				// On a render target the whole source is blitted and every clip or size argument
-				// is ignored.
-				Graphics.Blit(img.getImage(), getRenderImg());//将图片拷贝到渲染贴图上
+				// On a render target the clip region of the source is drawn into the destination
+				// rectangle, keeping the existing content.
+				if (desWidth == -1)
+				{
+					desWidth = width;
+				}
+				if (desHeight == -1)
+				{
+					desHeight = height;
+				}
+				if (fillType == 0)	// 不放大图片
+				{
+					desWidth = Mathf.Min(width, desWidth);
+					desHeight = Mathf.Min(height, desHeight);
+				}
+				Texture src = img.getImage();
+				RenderTexture prev = RenderTexture.active;
+				RenderTexture.active = getRenderImg();
+				GL.PushMatrix();
+				GL.LoadPixelMatrix(0, getWidth(), getHeight(), 0);
+				Graphics.DrawTexture(new Rect(desx, desy, desWidth, desHeight), src,
+					new Rect(x / (float)src.width, (src.height - y - height) / (float)src.height,
+					width / (float)src.width, height / (float)src.height), 0, 0, 0, 0);//将图片拷贝到渲染贴图上
+				GL.PopMatrix();
+				RenderTexture.active = prev;
 			}
 			else
 			{
