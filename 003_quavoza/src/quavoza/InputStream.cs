@@ -166,7 +166,7 @@ namespace quavoza
 					{
 
 						// The file stream is kept open by reader and released only through Close.
-						FileStream f = File.Open(path, FileMode.Open);
+						FileStream f = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 
 					    reader = new BinaryReader(f);
 						availableLength=totalLength = reader.BaseStream.Length;
@@ -533,7 +533,7 @@ namespace quavoza
             if (File.Exists(path))
             {
 
-                FileStream f = File.Open(path, FileMode.Open);
+                FileStream f = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 BinaryReader r =new BinaryReader(f);
                 // Length minus Position equals the whole file, since the stream has just been
                 // opened.
