@@ -33,9 +33,9 @@ namespace quavoza
 			}		
 		} else {
 			if (n > 0) {
-				return seed.Next(0,n);
+				lock (seed) { return seed.Next(0,n); }
 			} else if (n < 0) {
-				return seed.Next(n, 0);
+				lock (seed) { return seed.Next(n, 0); }
 			} else {
 				return 0;
 			}			
@@ -47,7 +47,8 @@ namespace quavoza
 	/// </summary>
 	public static float getrandom(float n, bool isMainThread) {
 		if (!isMainThread) {
-			float r = (float)seed.NextDouble() % n;
+			float r;
+			lock (seed) { r = (float)seed.NextDouble() % n; }
 			if(n>0){
 				if(r<0){
 					r=-r;
@@ -94,7 +95,7 @@ namespace quavoza
 		if (isMainThread) {
 			return UnityEngine.Random.Range(start ,end);
 		} else {
-			return seed.Next(start, end);
+			lock (seed) { return seed.Next(start, end); }
 		}
 
 	}
@@ -105,7 +106,7 @@ namespace quavoza
         // Fixed-point pick with len1 decimal places. For example, with min = 0.5, max = 1.5 and
         // len1 = 5, it draws Next(50000, 150000) / 100000. min * 10^len1 and max * 10^len1 must
         // fit in an int, and max is excluded.
-        return seed.Next((int)(min * fan), (int)(max * fan)) / fan;
+        lock (seed) { return seed.Next((int)(min * fan), (int)(max * fan)) / fan; }
     }
 	public static float getrandomFloat(float start, float end, bool isMainThread) {
 		if (isMainThread) {
@@ -1361,7 +1362,7 @@ namespace quavoza
 		if (isdesleftkuang2 == -9999 && isdesupkuang2 != -9999) {
 			isdesleftkuang2 = viewPos[0] + viewPos[2] / 2 - desPos[2] / 2;
 		} else if (isdesleftkuang2 != -9999 && isdesupkuang2 == -9999) {
-			isdesupkuang2 = srcPos[1] + viewPos[3] / 2 - desPos[3] / 2;
+			isdesupkuang2 = viewPos[1] + viewPos[3] / 2 - desPos[3] / 2;
 		}
 		if (isdesleftkuang2 != -9999 && isdesupkuang2 != -9999) {
 			desPos[0]=isdesleftkuang2;
