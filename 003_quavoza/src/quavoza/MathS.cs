@@ -81,7 +81,7 @@ namespace quavoza
             goAttribute goodsAt = default(goAttribute);// 指定物品的值
             goodsAt.isScreenPos = true;
             goodsAt.goPos = gPos;
-            goodsAt.goRotion = Vector3.zero;
+            goodsAt.goRotion = gRotion;
             goodsAt.goLocalScale = Vector3.one;
 
             goAttribute oldCenterAt = default(goAttribute);// 开始时的坐标系统
@@ -99,7 +99,7 @@ namespace quavoza
             curCenterAt.goLocalScale = Vector3.one;
 
             // The output is the object as seen after rotating the frame by centreRotion about that
-            // fixed centre; its input rotation is ignored and taken as zero.
+            // fixed centre; its input rotation is carried along with it.
             goAttribute ret = TransformPos(true, goodsAt, oldCenterAt, curCenterAt);
             gPos = ret.goPos;
             gRotion = ret.goRotion;
