@@ -254,7 +254,8 @@ namespace quavoza
 							// least one branch.
 							this.createRoads[i + 1] = 1 + MathC.getrandom(2, true);
 						}
-						this.createRoadIndex = 0;
+						// The first entry of the shifted schedule is the node just used, so start at the next one.
+						this.createRoadIndex = 2;
 					}
 				}
 			}
