@@ -45,7 +45,7 @@ namespace quavoza
 			//分配结构体大小的内存空间
 			System.IntPtr buffer = Marshal.AllocHGlobal(rawsize); 
 			//将结构体拷到分配好的内存空间
-			Marshal.StructureToPtr(structObj, buffer, true); 
+			Marshal.StructureToPtr(structObj, buffer, false); 
 			//从内存空间拷到byte数组
 			Marshal.Copy(buffer, rawdatas, 0, rawsize); 
 			//释放内存空间
@@ -241,6 +241,11 @@ namespace quavoza
 								pos=indexpos[indexs+1]-indexpos[indexs]-clen-5;
 							}
 						}
+						else if(indexs<index.Length-1)
+						{
+							// No entry has been read yet, so the next offset is still absolute.
+							pos=indexpos[indexs+1];
+						}
 					}
 				}
 				// The Vector is built only when both index arrays were present. Otherwise null is
@@ -401,6 +406,11 @@ namespace quavoza
 									pos=indexpos[indexs+1]-indexpos[indexs]-clen-5;
 								}
 							}
+							else if(indexs<index.Length-1)
+							{
+								// No entry has been read yet, so the next offset is still absolute.
+								pos=indexpos[indexs+1];
+							}
 						}
 					}
 				}
@@ -468,7 +478,7 @@ namespace quavoza
 				clen2 += 4;
 			}
 			// The caller's cursor moves past the whole record before decoding, so the next read in
-			// the same buffer starts after it, whatever this case does.
+			// the same buffer starts after it. Type 10 corrects this to its packed byte size.
 			skip1[0] += clen;
 			//类型
 			byte type = array[skip1_0];
@@ -494,6 +504,7 @@ namespace quavoza
 					}
 					//出来的字节数
 					int totalc = (clen - clen2) / 8 + endc;
+					skip1[0] += clen2 + totalc - clen;
 					bool[] temp = new bool[(clen - clen2)];
 					byte sc = unchecked((byte) 0xff);
 					byte sc1 = sc;
