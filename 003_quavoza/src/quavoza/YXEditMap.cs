@@ -152,7 +152,7 @@ public class YXEditMap
         // The header is [clipW, clipH, lines, rows, trueW?, trueH?]. The map pixel size is taken
         // from the unscaled clip size and scaled later at line 218. For example, 32x32 clips over
         // 40 lines give a width of 1280 before scaling.
-        if(allMapImageCutNameIndex.Length > 3 ) {
+        if(allMapImageCutNameIndex != null && allMapImageCutNameIndex.Length > 3 ) {
         	mapTotalRow = allMapImageCutNameIndex[3];
             mapTotalLine = allMapImageCutNameIndex[2];
             unlimitedMapWidth = allMapImageCutNameIndex[0] * mapTotalLine;
@@ -163,8 +163,7 @@ public class YXEditMap
             	cutMapImageTrueHeight = allMapImageCutNameIndex[5];
             }
         }
-        // This null check runs after .Length has already been read above, so the 16x16 fallback
-        // only applies if that earlier access is never reached.
+        // When the header record is null, the 16x16 fallback below applies.
         if (allMapImageCutNameIndex != null)
         {
         	clipWidth = allMapImageCutNameIndex[0];
@@ -229,7 +228,7 @@ public class YXEditMap
                 mapTotalLine = mapShow[i][0].Length;
             }
         }
-        if(allMapImageCutNameIndex.Length > 3 ) {
+        if(allMapImageCutNameIndex != null && allMapImageCutNameIndex.Length > 3 ) {
         	unlimitedMapWidth = (int)(unlimitedMapWidth * scale.x);
             unlimitedMapHeight = (int)(unlimitedMapHeight * scale.y);
         } else {
@@ -1155,7 +1154,7 @@ public class YXEditMap
         if (row < 0 || row >= mapTotalRow) return checkInmap;
         if (line < 0 || line >= mapTotalLine) return checkInmap;
         int balkindex = getBalkIndex(line, row, true);
-        return isBalk(balkindex);
+        return isBalk(balkindex, exclude1, exclude2);
     }
 
     public bool isBalk(int balkIndex)
@@ -1289,9 +1288,8 @@ public class YXEditMap
 
 
         // Layer 1 sits in bits 16..23 and bits 8..15 stay unused. result2 and result3 are
-        // sign-extended sbytes, so a negative value sets the higher bits and corrupts the other
-        // fields on decode.
-        return result1 << 24 | result2 << 16 | result3;
+        // masked to their low byte so a negative value does not spill into the other fields.
+        return result1 << 24 | (result2 & 0xff) << 16 | (result3 & 0xff);
     }
 
     public int toLine(int x)
