@@ -292,8 +292,8 @@ namespace quavoza
 				if(!MathC.rectisCollide (x_dest1, y_dest1, width*zoomwidth1, height*zoomheight1, realClip[0], realClip[1], realClip[2], realClip[3])){
 					return;
 				}
-				float endWidth = destRect [2];
-				float endHeight = destRect [3];
+				float endWidth = destRect [2] / zoomwidth1;
+				float endHeight = destRect [3] / zoomheight1;
 					
 				// Clipping is worked out in screen space, but x_src is in source pixels. The
 				// overhang is divided by the zoom so the cropped source matches the visible part.
@@ -396,6 +396,7 @@ namespace quavoza
 	            // source pixel size.
 	            if (isGuiClipIng) {
 						if(!MathC.rectisCollide((int)tempX,(int)tempY,(int)width,(int)height,ClipX,ClipY,ClipWidth,ClipHeight)){
+	                    setImgToRendTexture(false);
 	                    return;
 	                }
 
@@ -523,8 +524,8 @@ namespace quavoza
 				x = MathC.getAnchorX( x, width,anchor);
 				y = MathC.getAnchorY(y, height,anchor);
 			}
-			x += (int)scrollPos.x;
-			y += (int)scrollPos.y;
+			x -= (int)scrollPos.x;
+			y -= (int)scrollPos.y;
 
 			this.ClipX = (int)(tempRect.x = x);
 			this.ClipY = (int)(tempRect.y = y);
@@ -648,7 +649,7 @@ namespace quavoza
 					g.drawImage(colorImage,x1,y1,0,false);
 				}
 				else{
-					drawImage(meshColorImage,x1,y1,0,Vector3.zero,true,drawNow,0,0,onlyChange);
+					drawRegion(meshColorImage, 0, 0, meshColorImage.getWidth(true), meshColorImage.getHeight(true), TRANS_NONE, x1, y1, 0, Vector3.zero, false, 1f, 1f, true, drawNow, 0, 0, onlyChange);
 				}
 				return;
 			}
@@ -662,7 +663,7 @@ namespace quavoza
 			}
 			if (mesh) {
 				angle = -angle;
-				drawRegion(meshColorImage, 0, 0,1,1, 0, startPoint.x, startPoint.y, 0, Vector3.zero, true, (endPoint-startPoint).magnitude, 1, true, drawNow,0,angle,onlyChange);
+				drawRegion(meshColorImage, 0, 0,1,1, 0, startPoint.x, startPoint.y, 0, Vector3.zero, false, (endPoint-startPoint).magnitude, 1, true, drawNow,0,angle,onlyChange);
 			} else {
 				Matrix4x4 m = GUI.matrix; 
 				GUIUtility.ScaleAroundPivot(new Vector2 ((endPoint - startPoint).magnitude, 1), new Vector2 (startPoint.x + yxpublic.AlignOff, startPoint.y + yxpublic.AlignOff));
@@ -680,17 +681,14 @@ namespace quavoza
 				x = MathC.getAnchorX( x, width,anchor);
 				y = MathC.getAnchorY(y, height,anchor);
 			}
-			transPos(x, y);
-			x = tempVector2.x;
-			y = tempVector2.y;
 			
 			tempRect.x = x;
 			tempRect.y = y;
 			tempRect.width = width;
 			tempRect.height = height;
 
-			// Corners are listed clockwise from the top-left. Each edge is 1 px thick and drawn
-			// from the already-scrolled position.
+			// Corners are listed clockwise from the top-left. Each edge is 1 px thick and applies
+			// the scroll itself, so the corners are not scrolled here.
 			float[] pos = new float[] { x, y, x + width, y, x + width, y + height, x, y + height };
 			drawHorizontalLine(pos[0], pos[1],pos[2], pos[3], mesh, drawNow,onlyChange,z);
 			drawVerticalLine (pos[2], pos[3],pos[4], pos[5], mesh, drawNow,onlyChange,z);
@@ -1092,10 +1090,9 @@ namespace quavoza
 			}else{
 				isminusInt = (isminus || imgType > 1)?1 : 0;
 			}
-			// Total width counts isminusInt once per digit rather than once per number. With a 20
-			// px cell, px 2 and 3 digits plus a sign, it gives (20 + 2 + 1) * 3 = 69. That width
-			// is used only for the anchor and posrect.
-			endTotal = (imgwid + px + isminusInt) * endTotal;//显示的长宽	
+			// A sign takes one extra cell. With a 20 px cell, px 2 and 3 digits plus a sign, it
+			// gives (20 + 2) * (3 + 1) = 88. That width is used only for the anchor and posrect.
+			endTotal = (imgwid + px) * (endTotal + isminusInt);//显示的长宽	
 			
 			if(anchor != 0){
 				x = MathC.getAnchorX(x,endTotal*zoomWidth,anchor);
@@ -1367,7 +1364,7 @@ namespace quavoza
 				// An id of -1 updates every registered clip camera, using default arguments for
 				// each.
 				if(clipCameraId == -1){
-					foreach (int key in clipCameras.Keys) {
+					foreach (int key in new List<int>(clipCameras.Keys)) {
 						setClipCamera(x,y,width,height,key);
 					}
 					return;
