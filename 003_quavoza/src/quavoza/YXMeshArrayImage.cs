@@ -191,7 +191,7 @@ public class YXMeshArrayImage: YXMeshArray {
       if(obj1!=null) {
         obj1.transform.position=worldPos;
         obj1.transform.rotation=rotion;
-        obj1.transform.localScale=meshSize[0];
+        obj1.transform.localScale=scale;
       } else {
         if(objMesh==null || objMesh[0]==null) {
           createGameobject(0);
@@ -199,7 +199,7 @@ public class YXMeshArrayImage: YXMeshArray {
         if(objMesh!=null && objMesh[0]!=null) {
           objMesh[0].transform.position=worldPos;
           objMesh[0].transform.rotation=rotion;
-          objMesh[0].transform.localScale=meshSize[0];
+          objMesh[0].transform.localScale=scale;
         }
       }
       // The game object path runs once and then clears drawObjects, so later calls fall through to
