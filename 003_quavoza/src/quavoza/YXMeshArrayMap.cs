@@ -56,8 +56,8 @@ namespace quavoza
         /// <returns></returns>
         public override float[] getMeshBounds(int selectFrame)
         {
-            float vx = map.viewX;
-            float vy = map.viewY;
+            int vx = map.viewX;
+            int vy = map.viewY;
             // Integer division rounds the view origin down to a tile boundary, e.g. viewX 250 with
             // clipWidth 64 gives 192. Width and height get one extra tile so a partly visible tile
             // at the far edge is still covered.
