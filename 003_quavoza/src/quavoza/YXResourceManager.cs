@@ -80,6 +80,11 @@ namespace quavoza
                     {
                         if (resImg[i] == null)
                         {
+                            if (imgNames[i] == null)
+                            {
+                                resImgCanCreate[i] = false;
+                                continue;
+                            }
                             string imgname = yxpublic.resImages() + imgNames[i].Trim() + ".png";
                             resImg[i] = Image.createImage(imgname, isMeshImg);
                             if (resImg[i] == null)
@@ -141,7 +146,8 @@ namespace quavoza
         public int getImageCutWidth(int imgIndex, bool isMeshImg)
         {
             createImage(imgIndex, isMeshImg);
-            return getImage(imgIndex, false, isMeshImg).getWidth();
+            Image img = getImage(imgIndex, false, isMeshImg);
+            return img == null ? 0 : img.getWidth();
         }
 
         public int getImageCutTotal(int imgIndex)
