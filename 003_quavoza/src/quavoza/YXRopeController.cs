@@ -112,6 +112,7 @@ public class YXRopeController : MonoBehaviour
 	public Sprite as1a2;
 	public Rect as1a2_Vector4;
 	public float addAngle;
+	private Sprite createdSprite;
 	void OnGUI()
 	{
 		GUI.Button(new Rect (yxpublic.pwidth(true) / 2, yxpublic.pheight(true) / 2, 50, 14), string.Empty);
@@ -168,7 +169,11 @@ public class YXRopeController : MonoBehaviour
 		}
 		Sprite sprite = Sprite.Create (as1a.sprite.texture, new Rect (1, 133, 46, 94), new Vector2(0, 0));
 		as1a.sprite = sprite;
-		Object.Destroy(sprite);
+		if (createdSprite != null)
+		{
+			if (Application.isPlaying) Object.Destroy(createdSprite); else Object.DestroyImmediate(createdSprite);
+		}
+		createdSprite = sprite;
 	}
 }
 }
