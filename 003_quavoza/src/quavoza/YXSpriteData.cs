@@ -430,16 +430,17 @@ namespace quavoza
         public void upDataLastFrameFromSelectFrame(int frameIndex,int type = 0, bool copyFrame = false)
         {
             //缓存(v1.0.8)
-            if (yxmesharray != null && yxmesharray.meshVertice[frameIndex] != null && type == 0 && oldUpDataFrame == frameIndex)
+            int lastFrame = frames.Length - 1;
+            if (yxmesharray != null && yxmesharray.meshVertice[lastFrame] != null && type == 0 && oldUpDataAction == -1 && oldUpDataFrame == frameIndex)
             {
                 return;
             }
             oldUpDataFrame = frameIndex;
+            oldUpDataAction = -1;
 
-            int lastFrame = frames.Length - 1;
             frames[lastFrame] = copyFrames(frames[frameIndex], copyFrame);
-            // The collision array is shared with the source frame, not copied.
-            framsCollides[lastFrame] = framsCollides[frameIndex];
+            // The collision array is copied from the source frame, not shared.
+            framsCollides[lastFrame] = framsCollides[frameIndex] == null ? null : (short[])framsCollides[frameIndex].Clone();
             if (yxmesharray != null)
             {
                 yxmesharray.setMeshArrayToNULL(lastFrame);
@@ -2078,6 +2079,10 @@ namespace quavoza
                 unity2dSprites[i] = new Sprite[this.frames[i].Length];
                 for (int j = 0; j < unity2dSprites[i].Length; j++)
                 {
+                    if (this.frames[i][j] == null)
+                    {
+                        continue;
+                    }
                     Rect rect = new Rect();
                     rect.x = this.frames[i][j][0];
                     // Sprite rects use a bottom-left origin, so the top-left y from the data is
@@ -2142,6 +2147,10 @@ namespace quavoza
 
             for (int j = 0; j < this.frames[frameIndex].Length; j++)
             {
+                if (this.frames[frameIndex][j] == null)
+                {
+                    continue;
+                }
                 GameObject cutG = new GameObject();
                 cutG.name = j + "";
 
