@@ -13,7 +13,7 @@ namespace quavoza
 		public static object[] yxVar=new object[yxvar.YXVAR_TOTAL_];
 		public static void initYxVarSize(){
 			// Only grows. When it grows, every cached table is dropped and must be loaded again.
-			if(yxvar.YXVAR_TOTAL_>yxVar.Length){
+			if(yxVar==null || yxvar.YXVAR_TOTAL_>yxVar.Length){
 				yxVar=null;
 				yxVar=new object[yxvar.YXVAR_TOTAL_];
 			}
