@@ -178,7 +178,7 @@ public class pvs
 			int t_r = (transColor << 16) >> 24;
 			int t_g = (transColor << 8) >> 24;
 			int t_b = transColor >> 24;
-			return (t_a << 24) | (t_r << 16) | (t_g << 8) | t_b;
+			return ((t_a & 0xFF) << 24) | ((t_r & 0xFF) << 16) | ((t_g & 0xFF) << 8) | (t_b & 0xFF);
 		}
 		return transColor;
 	}
