@@ -534,7 +534,7 @@ namespace quavoza
 			// Screen-size changes are detected by polling here, after Update. The fit size and
 			// device scale are refreshed before the orientation callback runs, so the callback
 			// sees the new values.
-			if(oldScreenWidth != yxpublic.pwidth(true) && oldScreenHeight != yxpublic.pheight(true)){
+			if(oldScreenWidth != yxpublic.pwidth(true) || oldScreenHeight != yxpublic.pheight(true)){
 				if(yxpublic.autoPosFit){
 					yxpublic.alignWidth = yxpublic.pwidth(true);
 					yxpublic.alignHeight = yxpublic.pheight(true);
@@ -681,6 +681,18 @@ namespace quavoza
 					keyIsDown[16] = true;
 					pressKey = 16;
 					isKeyDown = true;
+				}else if(Input.GetKeyUp(KeyCode.Space)){
+					keyIsDown[14] = false;
+					pressKey = 14;
+					isKeyDown = false;
+				}else if(Input.GetKeyUp(KeyCode.Z)){
+					keyIsDown[15] = false;
+					pressKey = 15;
+					isKeyDown = false;
+				}else if(Input.GetKeyUp(KeyCode.X)){
+					keyIsDown[16] = false;
+					pressKey = 16;
+					isKeyDown = false;
 				}
 				// The digit keys are polled on every frame, separately from the else-if chain
 				// above. A digit can therefore overwrite pressKey in the same frame that a named
