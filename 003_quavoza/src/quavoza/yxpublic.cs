@@ -239,9 +239,12 @@ namespace quavoza
                 GameObject t = yxpublic.Resources_LoadGameObject(path, UnloadAssetBundle, delCloneName, systemTypeInstance, 2);
                 if (t != null)
                 {
-                    // initGames is looked up only once. If no "NewUI" object existed at that
-                    // moment, it stays null and this line throws.
-                    t.transform.parent = initGames.transform;
+                    // initGames is looked up while it is null. If no "NewUI" object exists, the
+                    // instance is left without a parent.
+                    if (initGames != null)
+                    {
+                        t.transform.parent = initGames.transform;
+                    }
                     t.SetActive(false);
                     allObjects.Add(t);
                     allObjectsName.Add(path);
@@ -460,8 +463,8 @@ namespace quavoza
                         if (ct != null && ct.Length != 0)
                         {
                             // 能读取到，就再次循环
-                            yield return YXCanvas.canvas.StartCoroutine(StreamingAssets_LoadIEnumerator(obs, path1 + yxpublic.hzunity3d + yxpublic.hzbytes
-                                , createEndCallBack, false, true, changeHeadPath, true));
+                            yield return YXCanvas.canvas.StartCoroutine(StreamingAssets_LoadIEnumerator(obs, (path1.EndsWith(yxpublic.hzunity3d) ? path1 : path1 + yxpublic.hzunity3d) + yxpublic.hzbytes
+                                , createEndCallBack, false, true, changeHeadPath, clearCreateAssetBundle));
                             finished = true;
                         }
                     }
@@ -589,7 +592,7 @@ namespace quavoza
                 }
                 else
                 {
-                    returnValue = (UnityEngine.Object)StreamingAssetsObjects[path1];
+                    returnValue = (obs != null && obs.Length > 0) ? obs[0] : null;
                 }
 
             }
@@ -1381,11 +1384,11 @@ namespace quavoza
             }
 
             string str = string.Empty;
-            // The loop runs over the whole array, not over len. Each byte is added as its decimal
-            // number, not as a character, so {65, 66} gives "6566".
-            for (int i = 0; i < temp.Length; i++)
+            // The loop runs over the first len bytes. Each byte is added as a character, so
+            // {65, 66} gives "AB".
+            for (int i = 0; i < len; i++)
             {
-                str += temp[i];
+                str += (char)temp[i];
             }
             return str;
         }
@@ -1488,8 +1491,8 @@ namespace quavoza
         }
 
         /// <summary>
-        /// Reverses the byte order again: 0xBBGGRRAA becomes 0xRRGGBBAA, so alpha ends in the low
-        /// byte, not the high byte.
+        /// Reverses the byte order again: 0xBBGGRRAA becomes 0xAARRGGBB, so alpha ends in the high
+        /// byte.
         /// </summary>
         public static int brewRgbToJavaRgb(int bgra)
         {
@@ -1497,7 +1500,7 @@ namespace quavoza
             byte g = (byte)((bgra << 8) >> 24);
             byte r = (byte)((bgra << 16) >> 24);
             byte a = (byte)((bgra << 24) >> 24);
-            bgra = (r << 24) | (g << 16) | (b << 8) | a;
+            bgra = (a << 24) | (r << 16) | (g << 8) | b;
             return bgra;
         }
 
