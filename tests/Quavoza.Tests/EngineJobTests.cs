@@ -170,6 +170,89 @@ namespace Quavoza.Tests
             Assert.Equal(new[] { "a:idle", "b:idle" }, over);
         }
 
+        // Animator loop-over events: a polled YXAnimator (no behaviour on its controller) reports each loop of a looping
+        // clip once, long clips and short ones alike; with YXAnimatorBehaviour, each loop is reported once over many
+        // loops, and again after the state is left and entered anew.
+        [Fact]
+        public void YXAnimatorReportsEachLoopOnceAlsoAfterTheStateIsEnteredAgain()
+        {
+            foreach (float length in new[] { 0.5f, 0.2f })
+            {
+                EngineHost.Reset();
+                EngineHost.ThrowExceptions = true;
+                RuntimeAnimatorController polled = new RuntimeAnimatorController();
+                polled.animationClips = new[] { new AnimationClip { name = "idle", length = length, isLooping = true } };
+                GameObject hero = new GameObject("hero");
+                hero.AddComponent<Animator>().runtimeAnimatorController = polled;
+                int loops = 0;
+                hero.AddComponent<YXAnimator>().OnStateOver = (a, clip) => loops++;
+                EngineHost.Frame(); // enters idle
+                EngineHost.Frames((int)Math.Round(20 * length * 30) + 2); // 20 loops and a little
+                Assert.Equal(20, loops);
+            }
+
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            RuntimeAnimatorController controller = new RuntimeAnimatorController();
+            controller.animationClips = new[] { new AnimationClip { name = "idle", length = 0.5f, isLooping = true }, new AnimationClip { name = "run", length = 0.5f, isLooping = true } };
+            controller.behaviours.Add(ScriptableObject.CreateInstance<YXAnimatorBehaviour>());
+            GameObject go = new GameObject("a");
+            go.AddComponent<Animator>().runtimeAnimatorController = controller;
+            YXAnimator yxa = go.AddComponent<YXAnimator>();
+            List<string> over = new List<string>();
+            yxa.OnStateOver = (a, clip) => over.Add(clip);
+            EngineHost.Frame(); // enters idle
+            EngineHost.Frames(15 * 40 + 7); // 40 loops and a half
+            Assert.Equal(40, over.Count);
+            yxa.setAnimationClipIndex("run");
+            EngineHost.Frames(7);
+            yxa.setAnimationClipIndex("idle");
+            over.Clear();
+            EngineHost.Frames(15 * 2 + 7); // 2 loops and a half
+            Assert.Equal(new[] { "idle", "idle" }, over);
+        }
+
+        // Action control (YXBaseAnimatorControl, as YX3DSprite adds it to a 3D hero): an action asked for with type 1,
+        // "change once the current action has played", is taken when the current clip ends.
+        [Fact]
+        public void ActionQueuedUntilTheClipEndsIsTakenAtItsEnd()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            RuntimeAnimatorController controller = new RuntimeAnimatorController();
+            controller.animationClips = new[] { new AnimationClip { name = "0", length = 0.5f, isLooping = true } };
+            GameObject hero = new GameObject("hero");
+            Animator animator = hero.AddComponent<Animator>();
+            animator.runtimeAnimatorController = controller;
+            YXBaseAnimatorControl control = hero.AddComponent<YXBaseAnimatorControl>();
+            EngineHost.Frames(5);
+            control.setActionToActionType(3, 1);
+            Assert.Equal(0, control.getActionType());
+            EngineHost.Frames(15);
+            Assert.Equal(3, control.getActionType());
+            Assert.Equal(3, animator.GetInteger("actionType"));
+        }
+
+        // UI animators (YXNewUIAnimatorControl): an empty slot in the animators list, which its OnEnable and Update pass
+        // over, is passed over by the button's click and trigger too; the other animators still toggle.
+        [Fact]
+        public void UIAnimatorButtonClickPassesOverAnEmptySlot()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            GameObject button = new GameObject("button");
+            button.SetActive(false);
+            Animator animator = new GameObject("panel").AddComponent<Animator>();
+            YXNewUIAnimatorControl control = button.AddComponent<YXNewUIAnimatorControl>();
+            control.animators = new List<Animator> { null, animator };
+            button.SetActive(true);
+            EngineHost.Frame();
+            control.OnButtonClick();
+            Assert.Equal((int)YXNewUIAnimatorControl.YXUIAnimatorState.open, animator.GetInteger(control.state));
+            control.OnButtonClickTrigger();
+            Assert.True(animator.GetBool(control.OnButtonClickTrigger_));
+        }
+
         // Splash (issue 11 item 4): when its intro state exits, the bar fills, and one second later it asks the engine
         // for scene test1.
         [Fact]
