@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using quavoza;
@@ -88,6 +89,53 @@ namespace Quavoza.Tests
             Assert.Empty(shot.effects);
             Assert.False(glowQuad == null);
             mvs.delObject(EffectSlots, EffectSlots.Length);
+        }
+
+        // Looping effects that replay themselves: YXEffectControlOld under a scaled parent keeps its size on every
+        // replay; a looping YXParabolaOrbit stays visible for its later jumps; stopping a YXITweenPathLerp slide stops
+        // only its own tween, not another object's.
+        [Fact]
+        public void ReplayedEffectsKeepTheirSizeAndLookAndStoppingASlideLeavesOtherTweens()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            GameObject layer = new GameObject("layer");
+            layer.transform.localScale = new Vector3(2, 2, 2);
+            GameObject glow = new GameObject("glow");
+            glow.transform.SetParent(layer.transform, false);
+            glow.AddComponent<YXEffectControlOld>().maxLifeTime = 0.2f;
+            EngineHost.Frames(30); // four replays
+            Transform current = layer.transform.Find("glow");
+            Assert.True(current.gameObject != glow);
+            Assert.Equal(Vector3.one, current.localScale);
+
+            GameObject coin = new GameObject("coin");
+            SpriteRenderer sprite = coin.AddComponent<SpriteRenderer>();
+            YXParabolaOrbit arc = coin.AddComponent<YXParabolaOrbit>();
+            arc.worldTargetPosition = new Vector3(4, 0, 0);
+            arc.MaxTime = 0.4f;
+            arc.delayTime = 0.2f;
+            arc.start = true;
+            EngineHost.Frames(24); // the first jump and the wait
+            EngineHost.Frames(6);  // the second jump under way
+            Assert.True(coin.transform.position.y > 0.05f);
+            Assert.Equal(1f, sprite.color.a);
+
+            GameObject pathObj = new GameObject("path");
+            iTweenPath path = pathObj.AddComponent<iTweenPath>();
+            path.nodes = new List<Vector3> { Vector3.zero, new Vector3(4, 0, 0) };
+            GameObject car = new GameObject("car");
+            YXITweenPathLerp lerp = car.AddComponent<YXITweenPathLerp>();
+            lerp.yxorbitPath = path;
+            lerp.allTime = 1;
+            lerp.start = true;
+            GameObject flag = new GameObject("flag");
+            iTween.MoveTo(flag, iTween.Hash("position", new Vector3(0, 3, 0), "time", 0.5f, "easetype", iTween.EaseType.linear));
+            EngineHost.Frames(5);
+            lerp.start = false;
+            EngineHost.Frames(20);
+            Assert.Equal(new Vector3(0, 3, 0), flag.transform.position);
+            Assert.True(lerp.percentage < 0.5f);
         }
 
         /// <summary>A short silent WAV (PCM, mono, 8 kHz, 0.1 s).</summary>
