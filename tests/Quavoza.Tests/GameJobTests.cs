@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using quavoza;
 using UnityEngine;
 using Xunit;
@@ -253,6 +254,38 @@ namespace Quavoza.Tests
             Assert.Equal(new[] { new Vector2(0.25f, 0.25f), new Vector2(0.25f, 0.75f), new Vector2(0.75f, 0.75f), new Vector2(0.75f, 0.25f) }, m.uv);
             Assert.Equal(new[] { 0, 1, 2, 2, 3, 0 }, m.triangles);
             Assert.Equal(new[] { 0, 2, 1, 2, 0, 3 }, cut.getSelectMesh(0, 0, 1, false).triangles); // mirrored: winding reversed
+        }
+
+        // Camera fit (abcdefg): when the screen's width alone changes to wider than 2:1, the refit restarts and brings
+        // the camera's left edge back to its marker within the frame (a fixed 0.01 size step would jump over the 0.02
+        // window for good).
+        [Fact]
+        public void CameraRefitsToAWideScreenWithinAFrame()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            try
+            {
+                Screen.SetResolution(1000, 1000, false);
+                GameObject go = new GameObject("fit");
+                go.SetActive(false); // the scene's objects get their inspector values before they wake
+                Camera ca = go.AddComponent<Camera>();
+                ca.orthographic = true;
+                ca.orthographicSize = 5.005f;
+                abcdefg fit = go.AddComponent<abcdefg>();
+                fit.pwidth = 1000;
+                fit.pheight = 1000;
+                go.SetActive(true);
+                EngineHost.Frame();
+                Vector3 marker = go.transform.FindChild("LEFT|TOP").position;
+
+                Screen.SetResolution(4000, 1000, false);
+                Thread frame = new Thread(() => EngineHost.Frame()) { IsBackground = true };
+                frame.Start();
+                Assert.True(frame.Join(10000), "the refit did not end");
+                Assert.InRange(ca.ScreenToWorldPoint(new Vector3(0, 1000, 0)).x - marker.x, -0.01f, 0.01f);
+            }
+            finally { Screen.SetResolution(640, 1136, false); }
         }
 
         internal sealed class Inbox : ConnectionListen
