@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using quavoza;
@@ -286,6 +287,42 @@ namespace Quavoza.Tests
                 Assert.InRange(ca.ScreenToWorldPoint(new Vector3(0, 1000, 0)).x - marker.x, -0.01f, 0.01f);
             }
             finally { Screen.SetResolution(640, 1136, false); }
+        }
+
+        // 2D touch test (Collide2dTest): a click where no collider lies goes by quietly; a click on a collider logs
+        // the name of the object hit.
+        [Fact]
+        public void ClickOnEmptySpotPassesAndClickOnAColliderLogsItsName()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            List<string> lines = new List<string>();
+            Action<string> output = EngineHost.Output;
+            EngineHost.Output = lines.Add;
+            try
+            {
+                GameObject board = new GameObject("board");
+                GameObject eye = new GameObject("YXorbitCamera");
+                eye.transform.SetParent(board.transform);
+                eye.transform.position = new Vector3(0, 0, -10);
+                Camera ca = eye.AddComponent<Camera>();
+                ca.orthographic = true;
+                ca.orthographicSize = 5;
+                new GameObject("piece").AddComponent<BoxCollider2D>();
+                board.AddComponent<Collide2dTest>();
+                EngineHost.Frame();
+
+                foreach (Vector3 at in new[] { new Vector3(20, 20, 0), new Vector3(320, 568, 0) })
+                {
+                    Input.SetMousePosition(at);
+                    Input.SetMouseButton(0, true);
+                    EngineHost.Frame();
+                    Input.SetMouseButton(0, false);
+                    EngineHost.Frame();
+                }
+                Assert.Equal(new[] { "piece" }, lines.ToArray());
+            }
+            finally { EngineHost.Output = output; }
         }
 
         internal sealed class Inbox : ConnectionListen
