@@ -365,6 +365,17 @@ namespace Quavoza.Tests
         }
 
         [Fact]
+        public void Test2StartCallsTheTestModelClassItLoaded()
+        {
+            List<string> lines = Begin();
+            byte[] dll = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "TestModel.dll"));
+            Test2 loader = new GameObject("dll").AddComponent<Test2>();
+            loader.Creat<Model.IO.IClass1>("TestModel.dll", "TestModel", "TestModel.Class1", null, dll); // keeps the assembly
+            EngineHost.Frame(); // Start: its own Creat of TestModel.Class1 from the kept assembly, then the call
+            Assert.Contains("Hellp Word ! /r/n", lines);
+        }
+
+        [Fact]
         public void PurchasesAndAdsStayShutInTheFreeEditionAndAPaidEditionIsNotCharged()
         {
             Begin();
