@@ -68,5 +68,35 @@ namespace Quavoza.Tests
             Assert.Equal(258, ins.readInt());
             Assert.Equal("abc", ins.readUTF());
         }
+
+        // The table store's batch load (as Menu.init1 asks for its records): a slot missing from the file leaves only its
+        // own result empty; the records found are read at their offsets, in the file and in an in-memory table set.
+        [Fact]
+        public void BatchLoadWithAMissingSlotStillReadsTheSlotsFound()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "quavoza-tables-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "MyBytes"));
+            EngineHost.ResourcesPath = root;
+            Vector tables = new Vector();
+            tables.addElement(new int[] { 1, 2 });
+            tables.addElement(new string[] { "menu" });
+            tables.addElement(new int[] { 7 });
+            int[] slots = { 3, 4, 5, 9 };
+            int[] sortIndex = null, posIndex = null;
+            byte[] file = YXConversion.saveArrayToByteArray(tables, new int[] { 3, 4, 5 }, ref sortIndex, ref posIndex);
+            File.WriteAllBytes(Path.Combine(root, "MyBytes", "yxvar.dat.bytes"), file);
+            mvs.initYxVarSize();
+            mvs.delObject(slots, slots.Length);
+
+            object[] got = new object[3];
+            Assert.True(mvs.loadObject(new int[] { 3, 9, 5 }, 3, got, ref sortIndex, ref posIndex));
+            Assert.Equal(new int[] { 1, 2 }, (int[])got[0]);
+            Assert.Null(got[1]);
+            Assert.Equal(new int[] { 7 }, (int[])got[2]);
+            Vector back = mvs.getDatas(file, new int[] { 4, 9, 5 });
+            Assert.Equal(new string[] { "menu" }, (string[])back.elementAt(0));
+            Assert.Equal(new int[] { 7 }, (int[])back.elementAt(2));
+            mvs.delObject(slots, slots.Length);
+        }
     }
 }
