@@ -98,5 +98,22 @@ namespace Quavoza.Tests
             Assert.Equal(new int[] { 7 }, (int[])back.elementAt(2));
             mvs.delObject(slots, slots.Length);
         }
+
+        // GZIP.decode on a dynamic block whose code-length run goes on from the literal/length lengths into the
+        // distance lengths, as zopfli writes it (this stream: zopfli 1.0.3 on the text below).
+        [Fact]
+        public void GzipInflatesACodeLengthRunAcrossTheDistanceLengths()
+        {
+            byte[] packed = Convert.FromBase64String(
+                "H4sIAAAAAAACA2VPhRWEUAxbpaOd+/Fdp+flheJO2tgn/W0Qk+9egvXveJf/2Up83eVmnvIwVWFAF2/KIC69r19SdOd37g3EaebN+QYcpGVOK2oAWMvxm0Q8oEyMTyipGu7NbOmAEXJoaL4Wwi4MFMkDdtRcVyWAbCNPoHf6MwEAAA==");
+            string text = "jumps over sprite map the dog fox sprite the brown quick over dog fox lazy map quick road fox the fox lazy "
+                + "jumps brown lazy brown quick brown road road dog brown brown the the fox fox brown brown jumps over fox map "
+                + "sprite sprite fox brown fox lazy jumps the over lazy brown brown jumps quick over jumps road";
+            MemoryStream plain = new MemoryStream();
+            using (System.IO.Compression.GZipStream gz = new System.IO.Compression.GZipStream(new MemoryStream(packed),
+                System.IO.Compression.CompressionMode.Decompress)) gz.CopyTo(plain);
+            Assert.Equal(text, System.Text.Encoding.ASCII.GetString(plain.ToArray()));
+            Assert.Equal(plain.ToArray(), GZIP.decode(packed));
+        }
     }
 }
