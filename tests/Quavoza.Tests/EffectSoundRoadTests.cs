@@ -254,5 +254,31 @@ namespace Quavoza.Tests
             Assert.True(left.candel);
             Assert.Null(left.startNode);
         }
+
+        // Endless road map: when the player passes the last fork of the schedule (node 150), the schedule moves on to
+        // 190, 240, 290 and the fork at 150 keeps the one branch it was given; no second set of branches is laid there.
+        [Fact]
+        public void RoadMapForksOnceAtTheLastScheduledNode()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            string root = TempRoot();
+            BlankPng(root, "cut1a.png");
+            BlankPng(root, "cut4a.png");
+            UnityEngine.Random.InitState(7);
+            YXAutoMap map = new YXAutoMap();
+            MapRoad road = (MapRoad)typeof(YXAutoMap).GetField("selectRoad", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(map);
+            var roads = (System.Collections.Generic.List<MapRoad>)typeof(YXAutoMap).GetField("roads", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(map);
+            while (road.curNode.index < 152)
+            {
+                map.run();
+                road.moveToNext(); // the player keeps to the main road
+            }
+            map.run();
+
+            MapNode fork = road.getNode(150);
+            Assert.Single(fork.other, n => n != null);
+            Assert.Single(roads, r => r != road && r.startNode != null && r.startNode.index == 150);
+        }
     }
 }
