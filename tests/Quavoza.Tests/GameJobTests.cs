@@ -389,5 +389,28 @@ namespace Quavoza.Tests
             mvs.delObject(slots, 1);
             YXCanvas.canvas = null;
         }
+
+        // A tile map whose header record is null (the file's 16x16 case) loads with 16x16 tiles sized by its layers, and
+        // its cell types are read apart: the wall (-1) blocks, the negative floor type (-2) beside it does not.
+        [Fact]
+        public void MapWithoutHeaderLoadsWith16PixelTilesAndReadsNegativeCellTypes()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            string root = TempRoot();
+            Directory.CreateDirectory(Path.Combine(root, "maps"));
+            EngineHost.ResourcesPath = root;
+            byte[][][] data = { new[] { new byte[3] }, new[] { new byte[3] }, new[] { new byte[] { 0xff, 0xfe, 0 } } };
+            File.WriteAllBytes(Path.Combine(root, "maps", "m.data.bytes"), Concat(new byte[] { 0 }, null, null, null,
+                new short[][][] { new[] { new short[3] } }, data, null));
+            YXEditMap map = new YXEditMap(0, "Resources/maps/m.data", 160, 160, false, false, 0, false, Vector2.one, null, null,
+                new int[][] { new int[0], new int[0], new int[] { -1 } }, false, 0);
+
+            Assert.Equal(new[] { 16, 1, 3, 48, 16 },
+                new[] { map.clipWidth, map.mapTotalRow, map.mapTotalLine, map.unlimitedMapWidth, map.unlimitedMapHeight });
+            Assert.True(map.isBalkInRL(0, 0, true, -9999, -9999));
+            Assert.False(map.isBalkInRL(0, 1, true, -9999, -9999));
+            Assert.False(map.isBalkInRL(0, 2, true, -9999, -9999));
+        }
     }
 }
