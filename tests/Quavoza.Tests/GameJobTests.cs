@@ -325,6 +325,32 @@ namespace Quavoza.Tests
             finally { EngineHost.Output = output; }
         }
 
+        // Keyboard: Space (the scene's fire key) reads as held while down and as let go once released, as the other
+        // keys do.
+        [Fact]
+        public void SpaceReadsAsLetGoOnceReleased()
+        {
+            EngineHost.Reset();
+            YXCanvas.quitAppIng = false; // as the app starts; an earlier test's teardown of paintCanvas leaves it set
+            Action<string> output = EngineHost.Output;
+            EngineHost.Output = line => { };
+            try
+            {
+                Scene1.Start(Scene1.FindResources());
+                Scene1.Command("frames 5");
+                Scene1.Command("click 10 1126"); // "Yes" to the sound prompt
+                Scene1.Command("frames 400");    // the opening, then the main menu
+                paintCanvas pc = paintCanvas.pcanvas;
+                Input.SetKey(KeyCode.Space, true);
+                EngineHost.Frame();
+                Assert.True(pc.getKeyState(14));
+                Input.SetKey(KeyCode.Space, false);
+                EngineHost.Frame();
+                Assert.False(pc.getKeyState(14));
+            }
+            finally { EngineHost.Output = output; }
+        }
+
         internal sealed class Inbox : ConnectionListen
         {
             public int type = -1;
