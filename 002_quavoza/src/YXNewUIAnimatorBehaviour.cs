@@ -6,7 +6,7 @@ public class YXNewUIAnimatorBehaviour : StateMachineBehaviour
     string enterClipName;
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-
+        normalizedTime1 = 0;
         if (control != null)
         {
             AnimationInfo[] infos = animator.GetCurrentAnimationClipState(layerIndex);
@@ -32,7 +32,7 @@ public class YXNewUIAnimatorBehaviour : StateMachineBehaviour
             {
                 control.gameObject.SendMessage("PlayEnd", enterClipName, SendMessageOptions.DontRequireReceiver);
             }
-            normalizedTime1 = nTime;
+            normalizedTime1 = Mathf.Floor(nTime);
         }
     }
 }
