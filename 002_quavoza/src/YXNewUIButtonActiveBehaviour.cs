@@ -10,6 +10,7 @@ public class YXNewUIButtonActiveBehaviour : StateMachineBehaviour
     string enterClipName;
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
+        normalizedTime1 = 0;
         if (control != null)
         {
             AnimationInfo[] infos = animator.GetCurrentAnimationClipState(layerIndex);
@@ -42,7 +43,7 @@ public class YXNewUIButtonActiveBehaviour : StateMachineBehaviour
                 }
 
             }
-            normalizedTime1 = normalizedTime;
+            normalizedTime1 = Mathf.Floor(normalizedTime);
         }
     }
 }
