@@ -310,5 +310,27 @@ namespace Quavoza.Tests
             for (int f = 0; f < 300 && scene.sod.sdu.yxloadUI.uiIndex == 0; f++) Run(board, 1);
             Assert.Equal(yxvar._UISP_gaodianwar_LeveWin, scene.sod.sdu.yxloadUI.uiIndex);
         }
+
+        // Battle map: a fight scene centred on the origin (its centre anchor at x 0, the left-top one at -6) is cut a
+        // second after it starts into clipMapCout (3) slices, so a wave is placed one slice (2) away.
+        [Fact]
+        public void FightMapCentredOnTheOriginIsCutIntoItsSlices()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            GameObject map = new GameObject("fightScene");
+            map.SetActive(false); // the scene's objects get their inspector values before they wake
+            YXSceneAttribute attr = map.AddComponent<YXSceneAttribute>();
+            attr.sceneBoundBoxCollider2D = map.AddComponent<BoxCollider2D>();
+            foreach (string layer in new[] { "sky", "ground" }) Child(Child(map, layer), "tile0");
+            GameObject anchors = Child(map, "yxanchors");
+            foreach (string n in new[] { "centerAnchor", "leftTopAnchor", "rightBottomAnchor", "curAnchor" }) Child(anchors, n);
+            anchors.transform.FindChild("leftTopAnchor").position = new Vector3(-6, 4, 0);
+            anchors.transform.FindChild("rightBottomAnchor").position = new Vector3(6, -4, 0);
+            YXMoveFightMap fightMap = map.AddComponent<YXMoveFightMap>();
+            map.SetActive(true);
+            EngineHost.Frames(40);
+            Assert.Equal(2f, fightMap.getOffX(), 3);
+        }
     }
 }
