@@ -332,5 +332,30 @@ namespace Quavoza.Tests
             EngineHost.Frames(40);
             Assert.Equal(2f, fightMap.getOffX(), 3);
         }
+
+        // Sprite frames: a 2D sprite whose data is of the format before version 2000 (ten attributes a frame, no
+        // image index) plays its two-frame action through, and every update after it, without throwing.
+        [Fact]
+        public void SpriteOfOldDataFormatPlaysItsActionThrough()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            MemoryStream data = new MemoryStream();
+            data.WriteByte(0); // not packed
+            // no version (so no image index), no frames, no free rects; one action of two frames, each of 9
+            // attributes shown 0 ms and cut into nothing; the file ends before the collision rects
+            short[] shorts = { 0, 0, 0, 1, 1, 2, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 };
+            foreach (short v in shorts) { data.WriteByte((byte)(v >> 8)); data.WriteByte((byte)v); }
+            GameObject sprite = new GameObject("sprite");
+            sprite.SetActive(false);
+            foreach (string n in new[] { "f0", "f1" }) Child(sprite, n);
+            YXUnity2dSpriteControl control = sprite.AddComponent<YXUnity2dSpriteControl>();
+            control.yxd = new YXSpriteData(data.ToArray());
+            control.cycle = false;
+            Assert.Equal(10, control.yxd.allActionFrameAttributes[0][1].Length);
+            sprite.SetActive(true);
+            EngineHost.Frames(5);
+            Assert.Equal(1, control.getActionFrame());
+        }
     }
 }
