@@ -357,5 +357,45 @@ namespace Quavoza.Tests
             EngineHost.Frames(5);
             Assert.Equal(1, control.getActionFrame());
         }
+
+        /// <summary>A level that only notes the sprites it is asked to paint, in order.</summary>
+        class PaintOrderScene : YXScene
+        {
+            public readonly List<BrewGameSprite> painted = new List<BrewGameSprite>();
+            public override void paintSprite(YXGraphics g, BrewGameSprite ms1) => painted.Add(ms1);
+        }
+
+        // Sprites' paint order: the sprites are sorted by Y each frame (one kept on top, attribute 7 = 1, sorts last);
+        // when a sprite dies after the sort, the others are still painted, each once, in that order.
+        [Fact]
+        public void SpriteDyingAfterTheSortLeavesTheOthersPaintedInOrder()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            BrewGameSprite.allSprites.removeAllElements();
+            int runIndex = YXCanvas.isRunIndex;
+            try
+            {
+                PaintOrderScene scene = new PaintOrderScene();
+                MySprite ms = new MySprite(scene);
+                BrewGameSprite top = new BrewGameSprite(true), a = new BrewGameSprite(true), dying = new BrewGameSprite(true);
+                foreach (BrewGameSprite s in new[] { top, a, dying })
+                {
+                    s.life = 10;
+                    BrewGameSprite.allSprites.addElement(s);
+                }
+                top.sod.attribute[7] = 1;
+                dying.sod.attribute[0] = 2; // dead: cleared in this frame's run, after the sort
+                YXCanvas.isRunIndex = 1;    // the frame's run step
+                ms.runSprites(-1);
+                ms.paintSprites(null);
+                Assert.Equal(new[] { a, top }, scene.painted);
+            }
+            finally
+            {
+                YXCanvas.isRunIndex = runIndex;
+                BrewGameSprite.allSprites.removeAllElements();
+            }
+        }
     }
 }
