@@ -397,5 +397,27 @@ namespace Quavoza.Tests
                 BrewGameSprite.allSprites.removeAllElements();
             }
         }
+
+        // Menu after a level: the game's one level (slot 55) ends; its result is saved and, confirmed, leads back to
+        // the main menu, as past the last level there is no next one.
+        [Fact]
+        public void LastLevelEndedLeadsBackToTheMainMenu()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            YXCanvas.quitAppIng = false; // as the app starts; an earlier test's teardown of paintCanvas leaves it set
+            Scene1.Start(Scene1.FindResources());
+            EngineHost.Frames(5);
+            paintCanvas pc = paintCanvas.pcanvas;
+            Scene scene = new Scene(pc);
+            scene.sod = new SceneData(scene);
+            pc.scene = scene;
+            pc.sda.selectSceneIndex = 0;
+            scene.iswin = 2;              // the level is over
+            scene.showWinOrOver = true;
+            pc.menu.gameOverSaveAndGoNext(true);  // the result's save, each frame it shows
+            pc.menu.gameOverSaveAndGoNext(false); // confirmed
+            Assert.Equal(paintCanvas.pcType_SceneToMenu, pc.type);
+        }
     }
 }
