@@ -91,7 +91,7 @@ namespace Quavoza.Tests
             return scene.sod.sdu;
         }
 
-        // Screens' buttons and the loading overlay's screen change (issue 9 item 1, issue 11 item 6): from the main
+        // Screens' buttons and the loading overlay's screen change: from the main
         // menu the store button captures the screen (the capture camera's OnRenderImage), covers it with the loading
         // overlay and ends on screen 13 with the overlay gone and input open again.
         [Fact]
@@ -110,7 +110,7 @@ namespace Quavoza.Tests
             Assert.True(YXInput.loadEnabled);
         }
 
-        // Screens' buttons (issue 11 item 6): on Achievement and on GiftBag, back leads to the main menu (8) and store
+        // Screens' buttons: on Achievement and on GiftBag, back leads to the main menu (8) and store
         // to screen 13.
         [Fact]
         public void AchievementAndGiftBagButtonsLeadToMainMenuAndStore()
@@ -133,7 +133,7 @@ namespace Quavoza.Tests
                 }
         }
 
-        // Screen-space canvas size (issue 9 item 3): a screen slides in from the canvas's width, the screen's 640, to 0.
+        // Screen-space canvas size: a screen slides in from the canvas's width, the screen's 640, to 0.
         [Fact]
         public void ScreenSlidesInFromTheScreenWidth()
         {
@@ -145,7 +145,7 @@ namespace Quavoza.Tests
             Assert.Equal(0f, frame.anchoredPosition.x);
         }
 
-        // Animator states (issue 9 item 2): two heroes' YXAnimators on one controller; each animator enters the default
+        // Animator states: two heroes' YXAnimators on one controller; each animator enters the default
         // state by itself, and the enter and loop-over events of its behaviour reach only its own YXAnimator.
         [Fact]
         public void TwoYXAnimatorsOnOneControllerGetOnlyTheirOwnStateEvents()
@@ -253,7 +253,7 @@ namespace Quavoza.Tests
             Assert.True(animator.GetBool(control.OnButtonClickTrigger_));
         }
 
-        // Splash (issue 11 item 4): when its intro state exits, the bar fills, and one second later it asks the engine
+        // Splash: when its intro state exits, the bar fills, and one second later it asks the engine
         // for scene test1.
         [Fact]
         public void SplashFillsItsBarAfterTheIntroAndLoadsTest1()

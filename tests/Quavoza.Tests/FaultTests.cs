@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Quavoza.Tests
 {
-    /// <summary>Faults on the jobs' paths (issue 10), each driven through the game's own code.</summary>
+    /// <summary>Faults on the jobs' paths, each driven through the game's own code.</summary>
     public class FaultTests
     {
         /// <summary>Waits up to 5 s for done.</summary>
