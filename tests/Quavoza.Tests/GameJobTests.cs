@@ -257,7 +257,7 @@ namespace Quavoza.Tests
             Assert.Equal(new[] { 0, 2, 1, 2, 0, 3 }, cut.getSelectMesh(0, 0, 1, false).triangles); // mirrored: winding reversed
         }
 
-        // Camera fit (abcdefg): when the screen's width alone changes to wider than 2:1, the refit restarts and brings
+        // Camera fit (CameraScreenFit): when the screen's width alone changes to wider than 2:1, the refit restarts and brings
         // the camera's left edge back to its marker within the frame (a fixed 0.01 size step would jump over the 0.02
         // window for good).
         [Fact]
@@ -273,7 +273,7 @@ namespace Quavoza.Tests
                 Camera ca = go.AddComponent<Camera>();
                 ca.orthographic = true;
                 ca.orthographicSize = 5.005f;
-                abcdefg fit = go.AddComponent<abcdefg>();
+                CameraScreenFit fit = go.AddComponent<CameraScreenFit>();
                 fit.pwidth = 1000;
                 fit.pheight = 1000;
                 go.SetActive(true);

@@ -6,7 +6,7 @@ using YXLayout = quavoza.YXGraphics;
 /// well.
 /// </summary>
 [ExecuteInEditMode]
-public class abcdefg : MonoBehaviour {
+public class CameraScreenFit : MonoBehaviour {
 
 	int oldScreenWidth;
 	int oldScreenHeight;
