@@ -804,18 +804,18 @@ namespace quavoza
 		public void drawImageClip(Image img, int x, int y, int width, int height, int desx, int desy, 
         	int desWidth = -1, int desHeight = -1, int fillType = 0, bool apply = true)
 		{
+			if (desWidth == -1)
+			{
+				desWidth = width;
+			}
+			if (desHeight == -1)
+			{
+				desHeight = height;
+			}
 			if (isRenderImg)
 			{
 				// On a render target the clip region of the source is drawn into the destination
 				// rectangle, keeping the existing content.
-				if (desWidth == -1)
-				{
-					desWidth = width;
-				}
-				if (desHeight == -1)
-				{
-					desHeight = height;
-				}
 				if (fillType == 0)	// 不放大图片
 				{
 					desWidth = Mathf.Min(width, desWidth);
@@ -835,14 +835,6 @@ namespace quavoza
 			else
 			{
 				Image img2 = img;
-	        	if (desWidth == -1)
-	        	{
-	        		desWidth = width;
-	        	}
-	        	if (desHeight == -1)
-	        	{
-	        		desHeight = height;
-	        	}
 	        	if (fillType == 0)	// 不放大图片
 	        	{
 	        		// When the target area is larger than the source, it is cleared to transparent
