@@ -207,11 +207,10 @@ namespace Quavoza.Tests
             File.WriteAllBytes(Path.Combine(root, "MyTextures", name), new Texture2D(64, 32).EncodeToPNG());
         }
 
-        // Endless road map (YXAutoMap, MapRoad, MapNode): the map lays a road of tiles a step apart with a fork at
-        // node 10 whose branch leaves in a new direction; the player moves a node each 100 ms, takes one road at the
-        // fork, and the road left behind is dropped once out of view.
-        [Fact]
-        public void RoadMapLaysItsRoadWithAForkAndMovesAlongIt()
+        static readonly FieldInfo selected = typeof(YXAutoMap).GetField("selectRoad", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        /// <summary>A road map over blank tiles with a fixed random seed, and the road it starts on.</summary>
+        static YXAutoMap RoadMap(out MapRoad road)
         {
             EngineHost.Reset();
             EngineHost.ThrowExceptions = true;
@@ -220,8 +219,17 @@ namespace Quavoza.Tests
             BlankPng(root, "cut4a.png");
             UnityEngine.Random.InitState(7);
             YXAutoMap map = new YXAutoMap();
-            FieldInfo selected = typeof(YXAutoMap).GetField("selectRoad", BindingFlags.NonPublic | BindingFlags.Instance);
-            MapRoad road = (MapRoad)selected.GetValue(map);
+            road = (MapRoad)selected.GetValue(map);
+            return map;
+        }
+
+        // Endless road map (YXAutoMap, MapRoad, MapNode): the map lays a road of tiles a step apart with a fork at
+        // node 10 whose branch leaves in a new direction; the player moves a node each 100 ms, takes one road at the
+        // fork, and the road left behind is dropped once out of view.
+        [Fact]
+        public void RoadMapLaysItsRoadWithAForkAndMovesAlongIt()
+        {
+            YXAutoMap map = RoadMap(out MapRoad road);
             YXGraphics g = new YXGraphics();
             map.run();
             map.run();
@@ -260,14 +268,7 @@ namespace Quavoza.Tests
         [Fact]
         public void RoadMapForksOnceAtTheLastScheduledNode()
         {
-            EngineHost.Reset();
-            EngineHost.ThrowExceptions = true;
-            string root = TempRoot();
-            BlankPng(root, "cut1a.png");
-            BlankPng(root, "cut4a.png");
-            UnityEngine.Random.InitState(7);
-            YXAutoMap map = new YXAutoMap();
-            MapRoad road = (MapRoad)typeof(YXAutoMap).GetField("selectRoad", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(map);
+            YXAutoMap map = RoadMap(out MapRoad road);
             var roads = (System.Collections.Generic.List<MapRoad>)typeof(YXAutoMap).GetField("roads", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(map);
             while (road.curNode.index < 152)
             {
