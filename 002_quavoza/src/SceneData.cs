@@ -118,7 +118,7 @@ public class SceneData {
             }
         }
 
-        MathC.mapShake(g, true, pvs.MathC_shakeMap);
+        MathC.mapShake(g, true, ref pvs.MathC_shakeMap);
         g.translate(-scen.nmap.viewX, -scen.nmap.viewY);
         paintMapUi(g);
         scen.ms.paintSprites(g);
@@ -127,7 +127,7 @@ public class SceneData {
         }
 
         g.translate(scen.nmap.viewX, scen.nmap.viewY);
-        MathC.mapShake(g, false, pvs.MathC_shakeMap);
+        MathC.mapShake(g, false, ref pvs.MathC_shakeMap);
         if (YXCanvas.isRun(0)) {
             scen.nmap.paint(g, 0, 0, 3, true, 0, isRun, isPaint);
         }

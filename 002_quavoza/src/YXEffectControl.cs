@@ -147,7 +147,10 @@ public class YXEffectControl : MonoBehaviour
     public static GameObject createEffectFromData(string effectPath, int effectIndex = -1, bool createFromTemplet = true,bool destroyTemplet = false)
     {
         GameObject ret = createEffectFromData1(effectPath, effectIndex, createFromTemplet, destroyTemplet);
-        StaticBatchingUtility.Combine(ret);
+        if (ret != null && ret.isStatic)
+        {
+            StaticBatchingUtility.Combine(ret);
+        }
         return ret;
     }
 

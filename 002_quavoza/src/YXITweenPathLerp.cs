@@ -255,7 +255,7 @@ public class YXITweenPathLerp : MonoBehaviour {
         {
             return false;
         }
-        transform.LookAt(getPositionOnPath(path, percentage));
+        moveObject.transform.LookAt(getPositionOnPath(path, percentage));
         return true;
     }
 
@@ -283,7 +283,7 @@ public class YXITweenPathLerp : MonoBehaviour {
             outDirection = 1;
         }
         // Points the up axis, not forward, toward the sampled point, which suits 2D sprites.
-        transform.up = getPositionOnPath(path, outDirection, PathControlPointGeneratorPath) - transform.position;
+        moveObject.transform.up = getPositionOnPath(path, outDirection, PathControlPointGeneratorPath) - moveObject.transform.position;
         return true;
     }
 
@@ -327,7 +327,7 @@ public class YXITweenPathLerp : MonoBehaviour {
 
         if (canLook)
         {
-            transform.up = targetP - (Vector3)transform.position;
+            moveObject.transform.up = targetP - (Vector3)moveObject.transform.position;
         }
         
         // Always returns true, so the caller's fallback never follows this call.

@@ -36,6 +36,7 @@ public class resdown : MonoBehaviour
     private bool showConnectToServer;
     private bool connectSuccess;
     private Coroutine checkTimeout;
+    private Coroutine checkRun;
     [NonSerialized]
     public bool inGameInit;
     public IEnumerator checkServer()
@@ -77,7 +78,7 @@ public class resdown : MonoBehaviour
     {
         if (!connectSuccess)
         {
-            StopCoroutine(checkServer());
+            quavoza.YXCanvas.canvas.StopCoroutine(checkRun);
             strState2 = "服务器维修中,请稍后再试";
             yield return new WaitForSeconds(1);
             DownLoadFail();
@@ -108,7 +109,7 @@ public class resdown : MonoBehaviour
                 yield return new WaitForSeconds(0.01f);
             }
             bool vv = false;
-            if (cc2 == ta||cc==downLoadCount-1)
+            if (cc2 == ta||cc==totalLoadCount-1)
             {
                 vv = true;
                 ta = 100 + MathC.getrandomInt(0, 100, true);
@@ -146,6 +147,8 @@ public class resdown : MonoBehaviour
         {
             strState2 = null;
             strState = null;
+            DownLoadFail();
+            return;
         }
         if (Callback != null)
         {
@@ -261,7 +264,7 @@ public class resdown : MonoBehaviour
     private void init()
     {
         YXInitGame.setResUpdateHttpURL(ref URL);
-        quavoza.YXCanvas.canvas.StartCoroutine(checkServer());
+        checkRun = quavoza.YXCanvas.canvas.StartCoroutine(checkServer());
         checkTimeout = quavoza.YXCanvas.canvas.StartCoroutine(stopCheckServer());
     }
 

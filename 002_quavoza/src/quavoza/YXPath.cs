@@ -392,6 +392,7 @@ namespace quavoza
 					else
 					{
 						moveSpType = bs.moveSpType;
+						getLineAndRowTotal45();
 						short row1 = (short) yToRow(bs.getY(), bs.getX(), -1);
 						short lin1 = (short) xToLine(bs.getY(), bs.getX(), -1);
 						// Plans with findType 0 and up to 3 corners, using the grid of the

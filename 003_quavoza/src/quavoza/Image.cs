@@ -476,8 +476,7 @@ namespace quavoza
         ///</summary>
 		public static Image createColorImage(int width, int height, long rgba, bool mesh = false, int MaterialIndex = 0)
 		{
-			// Pure white 0xffffff is turned into 0xfffffe. Alpha is computed from the whole rgba
-			// value over 255, not from a single byte.
+			// Pure white 0xffffff is turned into 0xfffffe. Alpha is the top byte.
 			if (rgba == 0xffffff)
 			{
 				rgba--;
@@ -486,7 +485,7 @@ namespace quavoza
 			color.r = ((rgba & 0xff0000) >> 16) / 255f;
 			color.g = ((rgba & 0xff00) >> 8) / 255f;
 			color.b = (rgba & 0xff) / 255f;
-			color.a = (rgba) / 255f;
+			color.a = ((rgba >> 24) & 0xff) / 255f;
 			Image img = new Image();
 			img.img = new Texture2D(width, height, TextureFormat.ARGB32, false);
 			Color[] ss = new Color[width * height];

@@ -43,12 +43,12 @@ namespace quavoza
 
 	}
 	/// <summary>
-	/// Off the main thread, a value in [0, 1) is taken and its sign is matched to n.
+	/// Off the main thread, a value in [0, 1) is scaled by n, so it lies between 0 and n.
 	/// </summary>
 	public static float getrandom(float n, bool isMainThread) {
 		if (!isMainThread) {
 			float r;
-			lock (seed) { r = (float)seed.NextDouble() % n; }
+			lock (seed) { r = (float)seed.NextDouble() * n; }
 			if(n>0){
 				if(r<0){
 					r=-r;
@@ -1046,7 +1046,7 @@ namespace quavoza
 		return root;
 	}
 
-	public static int mapShake(YXGraphics g, bool first, int shakeMap) {
+	public static int mapShake(YXGraphics g, bool first, ref int shakeMap) {
 		int x = 0, y = 0;
 		if (first) {
 			if (shakeMap == 0) {
@@ -1104,7 +1104,7 @@ namespace quavoza
 		return (x << 16 | y);
 	}
 
-	public static void doumap(bool qiangzi, int shakeMap) {
+	public static void doumap(bool qiangzi, ref int shakeMap) {
 		if (qiangzi) {
 			if (getrandom(2, true) == 0) {
 				shakeMap = 0;

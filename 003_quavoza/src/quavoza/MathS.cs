@@ -86,15 +86,15 @@ namespace quavoza
 
             goAttribute oldCenterAt = default(goAttribute);// 开始时的坐标系统
             oldCenterAt.isScreenPos = true;
-            // Both centres sit at the same screen point, so only the change in rotation moves the
-            // object; pwidth2 and pheight are used as they stand.
-            oldCenterAt.goPos = new Vector2(yxpublic.pwidth2(false), yxpublic.pheight(false));
+            // Both centres sit at the screen's centre, so only the change in rotation moves the
+            // object.
+            oldCenterAt.goPos = new Vector2(yxpublic.pwidth2(false), yxpublic.pheight2(false));
             oldCenterAt.goRotion = Vector3.zero;
             oldCenterAt.goLocalScale = Vector3.one;
 
             goAttribute curCenterAt = default(goAttribute);// 结束时的坐标系统
             curCenterAt.isScreenPos = true;
-            curCenterAt.goPos = new Vector2(yxpublic.pwidth2(false), yxpublic.pheight(false));
+            curCenterAt.goPos = new Vector2(yxpublic.pwidth2(false), yxpublic.pheight2(false));
             curCenterAt.goRotion = centerRotion;
             curCenterAt.goLocalScale = Vector3.one;
 
