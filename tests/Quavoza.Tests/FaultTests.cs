@@ -181,5 +181,16 @@ namespace Quavoza.Tests
             Assert.True(line.activeInHierarchy);
             Assert.Equal("你好", line.transform.Find("GameObject/Text_Info").GetComponent<UnityEngine.UI.Text>().text);
         }
+
+        // UI helper: a text reference left empty is filled with the Text found at the path under the parent.
+        [Fact]
+        public void CheckChildTextHandsBackTheTextItFinds()
+        {
+            EngineHost.Reset();
+            GameObject label = UI("Label", UI("Panel", new GameObject("window").transform).transform, typeof(UnityEngine.UI.Text));
+            UnityEngine.UI.Text txt = null;
+            NUITools.CheckChildText(ref txt, "Label", label.transform.parent);
+            Assert.Same(label.GetComponent<UnityEngine.UI.Text>(), txt);
+        }
     }
 }

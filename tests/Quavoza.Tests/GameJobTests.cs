@@ -109,6 +109,28 @@ namespace Quavoza.Tests
             Assert.Equal(new short[] { 2, 2 }, Path0(p));
         }
 
+        // Planning on the diamond grid starts from the cell under the sprite: at x 96, y 48 (row 1, line 2 of a
+        // 10-line map) the route to line 0 of its own row is one straight leg, walked to the left.
+        [Fact]
+        public void SpriteOnTheDiamondGridPlansFromTheCellUnderIt()
+        {
+            string row = "..........";
+            YXScene scene = MapScene(row, row, row, row, row, row);
+            scene.yxpath.ms = new MySprite(scene);
+            BrewGameSprite bs = new BrewGameSprite(true);
+            bs.yxd = new YXSpriteData(new byte[] { 0 });
+            bs.yxd.setActionType(new[] { new byte[4], new byte[4] }, 2, 4, false);
+            bs.moveSpType = YXConstants.MOVE_TYPE_5PTO;
+            bs.setX(96);
+            bs.setY(48);
+            bs.sod.cfindState = 0;
+            bs.sod.ery = 1;
+            bs.sod.elx = 0;
+            scene.yxpath.spriteMoveing(bs, false, false);
+            Assert.Equal(new short[] { 1, 0 }, bs.sod.ccPath[..bs.sod.ccPathLen]);
+            Assert.Equal(YXConstants.DIR_LEFT, bs.moveTodirection);
+        }
+
         // Leaving a level: clearAllSprite disposes the sprites of every list, the linked "other" sprites too.
         [Fact]
         public void ClearAllSpriteDisposesEveryOtherSprite()
@@ -255,6 +277,62 @@ namespace Quavoza.Tests
             Assert.Equal(new[] { new Vector2(0.25f, 0.25f), new Vector2(0.25f, 0.75f), new Vector2(0.75f, 0.75f), new Vector2(0.75f, 0.25f) }, m.uv);
             Assert.Equal(new[] { 0, 1, 2, 2, 3, 0 }, m.triangles);
             Assert.Equal(new[] { 0, 2, 1, 2, 0, 3 }, cut.getSelectMesh(0, 0, 1, false).triangles); // mirrored: winding reversed
+        }
+
+        // Drawing: a colour image takes its alpha from the top byte of its ARGB value, so 0x80 is half transparent.
+        [Fact]
+        public void ColourImageTakesItsAlphaFromTheTopByte()
+        {
+            EngineHost.Reset();
+            Assert.Equal(new Color(1, 0, 0, 128 / 255f), Image.createColorImage(1, 1, 0x80ff0000L).img.GetPixel(0, 0));
+            Assert.Equal(Color.black, Image.createColorImage(1, 1, 0xff000000L).img.GetPixel(0, 0));
+        }
+
+        // Drawing: a sprite turned with the screen (MathS.TransformPos) turns about the screen's centre: a point there
+        // stays, a point right of it goes above it.
+        [Fact]
+        public void SpriteTurnedWithTheScreenTurnsAboutItsCentre()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            GameObject init = new GameObject("initGame");
+            init.SetActive(false); // its canvas is only the holder of the 2D camera here
+            YXCanvas.canvas = init.AddComponent<paintCanvas>();
+            YXCanvas.canvas.camera2d = new GameObject("YX2DCamera").AddComponent<Camera>();
+            YXCanvas.canvas.camera2d.orthographic = true;
+            Vector2 centre = new Vector2(yxpublic.pwidth2(), yxpublic.pheight2()), pos = centre, right = centre + new Vector2(100, 0);
+            Vector3 angles = Vector3.zero;
+            MathS.TransformPos(ref pos, ref angles, Vector2.zero, new Vector3(0, 0, 90));
+            MathS.TransformPos(ref right, ref angles, Vector2.zero, new Vector3(0, 0, 90));
+            YXCanvas.canvas = null;
+            Assert.True(Vector2.Distance(centre, pos) < 0.01f);
+            Assert.True(Vector2.Distance(centre + new Vector2(0, -100), right) < 0.01f);
+        }
+
+        // Map shake (SceneData.paint): a started shake moves the map each painted frame, steps on and ends.
+        [Fact]
+        public void MapShakeStepsOnAndEnds()
+        {
+            EngineHost.Reset();
+            pvs.MathC_shakeMap = -1;
+            MathC.doumap(true, ref pvs.MathC_shakeMap);
+            YXGraphics g = new YXGraphics();
+            Assert.NotEqual(0, MathC.mapShake(g, true, ref pvs.MathC_shakeMap));
+            for (int frame = 0; frame < 6 && pvs.MathC_shakeMap != -1; frame++)
+            {
+                MathC.mapShake(g, false, ref pvs.MathC_shakeMap);
+                MathC.mapShake(g, true, ref pvs.MathC_shakeMap);
+            }
+            Assert.Equal(-1, pvs.MathC_shakeMap);
+        }
+
+        // Random numbers off the main thread: a float below n spans up to n, not only below 1.
+        [Fact]
+        public void OffThreadRandomFloatSpansUpToN()
+        {
+            float max = 0;
+            for (int i = 0; i < 200; i++) max = Math.Max(max, MathC.getrandom(10f, false));
+            Assert.InRange(max, 2f, 10f);
         }
 
         // Camera fit (CameraScreenFit): when the screen's width alone changes to wider than 2:1, the refit restarts and brings

@@ -99,6 +99,26 @@ namespace Quavoza.Tests
             Assert.Contains("endValueTo", log);
         }
 
+        // A path lerp that moves another object turns that object to face ahead, not its own.
+        [Fact]
+        public void PathLerpTurnsTheObjectItMoves()
+        {
+            Begin();
+            GameObject pathObj = new GameObject("path");
+            iTweenPath path = pathObj.AddComponent<iTweenPath>();
+            path.nodes = new List<Vector3> { Vector3.zero, new Vector3(2, 0, 0), new Vector3(4, 2, 0) };
+            GameObject car = new GameObject("car");
+            car.transform.position = new Vector3(0, -5, 0);
+            YXITweenPathLerp lerp = new GameObject("driver").AddComponent<YXITweenPathLerp>();
+            lerp.yxorbitPath = path;
+            lerp.moveObject = car;
+            lerp.allTime = 1;
+            lerp.start = true;
+            EngineHost.Frames(16);
+            Assert.True(car.transform.up.x > 0.7f);
+            Assert.Equal(Vector3.up, lerp.transform.up);
+        }
+
         [Fact]
         public void ParabolaOrbitArcsToTheTargetThenDropsTheEffectAndRemovesItself()
         {
@@ -125,13 +145,14 @@ namespace Quavoza.Tests
             Assert.True(Gap(orbit.endPos, spark.transform.position) < 0.2f);
         }
 
-        /// <summary>A version list and files served on 127.0.0.1 under /unityRes/, as the update server holds them.</summary>
+        /// <summary>A version list and files served on 127.0.0.1 under /unityRes/, as the update server holds them;
+        /// the first reply comes firstDelayMs late.</summary>
         sealed class UpdateServer : IDisposable
         {
             readonly HttpListener listener = new HttpListener();
             public readonly string Url;
 
-            public UpdateServer(Dictionary<string, string> files)
+            public UpdateServer(Dictionary<string, string> files, int firstDelayMs = 0)
             {
                 Url = "http://127.0.0.1:" + FreePort() + "/";
                 listener.Prefixes.Add(Url);
@@ -142,6 +163,8 @@ namespace Quavoza.Tests
                     {
                         HttpListenerContext ctx;
                         try { ctx = listener.GetContext(); } catch (Exception) { return; }
+                        Thread.Sleep(firstDelayMs);
+                        firstDelayMs = 0;
                         string name = ctx.Request.Url.AbsolutePath.Substring("/unityRes/".Length).TrimStart('/');
                         string body;
                         ctx.Response.StatusCode = files.TryGetValue(name, out body) ? 200 : 404;
@@ -170,10 +193,10 @@ namespace Quavoza.Tests
 
         /// <summary>
         /// initGame as YXInitGame leaves it in connect mode with inGameInit (canvas, resdown), with YXInitGame.Start's
-        /// messenger wiring; runs frames until resdown broadcasts its outcome (20 s at most), then 7 s more of game time
-        /// (past its 5 s server check timeout).
+        /// messenger wiring; runs frames until resdown broadcasts its outcome (20 s at most), then settleMs of real time
+        /// and 7 s more of game time (past its 5 s server check timeout).
         /// </summary>
-        static List<string> RunResdown(string url)
+        static List<string> RunResdown(string url, int settleMs = 0)
         {
             YXInitGame.resdownSuccessedAction = null;
             YXInitGame.resdownFailAction = null;
@@ -195,6 +218,7 @@ namespace Quavoza.Tests
                 EngineHost.Frame();
                 Thread.Sleep(2);
             }
+            for (end = DateTime.Now.AddMilliseconds(settleMs); DateTime.Now < end; Thread.Sleep(2)) EngineHost.Frame();
             EngineHost.Frames(210);
             YXInitGame.instance = null;
             return heard;
@@ -233,6 +257,24 @@ namespace Quavoza.Tests
             if (Directory.Exists(cache)) Directory.Delete(cache, true);
             Assert.Equal(new[] { "resdownFail" }, RunResdown("http://127.0.0.1:" + UpdateServer.FreePort() + "/unityRes/"));
             Assert.False(Directory.Exists(Path.Combine(cache, "default")));
+        }
+
+        // Resource update: a server that answers after the 5 s check has given up leaves the failure standing (the
+        // update started anyway once the reply came); a version list that can't be read ends in failure too (the
+        // update hung with no outcome).
+        [Fact]
+        public void ResdownFailsForALateServerAndForAnUnreadableVersionList()
+        {
+            Begin();
+            string cache = Path.Combine(Application.persistentDataPath, "unityRes");
+            if (Directory.Exists(cache)) Directory.Delete(cache, true);
+            Dictionary<string, string> files = new Dictionary<string, string> { ["allver.ver.txt"] = "default|default/b.bytes|1|5\n", ["default/b.bytes"] = "bbbbb" };
+            using (UpdateServer late = new UpdateServer(files, 3000))
+                Assert.Equal(new[] { "resdownFail" }, RunResdown(late.Url + "unityRes/", 4000));
+            Assert.False(File.Exists(Path.Combine(cache, "default/b.bytes")));
+            files["allver.ver.txt"] = "default|default/b.bytes\n";
+            using (UpdateServer broken = new UpdateServer(files))
+                Assert.Equal(new[] { "resdownFail" }, RunResdown(broken.Url + "unityRes/"));
         }
 
         [Fact]
